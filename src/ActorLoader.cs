@@ -1,0 +1,454 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace BrireLor
+{
+    /// <summary>
+    /// load an actor in the world
+    /// </summary>
+    public class ActorLoader : MonoBehaviour
+    {
+        //string input is in the following format:
+        //a-(featurelabel++)nn(featurevalue,character,string)      
+        //each feature denoted by a forward slash (/)
+        //for multlayered features (like skill categories), seperate the values of the different layers by an underline (_);
+        //for name, is not split by underlines, instead a space is swapped for an underline: `Vestax_Ulix` = Vestax Ulix OR Vestax (with no last name)
+        public string Input;
+        public GameObject Species;//player starts with human
+        public GameObject Instance;
+        public InstanceManager InstanceManager;
+        public PlayerReferencePopulator ReferencePopulator;
+        public Transform StartLocation;
+        public GameObject PlayerTracker;
+        public bool IsPlayer;
+        public int ActorID;
+
+        // Start is called before the first frame update
+        void Start()
+        {
+            // A rebuild happens at startup only when a code is present. With an empty Input, this
+            // component spawns no instance.
+            if (Input.Length > 0) LoadActor();
+        }
+
+        // Update is called once per frame
+        void Update()
+        {
+
+        }
+
+        /// <summary>
+        /// save actor's stats at current status (used for transferring to new game)
+        /// </summary>
+        public void SaveActor()
+        {
+            // The first two characters are a header. LoadActor starts scanning at index 2 and
+            // never reads them.
+            string newInput = "A-";
+            string intToString = "";
+
+            // Null collections are replaced with empty ones before the loops below enumerate them.
+            // This assigns into the live components as a side effect of saving.
+            if (Instance.GetComponentInChildren<ActorStatistics>().SkillValueCategories == null)
+                Instance.GetComponentInChildren<ActorStatistics>().SkillValueCategories = new Dictionary<int, Dictionary<int, int>>();
+            if (Instance.GetComponentInChildren<ActorStatistics>().RespectForActor == null)
+                Instance.GetComponentInChildren<ActorStatistics>().RespectForActor = new Dictionary<int, int>();
+            if (Instance.GetComponentInChildren<ActorStatistics>().AdmirationForActor == null)
+                Instance.GetComponentInChildren<ActorStatistics>().AdmirationForActor = new Dictionary<int, int>();
+            if (Instance.GetComponentInChildren<ActorStatistics>().SuspicionOfActor == null)
+                Instance.GetComponentInChildren<ActorStatistics>().SuspicionOfActor = new Dictionary<int, int>();
+            if (Instance.GetComponentInChildren<ActorStatistics>().FactionRank == null)
+                Instance.GetComponentInChildren<ActorStatistics>().FactionRank = new Dictionary<int, int>();
+            if (Instance.GetComponentInChildren<ActorStatistics>().RegionalBounty == null)
+                Instance.GetComponentInChildren<ActorStatistics>().RegionalBounty = new Dictionary<int, int>();
+            if (Instance.GetComponentInChildren<ActorStatistics>().RegionalFame == null)
+                Instance.GetComponentInChildren<ActorStatistics>().RegionalFame = new Dictionary<int, int>();
+            if (Instance.GetComponentInChildren<BlendshapeLoader>().Blendshapes == null)
+                Instance.GetComponentInChildren<BlendshapeLoader>().Blendshapes = new Dictionary<string, float>();
+            if (Instance.GetComponentInChildren<InventoryManager>().Inventory.Contents == null)
+                Instance.GetComponentInChildren<InventoryManager>().Inventory.Contents= new Dictionary<int, int>();
+
+
+            // Each skill is written as "sc", a two-digit category, "_", a two-digit skill and "_",
+            // then a two-digit value. For example, category 3, skill 12, value 7 gives
+            // "sc03_12_07/". LoadActor reads these at fixed offsets 2, 5 and 8, so each number
+            // must fit in two digits.
+            foreach (int primaryKey in Instance.GetComponentInChildren<ActorStatistics>().SkillValueCategories.Keys)
+            {
+                if (Instance.GetComponentInChildren<ActorStatistics>().SkillValueCategories[primaryKey] == null)
+                    Instance.GetComponentInChildren<ActorStatistics>().SkillValueCategories[primaryKey] = new Dictionary<int, int>();
+                foreach (int secondaryKey in Instance.GetComponentInChildren<ActorStatistics>().SkillValueCategories[primaryKey].Keys)
+                {
+                    newInput += "sc" + primaryKey.ToString("00") + "_" + secondaryKey.ToString("00") + "_" + Instance.GetComponentInChildren<ActorStatistics>().SkillValueCategories[primaryKey][secondaryKey].ToString("00") + "/";
+                }
+            }
+            // Relationship entries use variable-width keys and values, split at the first
+            // underscore. For example, actor 5 with respect -20 gives "ra5_-20/".
+            foreach (int actorKey in Instance.GetComponentInChildren<ActorStatistics>().RespectForActor.Keys)
+            {
+                newInput += string.Format("ra{0}_{1}/", actorKey, (int)Instance.GetComponentInChildren<ActorStatistics>().RespectForActor[actorKey]);
+                intToString = ((int)Instance.GetComponentInChildren<ActorStatistics>().RespectForActor[actorKey]).ToString();
+                newInput += string.Format("ra{0}_{1}/", actorKey, intToString);
+            }
+            foreach (int actorKey in Instance.GetComponentInChildren<ActorStatistics>().AdmirationForActor.Keys)
+            {
+                intToString = ((int)Instance.GetComponentInChildren<ActorStatistics>().AdmirationForActor[actorKey]).ToString();
+                newInput += string.Format("aa{0}_{1}/", actorKey, intToString);
+            }
+            foreach (int actorKey in Instance.GetComponentInChildren<ActorStatistics>().SuspicionOfActor.Keys)
+            {
+                newInput += string.Format("sa{0}_{1}/", actorKey, (int)Instance.GetComponentInChildren<ActorStatistics>().SuspicionOfActor[actorKey]);
+                intToString = ((int)Instance.GetComponentInChildren<ActorStatistics>().SuspicionOfActor[actorKey]).ToString();
+                newInput += string.Format("sa{0}_{1}/", actorKey, intToString);
+            }
+            foreach (int factionKey in Instance.GetComponentInChildren<ActorStatistics>().FactionRank.Keys)
+            {
+                newInput += string.Format("fr{0}_{1}/", factionKey, (int)Instance.GetComponentInChildren<ActorStatistics>().FactionRank[factionKey]);
+                intToString = ((int)Instance.GetComponentInChildren<ActorStatistics>().FactionRank[factionKey]).ToString();
+                newInput += string.Format("fr{0}_{1}/", factionKey, intToString);
+            }
+            foreach (int regionKey in Instance.GetComponentInChildren<ActorStatistics>().RegionalBounty.Keys)
+            {
+                newInput += string.Format("rb{0}_{1}/", regionKey, (int)Instance.GetComponentInChildren<ActorStatistics>().RegionalBounty[regionKey]);
+                intToString = ((int)Instance.GetComponentInChildren<ActorStatistics>().RegionalBounty[regionKey]).ToString();
+                newInput += string.Format("rb{0}_{1}/", regionKey, intToString);
+            }
+            foreach (int regionKey in Instance.GetComponentInChildren<ActorStatistics>().RegionalFame.Keys)
+            {
+                newInput += string.Format("rf{0}_{1}/", regionKey, (int)Instance.GetComponentInChildren<ActorStatistics>().RegionalFame[regionKey]);
+                intToString = ((int)Instance.GetComponentInChildren<ActorStatistics>().RegionalFame[regionKey]).ToString();
+                newInput += string.Format("rf{0}_{1}/", regionKey, intToString);
+            }
+            // On load, the blendshape name ends at the first underscore, so names must not contain
+            // one. The float is written and parsed with the current culture's number format.
+            foreach (string blendshapeKey in Instance.GetComponentInChildren<BlendshapeLoader>().Blendshapes.Keys)
+            {
+                newInput += string.Format("bs{0}_{1}/", blendshapeKey, (float)Instance.GetComponentInChildren<BlendshapeLoader>().Blendshapes[blendshapeKey]);
+                intToString = ((float)Instance.GetComponentInChildren<BlendshapeLoader>().Blendshapes[blendshapeKey]).ToString();
+                newInput += "bs" + blendshapeKey + "_" + intToString + "/";
+            }
+            // The bool is written as "True" or "False". The loader compares the four characters
+            // after "pl" against "True".
+            newInput += string.Format("pl{0}/", IsPlayer);
+
+
+            // Each position axis is rounded to a whole unit and padded to five digits. For
+            // example, x = 12.6 gives "lx00013/".
+            newInput += "lx" + Instance.transform.position.x.ToString("00000") + "/";
+            newInput += "ly" + Instance.transform.position.y.ToString("00000") + "/";
+            newInput += "lz" + Instance.transform.position.z.ToString("00000") + "/";
+
+            // Look ids are padded to two digits and hair colour to three, matching the fixed
+            // substring lengths the loader reads. For example, HairColorR 255 gives "hr255/".
+            newInput += "hs" + Instance.GetComponentInChildren<BlendshapeLoader>().HairstyleID.ToString("00") + "/";
+            newInput += "fh" + Instance.GetComponentInChildren<BlendshapeLoader>().FacialHairID.ToString("00") + "/";
+            newInput += "fd" + Instance.GetComponentInChildren<BlendshapeLoader>().FacialDetailID.ToString("00") + "/";
+            newInput += "hr" + Instance.GetComponentInChildren<BlendshapeLoader>().HairColorR.ToString("000") + "/";
+            newInput += "hg" + Instance.GetComponentInChildren<BlendshapeLoader>().HairColorG.ToString("000") + "/";
+            newInput += "hb" + Instance.GetComponentInChildren<BlendshapeLoader>().HairColorB.ToString("000") + "/";
+            newInput += "ha" + Instance.GetComponentInChildren<BlendshapeLoader>().HairColorA.ToString("000") + "/";
+
+            // These are written unpadded, but the loader reads exactly three characters after the
+            // tag. Each max stat must therefore have three digits.
+            newInput += string.Format("mm{0}/", Instance.GetComponentInChildren<ActorStatistics>().MaxMagic);
+            newInput += string.Format("ms{0}/", Instance.GetComponentInChildren<ActorStatistics>().MaxStamina);
+            newInput += string.Format("mh{0}/", Instance.GetComponentInChildren<ActorStatistics>().MaxHealth);
+
+            // Item id 0 is skipped. Each item is written as "iid", a two-digit id, "-ius" with
+            // True or False, then "-icn" with a two-digit condition and "-/". For example:
+            // "iid04-iusTrue-icn80-/". The trailing dash lets the loader's inner split see the
+            // condition field before the slash ends the entry.
+            foreach (int s in Instance.GetComponentInChildren<ActorStatistics>().Inventory.Inventory.Contents.Keys)
+            {
+                if (s != 0)
+                {
+                    newInput += "iid" + s.ToString("00");
+                    newInput += string.Format("-ius{0}", Instance.GetComponentInChildren<ActorStatistics>().Inventory.GetItemByID(s).GetComponent<InventoryItem>().Using); 
+                    newInput += "-icn" + Instance.GetComponentInChildren<ActorStatistics>().Inventory.GetItemByID(s).GetComponent<InventoryItem>().PhysicalCondition.ToString("00") + "-/";
+                }
+            }
+
+            // Replacing Input means the next LoadActor call rebuilds the actor from this snapshot.
+            Input = newInput;
+        }
+
+
+        /// <summary>
+        /// setup an actor or player at startup
+        /// </summary>
+        public void LoadActor(bool despawnOldInstance = false)
+        {
+            // The tracker is detached first so it is not destroyed along with an old instance. It
+            // is reparented to the new instance further down.
+            if (IsPlayer) PlayerTracker.transform.parent = null;
+
+            // Without despawnOldInstance, the previous instance stays in the scene and only the
+            // reference is replaced.
+            if (Instance != null & despawnOldInstance) Destroy(Instance);
+
+            // Loading reads components with GetComponent on the root, while saving uses
+            // GetComponentInChildren. The components must therefore sit on the spawned root.
+            Instance = Instantiate(Species);
+
+            Instance.transform.position = StartLocation.position;
+
+            Instance.GetComponent<ActorStatistics>().ID = ActorID;
+
+            Instance.GetComponent<ActorStatistics>().ActorLoader = this;
+
+            if (!Instance.active) Instance.active = true;
+            if (IsPlayer) PlayerTracker.transform.parent = Instance.transform;
+
+            string str = "";
+            // k marks the start of the current entry and i scans for the next slash. Text after
+            // the final slash is ignored, so every entry needs a trailing slash.
+            int k = 2;
+            int j = -1;
+            string str2 = "";
+            int actorIDOrCardID = 0;
+            int card = -1;
+            int secondKey = 0;
+            float floatValue = 0f;
+            int itemID = -1;
+            for (int i = k; i < Input.Length; i++)
+            {
+                if (Input[i] == '/')
+                {
+                    str = Input.Substring(k, i - k);
+                    k = i + 1;
+
+                    // Entries of two characters or fewer, such as a bare tag, are skipped.
+                    if (str.Length > 2)
+                    {
+                        switch (str.Substring(0, 2))
+                        {
+
+                            case "sc":
+                                j = int.Parse(str.Substring(2, 2));
+                                card = int.Parse(str.Substring(5, 2));
+                                actorIDOrCardID = int.Parse(str.Substring(8, 2));
+
+                                if (Instance.GetComponent<ActorStatistics>().SkillValueCategories == null)
+                                    Instance.GetComponent<ActorStatistics>().SkillValueCategories = new Dictionary<int, Dictionary<int, int>>();
+
+                                if (!Instance.GetComponent<ActorStatistics>().SkillValueCategories.ContainsKey(j))
+                                    Instance.GetComponent<ActorStatistics>().SkillValueCategories[j] = new Dictionary<int, int>();
+
+                                // A repeated category and skill pair overwrites the earlier value
+                                // rather than adding a second one.
+                                if (!Instance.GetComponent<ActorStatistics>().SkillValueCategories[j].ContainsKey(card))
+                                    Instance.GetComponent<ActorStatistics>().SkillValueCategories[j].Add(card, actorIDOrCardID);
+                                else Instance.GetComponent<ActorStatistics>().SkillValueCategories[j][card] = actorIDOrCardID;
+
+                                break;
+
+                            case "ra":
+                                secondKey = str.IndexOf('_');
+                                j = int.Parse(str.Substring(2, secondKey - 2));
+                                actorIDOrCardID = int.Parse(str.Substring(secondKey + 1));
+                                // Later entries with the same key overwrite earlier ones.
+                                Instance.GetComponent<ActorStatistics>().RespectForActor[j] = actorIDOrCardID;
+                                break;
+
+                            case "aa":
+                                secondKey = str.IndexOf('_');
+                                j = int.Parse(str.Substring(2, secondKey - 2));
+                                actorIDOrCardID = int.Parse(str.Substring(secondKey + 1));
+                                Instance.GetComponent<ActorStatistics>().AdmirationForActor[j] = actorIDOrCardID;
+                                break;
+
+                            case "sa":
+                                secondKey = str.IndexOf('_');
+                                j = int.Parse(str.Substring(2, secondKey - 2));
+                                actorIDOrCardID = int.Parse(str.Substring(secondKey + 1));
+                                Instance.GetComponent<ActorStatistics>().SuspicionOfActor[j] = actorIDOrCardID;
+                                break;
+
+                            case "fr":
+                                secondKey = str.IndexOf('_');
+                                j = int.Parse(str.Substring(2, secondKey - 2));
+                                actorIDOrCardID = int.Parse(str.Substring(secondKey + 1));
+                                Instance.GetComponent<ActorStatistics>().FactionRank[j] = actorIDOrCardID;
+                                break;
+
+                            case "rb":
+                                secondKey = str.IndexOf('_');
+                                j = int.Parse(str.Substring(2, secondKey - 2));
+                                actorIDOrCardID = int.Parse(str.Substring(secondKey + 1));
+                                Instance.GetComponent<ActorStatistics>().RegionalBounty[j] = actorIDOrCardID;
+                                break;
+
+                            case "rf":
+                                secondKey = str.IndexOf('_');
+                                j = int.Parse(str.Substring(2, secondKey - 2));
+                                actorIDOrCardID = int.Parse(str.Substring(secondKey + 1));
+                                Instance.GetComponent<ActorStatistics>().RegionalFame[j] = actorIDOrCardID;
+                                break;
+
+                            case "bs":
+                                secondKey = str.IndexOf('_');
+                                str2 = str.Substring(2, secondKey - 2);
+                                floatValue = float.Parse(str.Substring(secondKey + 1));
+                                Instance.GetComponent<BlendshapeLoader>().Blendshapes[str2] = floatValue;
+                                break;
+
+                            case "pl":
+                                // "False" yields "Fals", so anything but "True" counts as false.
+                                // At least four characters must follow the tag.
+                                IsPlayer = str.Substring(2, 4) == "True";
+                                int l = 0;
+                                // Children named PlayerAgent are switched on or off to match the
+                                // decoded flag.
+                                while (l < Instance.transform.childCount - 1)
+                                {
+
+                                    if (Instance.transform.GetChild(l).name == "PlayerAgent")
+                                    {
+                                        Instance.transform.GetChild(l).gameObject.active = IsPlayer;
+                                    }
+                                    l++;
+                                }
+                                break;
+
+                            case "hs":
+                                j = int.Parse(str.Substring(2, 2));
+                                Instance.GetComponent<BlendshapeLoader>().HairstyleID = j;
+                                break;
+
+                            case "fh":
+                                j = int.Parse(str.Substring(2, 2));
+                                Instance.GetComponent<BlendshapeLoader>().FacialHairID = j;
+                                break;
+
+                            case "fd":
+                                j = int.Parse(str.Substring(2, 2));
+                                Instance.GetComponent<BlendshapeLoader>().FacialDetailID = j;
+                                break;
+
+                            case "hr":
+                                j = int.Parse(str.Substring(2, 3));
+                                Instance.GetComponent<BlendshapeLoader>().HairColorR = j;
+                                break;
+
+                            case "hg":
+                                j = int.Parse(str.Substring(2, 3));
+                                Instance.GetComponent<BlendshapeLoader>().HairColorG = j;
+                                break;
+
+                            case "hb":
+                                j = int.Parse(str.Substring(2, 3));
+                                Instance.GetComponent<BlendshapeLoader>().HairColorB = j;
+                                break;
+
+                            case "ha":
+                                j = int.Parse(str.Substring(2, 3));
+                                Instance.GetComponent<BlendshapeLoader>().HairColorA = j;
+                                break;
+
+                            case "mm":
+                                j = int.Parse(str.Substring(2, 3));
+                                Instance.GetComponent<ActorStatistics>().MaxMagic = j;
+                                break;
+
+                            // Text before the first underscore becomes the first name and the rest
+                            // becomes the last name. The object name uses spaces instead, so
+                            // "nmVestax_Ulix" gives Vestax, Ulix and "Vestax Ulix".
+                            case "nm":
+                                Instance.GetComponent<ActorStatistics>().FirstName = str.Substring(2).Contains("_") ? str.Substring(2, str.Substring(2).IndexOf("_")) : str.Substring(2);
+                                if (str.Substring(2).Contains("_")) Instance.GetComponent<ActorStatistics>().LastName = str.Substring(str.IndexOf("_") + 1);
+                                Instance.name = str.Substring(2).Replace("_", " ");
+                                break;
+                            case "ms":
+                                j = int.Parse(str.Substring(2, 3));
+                                Instance.GetComponent<ActorStatistics>().MaxStamina = j;
+                                break;
+
+                            case "mh":
+                                j = int.Parse(str.Substring(2, 3));
+                                Instance.GetComponent<ActorStatistics>().MaxHealth = j;
+                                break;
+
+                            // The outer switch uses only two characters, so "iid" entries land
+                            // here. The item id is read at offsets 3 and 4.
+                            case "ii":
+                                string str3 = "";
+                                int h = 0;
+                                itemID = int.Parse(str.Substring(3, 2));
+
+                                // Subfields are split on '-'. The empty text after the last dash
+                                // is never processed.
+                                for (int i2 = h; i2 < str.Length; i2++)
+                                {
+                                    if (str[i2] == '-')
+                                    {
+                                        str3 = str.Substring(h, i2 - h);
+                                        h = i2 + 1;
+
+                                        if (str3.Length > 2)
+                                        {
+                                            switch (str3.Substring(0, 3))
+                                            {
+                                                case "iid":
+                                                    itemID = int.Parse(str.Substring(3, 2));
+
+                                                    // One unit is added through the selection fields,
+                                                    // which are then reset so a later add does not reuse
+                                                    // this item.
+                                                    Instance.GetComponent<ActorStatistics>().Inventory.SelectedItemID = itemID;
+                                                    Instance.GetComponent<ActorStatistics>().Inventory.SelectedAmount = 1;
+                                                    Instance.GetComponent<ActorStatistics>().Inventory.AddItem();
+                                                    Instance.GetComponent<ActorStatistics>().Inventory.SelectedItemID = 0;
+                                                    Instance.GetComponent<ActorStatistics>().Inventory.SelectedAmount = 0;
+                                                    Instance.GetComponent<ActorStatistics>().Inventory.SelectedItemIndex = 0;
+                                                    break;
+
+                                                // Both "icn" and "ius" look the item up by the id
+                                                // set in "iid", so "iid" must come first in the
+                                                // entry.
+                                                case "icn":
+                                                    actorIDOrCardID = int.Parse(str3.Substring(3, 2));
+                                                    Instance.GetComponent<ActorStatistics>().Inventory.GetItemByID(itemID).GetComponentInChildren<InventoryItem>().PhysicalCondition = actorIDOrCardID;
+                                                    break;
+
+                                                case "ius":
+                                                    bool on = str3.Substring(3, 4) == "True";
+                                                    Instance.GetComponent<ActorStatistics>().Inventory.GetItemByID(itemID).GetComponentInChildren<InventoryItem>().Using = on;
+
+
+                                                    if (on)
+                                                    {
+                                                        // The item id is prepended to the active apparel
+                                                        // ids. For example, [7, 9] with item 4 becomes [4,
+                                                        // 7, 9].
+                                                        int[] newIDS = new int[Instance.GetComponent<ActorStatistics>().Inventory.ApparrelManager.CurrentlyActiveIDs.Length + 1];
+                                                        Instance.GetComponent<ActorStatistics>().Inventory.ApparrelManager.CurrentlyActiveIDs.CopyTo(newIDS, 1);
+                                                        newIDS[0] = itemID;
+                                                        Instance.GetComponent<ActorStatistics>().Inventory.ApparrelManager.CurrentlyActiveIDs = newIDS;
+                                                        Instance.GetComponent<ActorStatistics>().Inventory.ApparrelManager.UpdateApparrel();
+                                                        if (Instance.GetComponent<ActorStatistics>().Inventory.GetItemByID(itemID).GetComponent<Equipable>() != null) Instance.GetComponent<ActorStatistics>().Inventory.EquipmentManager.AddEquipmentToSlots(Instance.GetComponent<ActorStatistics>().Inventory.GetItemByID(itemID));
+                                                    }
+                                                    break;
+                                            }
+                                        }
+                                    }
+                                }
+                                break;
+                        }
+                    }
+                }
+            }
+
+            // Registration happens after parsing, so every load, including a reload, gets a fresh
+            // instance id.
+            Instance.GetComponent<ActorStatistics>().InstanceID = InstanceManager.GenerateInstanceID();
+            InstanceManager.AddInstance(Instance.GetComponent<ActorStatistics>().InstanceID, Instance);
+            if (IsPlayer)
+            {
+                // Player references and the current player id are set only after the instance is
+                // registered.
+                Instance.GetComponentInChildren<PlayerReferencePopulator>().PopulateReferences();
+                InstanceManager.CurrentPlayerInstanceID = Instance.GetComponent<ActorStatistics>().InstanceID;
+            }
+        }
+    }
+}

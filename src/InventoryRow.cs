@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace BrireLor
+{
+    /// <summary>
+    /// One on-screen inventory row; clicking it activates the item it shows.
+    /// </summary>
+    public class InventoryRow : MonoBehaviour
+    {
+        public InventoryManager InventoryManager;
+        public int ItemID;
+        // Start is called before the first frame update
+        void Start()
+        {
+        }
+
+        // Update is called once per frame
+        void Update()
+        {
+        }
+
+        /// <summary>
+        /// Activates with whatever SelectedAmount was last set.
+        /// </summary>
+        public void Activate()
+        {
+            InventoryManager.SelectedItemID = ItemID;
+            InventoryManager.ActivateItem();
+        }
+    }
+}

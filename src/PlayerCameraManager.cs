@@ -1,0 +1,229 @@
+using UnityEngine;
+
+namespace BrireLor
+{
+    /// <summary>
+    /// Orbits the active camera around CameraTarget, applies zoom, and steps through the center,
+    /// right, left and first-person views.
+    /// </summary>
+    public class PlayerCameraManager : MonoBehaviour
+    {
+        public PlayerReferencePopulator ReferencePopulator;
+        public ActorMotor ActorMotor;
+
+        public GameObject ActiveCamera;
+        private int activeCameraIndex = 0;
+
+        public float CameraSpeedX = 200;
+        public float CameraSpeedY = 100;
+        public float CameraMinX = -90;
+        public float CameraMaxX = 90;
+        public float CameraMinY = -70;
+        public float CameraMaxY = 90;
+        public float FirstPersonMinY = -170;
+        public float FirstPersonMaxY = 130;
+        public float CameraZoomSpeed = .1f;
+        public float CameraZoom = 2;
+        public float CameraRequestedZoom = 2;
+        public float CameraMinZoom = -.2f;
+        public float CameraMaxZoom = .5f;
+        public bool FirstPersonActive;
+
+        public float RotationSpeedBrakeSpeed = 2;
+        public float RotationSpeedStopThreshold = .1f;
+
+        public Transform CameraTarget;
+
+        public GameObject LeftCamera, CenterCamera, RightCamera, FirstPersonCamera;
+        private float cameraZoomStep = .1f;
+        public bool CanZoomToRequested = true;
+        public bool CameraZooming;
+        public bool CameraZoomCollision;
+
+        /// <summary>
+        /// Total degrees the camera has been turned by input from its rest pose, kept so the turn
+        /// can be undone or braked.
+        /// </summary>
+        public float cameraX;
+        public float cameraY;
+
+
+        void Start()
+        {
+
+        }
+
+        void Update()
+        {
+            // A station fixes the camera offsets; they are overwritten every frame while it is in
+            // use.
+            if (ActorMotor.UsingStation)
+            {
+                cameraX = ActorMotor.TargetStation.CameraX;
+                cameraY = ActorMotor.TargetStation.CameraY;
+            }
+
+            if (!CameraZoomCollision)
+            {
+                for (int i = 0; i < ActiveCamera.transform.childCount; i++)
+                {
+                    Transform child = ActiveCamera.transform.GetChild(i);
+                    if (child.gameObject.CompareTag("MainCamera"))
+                    {
+                        if (FirstPersonActive == false)
+                        {
+                            // The pending zoom is added once to the camera's world Z and then
+                            // cleared, so CameraZoom holds a per-frame change, not an absolute
+                            // distance.
+                            child.position = new Vector3(child.position.x, child.position.y, child.position.z + CameraZoom);
+                            CameraZoom = 0;
+                        }
+                    }
+                }
+            }
+        }
+
+        public void SwitchActiveCamera(Camera targetCamera)
+        {
+
+        }
+
+        public void ZoomIn()
+        {
+            if (!FirstPersonActive)
+            {
+                // The pending change is clamped at CameraMinZoom. From 0 with a step of 0.1 it
+                // goes to -0.1, then -0.2, and then stays at -0.2.
+                if (CameraZoom - cameraZoomStep > CameraMinZoom)
+                {
+                    CameraZoom -= cameraZoomStep;
+                }
+                else
+                {
+                    CameraZoom = CameraMinZoom;
+                }
+            }
+        }
+
+        public void ZoomOut(bool request = true)
+        {
+
+            if (!FirstPersonActive)
+            {
+                CameraZoom += cameraZoomStep;
+            }
+
+            if (!FirstPersonActive)
+            {
+                if (CameraZoom + cameraZoomStep < CameraMaxZoom)
+                {
+                    CameraZoom += cameraZoomStep;
+                }
+                else
+                {
+                    CameraZoom = CameraMaxZoom;
+                }
+            }
+        }
+
+        public void RealignCamera(bool rotateBody = false)
+        {
+
+            if (rotateBody == false)
+            {
+
+
+                // Outside the threshold the offset is divided each call, so 8 with a brake of 2
+                // goes to 4, 2, 1, 0.5, 0.25, 0.125 and then snaps to 0.
+                if (cameraX < RotationSpeedStopThreshold && cameraX > -RotationSpeedStopThreshold)
+                {
+                    cameraX = 0;
+                }
+                else
+                {
+                    cameraX = cameraX / RotationSpeedBrakeSpeed;
+                }
+            }
+            else
+            {
+
+                //ensure the agent is facing the new forward
+                ActorMotor.RotateToDirection(ActiveCamera.transform.eulerAngles, true);
+                //send visuals back forward
+                ActiveCamera.transform.RotateAround(CameraTarget.position, Vector3.up, -cameraX);
+
+                cameraX = 0;
+            }
+
+        }
+
+        public void RotateHorizontal(float amount)
+        {
+            float intendedRotation = amount * CameraSpeedX * Time.deltaTime;
+
+            cameraX += intendedRotation;
+            ActiveCamera.transform.RotateAround(CameraTarget.position, Vector3.up, amount * CameraSpeedX * Time.deltaTime);
+        }
+
+        public void RotateVertical(float amount)
+        {
+            float intendedRotation = amount * CameraSpeedY * Time.deltaTime;
+
+            // The pitch step is applied only if the total stays within the limits for the current
+            // mode. A step that would overshoot is dropped whole, not clamped.
+            if (intendedRotation > 0 && !(cameraY + intendedRotation > (FirstPersonActive ? FirstPersonMaxY : CameraMaxY)) || intendedRotation < 0 && !(cameraY + intendedRotation < (FirstPersonActive ? FirstPersonMinY : CameraMinY)))
+            {
+                cameraY += intendedRotation;
+                ActiveCamera.transform.RotateAround(CameraTarget.position, ActiveCamera.transform.TransformDirection(-Vector3.right), amount * CameraSpeedY * Time.deltaTime);
+            }
+        }
+
+        public void SwitchCamera()
+        {
+
+            // The pitch is undone before switching so the next camera starts level, and the
+            // tracked offset is reset to match.
+            ActiveCamera.transform.RotateAround(CameraTarget.position, ActiveCamera.transform.TransformDirection(-Vector3.right), -cameraY);
+            cameraY = 0;
+
+            // The cycle runs first person, then center, right, left, and back to first person.
+            // Case 0 turns center on, case 1 turns left off and right on, and so on.
+            switch (activeCameraIndex)
+            {
+                case 0:
+                    FirstPersonActive = false;
+                    FirstPersonCamera.active = false;
+                    CenterCamera.active = true;
+                    ActiveCamera = CenterCamera;
+                    activeCameraIndex++;
+                    break;
+                case 1:
+                    LeftCamera.active = false;
+                    RightCamera.active = true;
+                    ActiveCamera = RightCamera;
+                    activeCameraIndex++;
+                    break;
+                case 2:
+                    RightCamera.active = false;
+                    LeftCamera.active = true;
+                    ActiveCamera = LeftCamera;
+                    activeCameraIndex++;
+                    break;
+                case 3:
+                default:
+                    LeftCamera.active = false;
+                    FirstPersonActive = true;
+                    FirstPersonCamera.active = true;
+                    ActiveCamera = FirstPersonCamera;
+                    activeCameraIndex = 0;
+                    break;
+            }
+
+            // Runs after every switch, so anything fetched by PopulateReferences reflects the new
+            // ActiveCamera.
+            ReferencePopulator.PopulateReferences();
+        }
+
+    }
+
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+namespace BrireLor
+{
+    public class SaveFileLoader : MonoBehaviour
+    {
+        // Start is called before the first frame update
+        void Start()
+        {
+
+        }
+
+        // Update is called once per frame
+        void Update()
+        {
+
+        }
+    }
+}

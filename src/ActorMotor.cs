@@ -213,7 +213,7 @@ namespace BrireLor
             Animator.SetTrigger(MountingStartVariableName);
             Animator.SetBool(MountingActiveVariableName, true);
 
-            if (target.StartMounting != null) target.StartMounting();
+            if (target.StartMounting != null) target.StartMounting.Invoke();
         }
 
         /// <summary>
@@ -228,7 +228,7 @@ namespace BrireLor
             Animator.SetBool(MountingActiveVariableName, false);
             transform.eulerAngles = new Vector3(0, 0, 0);
 
-            if (TargetStation.EndMounting != null) TargetStation.EndMounting();
+            if (TargetStation.EndMounting != null) TargetStation.EndMounting.Invoke();
 
             TargetStation = null;
         }

@@ -1,0 +1,10 @@
+namespace BrireLor
+{
+    public enum AIBattleStrategy
+    {
+        DistanceToRecoup,
+        DistanceToRanged,
+        LureIntoCounter,
+        ChargeToAttack
+    }
+}

@@ -1,0 +1,11 @@
+namespace BrireLor
+{
+    public enum AIConfidence
+    {
+        Panicked,
+        Nervous,
+        Calm,
+        Confident,
+        Reckless
+    }
+}

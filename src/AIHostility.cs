@@ -1,0 +1,10 @@
+namespace BrireLor
+{
+    public enum AIHostility
+    {
+        GuardingNonHostile,
+        SearchingNotHostile,
+        SearchingHostile,
+        Hostile
+    }
+}

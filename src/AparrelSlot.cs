@@ -1,0 +1,7 @@
+namespace BrireLor
+{
+    public enum AparrelSlot
+    {
+        Belt
+    }
+}

@@ -1,0 +1,9 @@
+namespace BrireLor
+{
+    public enum EquipableArea
+    {
+        Left,
+        Ability,
+        Right
+    }
+}

@@ -1,0 +1,10 @@
+namespace BrireLor
+{
+    public enum FactionRelationship
+    {
+        Peers,
+        Combatants,
+        Rivals,
+        Enemies
+    }
+}

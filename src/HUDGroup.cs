@@ -1,0 +1,13 @@
+namespace BrireLor
+{
+    public enum HUDGroup
+    {
+        StatBarArea,
+        EquipmentArea,
+        SelectorArea,
+        NotificationArea,
+        LeftDirectionalArea,
+        RightDirectionalArea,
+        BigNotificationArea
+    }
+}

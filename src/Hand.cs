@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace BrireLor
+{
+    public class Hand : MonoBehaviour
+    {
+    }
+}

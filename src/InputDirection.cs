@@ -1,0 +1,15 @@
+namespace BrireLor
+{
+    public enum InputDirection
+    {
+        TopLeft,
+        TopRight,
+        BottomRight,
+        BottomLeft,
+        TopMid,
+        BottomMid,
+        MidLeft,
+        MidRight,
+        MidMid
+    }
+}

@@ -1,0 +1,11 @@
+namespace BrireLor
+{
+    public enum ItemType
+    {
+        Equipable,
+        Readable,
+        Consumable,
+        Useable,
+        Material
+    }
+}

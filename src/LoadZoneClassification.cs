@@ -1,0 +1,9 @@
+namespace BrireLor
+{
+    public enum LoadZoneClassification
+    {
+        Area,
+        Locale,
+        Region
+    }
+}

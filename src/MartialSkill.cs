@@ -1,0 +1,6 @@
+namespace BrireLor
+{
+    public enum MartialSkill
+    {
+    }
+}

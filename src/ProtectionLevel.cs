@@ -1,0 +1,9 @@
+namespace BrireLor
+{
+    public enum ProtectionLevel
+    {
+        Unprotected,
+        Partial,
+        Full
+    }
+}

@@ -1,0 +1,48 @@
+// Stand-in for UnityEngine.Input (Unity can't run here): reads what the host says is held in this
+// frame; a key or the mouse button is down only on the first frame it is held.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Input
+    {
+        internal static HashSet<string> keys = new HashSet<string>();
+        internal static HashSet<string> previousKeys = new HashSet<string>();
+        internal static HashSet<string> buttons = new HashSet<string>();
+        internal static Dictionary<string, float> axes = new Dictionary<string, float>();
+        internal static bool mouseHeld;
+        internal static bool previousMouseHeld;
+
+        public static Vector3 mousePosition { get; internal set; }
+
+        public static bool GetKeyDown(string name)
+        {
+            return keys.Contains(name) && !previousKeys.Contains(name);
+        }
+
+        public static bool GetKeyDown(KeyCode key)
+        {
+            return GetKeyDown(key.ToString().ToLowerInvariant());
+        }
+
+        public static bool GetKey(string name)
+        {
+            return keys.Contains(name);
+        }
+
+        public static float GetAxis(string axisName)
+        {
+            return axes.TryGetValue(axisName, out float value) ? value : 0;
+        }
+
+        public static bool GetButton(string buttonName)
+        {
+            return buttons.Contains(buttonName);
+        }
+
+        public static bool GetMouseButtonDown(int button)
+        {
+            return button == 0 && mouseHeld && !previousMouseHeld;
+        }
+    }
+}

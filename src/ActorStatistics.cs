@@ -81,22 +81,22 @@ namespace BrireLor
         public FactionManager FactionManager;
 
         //Our mental mapping of other actors' respect for us
-        public Dictionary<int, int> RespectForActor;
+        public Dictionary<int, int> RespectForActor = new Dictionary<int, int>();
 
         //Our mental mapping of 'other' actors' admiration for us.
-        public Dictionary<int, int> AdmirationForActor;
+        public Dictionary<int, int> AdmirationForActor = new Dictionary<int, int>();
 
         //Our mental mapping of 'other' actors' suspicion for us
         //This determines who is more likely to attack us first
-        public Dictionary<int, int> SuspicionOfActor;
+        public Dictionary<int, int> SuspicionOfActor = new Dictionary<int, int>();
 
         //Our mental mapping of other sapient beings' who we're part of a faction of and how much we ought to be respected by them
-        public Dictionary<int, int> FactionRank;
+        public Dictionary<int, int> FactionRank = new Dictionary<int, int>();
 
         //how close people are to registering us to a crime (high bounty being crime without evidence)
-        public Dictionary<int, int> RegionalBounty;
+        public Dictionary<int, int> RegionalBounty = new Dictionary<int, int>();
         
-        public Dictionary<int, int> RegionalFame;
+        public Dictionary<int, int> RegionalFame = new Dictionary<int, int>();
         
         //Our local quest map
         public Dictionary<int, int> QuestStates;

@@ -12,7 +12,7 @@ namespace BrireLor
         /// Blendshape weights keyed by name. These are the values written to and read from the
         /// actor code.
         /// </summary>
-        public Dictionary<string, float> Blendshapes;
+        public Dictionary<string, float> Blendshapes = new Dictionary<string, float>();
 
         /// <summary>
         /// Saved as two-digit ids and three-digit colour channels, so each value must fit those

@@ -36,7 +36,7 @@ namespace UnityEngine
         /// </summary>
         public static void LoadScene(string name)
         {
-            foreach (GameObject gameObject in objects)
+            foreach (GameObject gameObject in objects.ToArray())
             {
                 MarkDestroyed(gameObject);
             }

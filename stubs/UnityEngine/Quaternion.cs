@@ -140,7 +140,7 @@ namespace UnityEngine
             {
                 wrapped += 360f;
             }
-            return wrapped >= 359.9995f ? 0 : wrapped;
+            return wrapped >= 359.9995f ? 0 : wrapped + 0f;
         }
     }
 }

@@ -154,6 +154,9 @@ namespace BrireLor
             newInput += string.Format("ms{0}/", Instance.GetComponentInChildren<ActorStatistics>().MaxStamina);
             newInput += string.Format("mh{0}/", Instance.GetComponentInChildren<ActorStatistics>().MaxHealth);
 
+            // The name is written as LoadActor reads it: first and last names joined by an underscore.
+            newInput += "nm" + Instance.GetComponentInChildren<ActorStatistics>().FirstName + "_" + Instance.GetComponentInChildren<ActorStatistics>().LastName + "/";
+
             // Item id 0 is skipped. Each item is written as "iid", a two-digit id, "-ius" with
             // True or False, then "-icn" with a two-digit condition and "-/". For example:
             // "iid04-iusTrue-icn80-/". The trailing dash lets the loader's inner split see the
@@ -299,7 +302,7 @@ namespace BrireLor
                                 int l = 0;
                                 // Children named PlayerAgent are switched on or off to match the
                                 // decoded flag.
-                                while (l < Instance.transform.childCount - 1)
+                                while (l < Instance.transform.childCount)
                                 {
 
                                     if (Instance.transform.GetChild(l).name == "PlayerAgent")

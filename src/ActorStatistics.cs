@@ -172,7 +172,10 @@ namespace BrireLor
 
         public void ReceiveCriticalBlow(float damage, float momentum, AparrelSlot slot, DamageType damageType)
         {
-
+            if (!Invincible)
+            {
+                Fallen = true;
+            }
         }
 
         /// <summary>
@@ -451,8 +454,8 @@ namespace BrireLor
         // Update is called once per frame
         void Update()
         {
-            // Unlike stamina and magic, health runs this every frame while CanHealH is true. It
-            // snaps down to MaxHealth once reached, even for dead actors.
+            // Each stat runs this every frame while it can heal. It snaps down to its max once
+            // reached, even for dead actors.
             if (CanHealH)
             {
                 if (Health < MaxHealth)
@@ -468,9 +471,7 @@ namespace BrireLor
                 updateStatusUI();
             }
 
-            // The outer check makes the else branch unreachable. The last step can overshoot the
-            // max by up to one recovery step, so Stamina is never snapped back.
-            if (CanHealS && Stamina < MaxStamina)
+            if (CanHealS)
             {
                 if (Stamina < MaxStamina)
                 {
@@ -483,7 +484,7 @@ namespace BrireLor
                 updateStatusUI();
             }
 
-            if (CanHealM && Magic < MaxMagic)
+            if (CanHealM)
             {
                 if (Magic < MaxMagic)
                 {

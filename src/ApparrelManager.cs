@@ -58,15 +58,14 @@ namespace BrireLor
                         }
                     }
                 }
-
-                // This runs inside the loop, so the underpants state is reapplied per item. With
-                // an empty key, Find is still called in the else branch.
-                if (hasBelt && UnderpantsKey.Length > 0)
-                    Wardrobe.transform.Find(UnderpantsKey).gameObject.active = true;
-                else
-                    Wardrobe.transform.Find(UnderpantsKey).gameObject.active = false;
-
             }
+
+            // Settled once, after every worn item is on. With an empty key, Find is still called
+            // in the else branch.
+            if (hasBelt && UnderpantsKey.Length > 0)
+                Wardrobe.transform.Find(UnderpantsKey).gameObject.active = true;
+            else
+                Wardrobe.transform.Find(UnderpantsKey).gameObject.active = false;
         }
     }
 }

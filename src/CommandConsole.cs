@@ -280,6 +280,7 @@ namespace BrireLor
         void ToggleActorGodMode(string instaceID)
         {
             ActorStatistics actorStats = InstanceManager.GetInstanceByID(instaceID).GetComponent<ActorStatistics>();
+            actorStats.Invincible = !actorStats.Invincible;
         }
     }
 }

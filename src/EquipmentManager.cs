@@ -80,9 +80,7 @@ namespace BrireLor
         }
 
         /// <summary>
-        /// Both the left and ability cases clear their whole list, because tempEquips is always
-        /// empty when added back. Only the right-hand case keeps the items whose Equipable ID
-        /// differs from the removed one.
+        /// Each case keeps the items whose Equipable ID differs from the removed one.
         /// </summary>
         public void RemoveEquipmentFromSlots(GameObject equipment)
         {
@@ -92,17 +90,13 @@ namespace BrireLor
             switch (equipment.GetComponent<Equipable>().EquipableArea)
             {
                 case EquipableArea.Left:
-                    LeftHandEquipSlots.Clear();
-                    LeftHandEquipSlots.AddRange(tempEquips);
+                    LeftHandEquipSlots.RemoveAll(slot => slot.GetComponent<Equipable>().ID == equipment.GetComponent<Equipable>().ID);
                     LeftHandCurrentTechniqueIndex = 0;
                     LeftHandCurrentEquipIndex = 0;
                     break;
                 case EquipableArea.Ability:
-                    AbilityEquipSlots.Clear();
-                    AbilityEquipSlots.AddRange(tempEquips);
                     AbilityCurrentTechniqueIndex = 0;
                     AbilityCurrentEquipIndex = 0;
-                    // After the clear above, this RemoveAll runs on an empty list.
                     AbilityEquipSlots.RemoveAll(slot => slot.GetComponent<Equipable>().ID == equipment.GetComponent<Equipable>().ID);
                     break;
                 case EquipableArea.Right:

@@ -80,8 +80,7 @@ namespace BrireLor
         public float DefaultDisplayTime = 2;
 
         /// <summary>
-        /// Shows a group at full alpha and restarts its timer. Any group without a case here,
-        /// BigNotificationArea included, is left unchanged.
+        /// Shows a group at full alpha and restarts its timer.
         /// </summary>
         public void DisplayUIGroup(HUDGroup uiGroup, float displayTime = 2)
         {
@@ -125,6 +124,12 @@ namespace BrireLor
                     RightDirectionalUIGroupDisplayTime = displayTime;
                     RightDirectionalUIGroupTimer = 0;
                     break;
+                case (HUDGroup.BigNotificationArea):
+                    BigNotificationUIGroup.alpha = 1;
+                    BigNotificationUIGroupTimerActive = true;
+                    BigNotificationUIGroupDisplayTime = displayTime;
+                    BigNotificationUIGroupTimer = 0;
+                    break;
             }
         }
 
@@ -140,6 +145,8 @@ namespace BrireLor
         void Update()
         {
             NotificationHUD.text = Notification;
+            BigNotificationHeaderHUD.text = BigNotificationTitle;
+            BigNotificationSubheaderHUD.text = BigNotificationSubtitle;
 
             HealthBarLR.value = HealthDisplayValue;
             HealthBarRL.value = HealthDisplayValue;
@@ -219,6 +226,22 @@ namespace BrireLor
                     else
                     {
                         NotificationAreaUIGroupTimerActive = false;
+                    }
+                }
+            }
+
+            if (BigNotificationUIGroupTimerActive)
+            {
+                BigNotificationUIGroupTimer += Time.deltaTime;
+                if (BigNotificationUIGroupTimer > BigNotificationUIGroupDisplayTime)
+                {
+                    if (BigNotificationUIGroup.alpha > 0)
+                    {
+                        BigNotificationUIGroup.alpha -= AlphaStep;
+                    }
+                    else
+                    {
+                        BigNotificationUIGroupTimerActive = false;
                     }
                 }
             }

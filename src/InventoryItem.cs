@@ -58,7 +58,24 @@ namespace BrireLor
 
         void Start()
         {
-
+            // A dictionary can't be set from a scene, so the maps are filled from the inspector's arrays:
+            // every listed weight maps every listed type to true.
+            foreach (DamageWeight weight in FullyProtectedDamageWeights)
+            {
+                FullProtection[weight] = new Dictionary<DamageType, bool>();
+                foreach (DamageType damageType in FullProtectedDamageTypes)
+                {
+                    FullProtection[weight][damageType] = true;
+                }
+            }
+            foreach (DamageWeight weight in PartiallyProtectedDamageWeights)
+            {
+                PartialProtection[weight] = new Dictionary<DamageType, bool>();
+                foreach (DamageType damageType in PartiallyProtectedDamageTypes)
+                {
+                    PartialProtection[weight][damageType] = true;
+                }
+            }
         }
 
         void Update()
@@ -72,13 +89,12 @@ namespace BrireLor
         }
 
         /// <summary>
-        /// Only the amount is used; materials and momentum play no part. The amount is compared
-        /// with MaxPhysicalCondition, not the current condition, so repeated small hits can take
-        /// PhysicalCondition below zero without setting Broken.
+        /// Only the amount is used; materials and momentum play no part. A hit at least as large as
+        /// the condition left takes it to zero and breaks the item.
         /// </summary>
         public void Degrade(PhysicalMaterial senderMaterial, PhysicalMaterial receiverMaterial, int amount, float momentum)
         {
-            if(MaxPhysicalCondition > amount)
+            if(PhysicalCondition > amount)
             {
                 PhysicalCondition -= amount;
             }
@@ -156,15 +172,14 @@ namespace BrireLor
                     {
                         Use.Invoke();
                     }
-                    // With both events set and Using false, this sets Using and the next block
-                    // fires UseEnd straight away, so one activation runs both start and end.
+                    // One activation starts the item when it is not in use, and ends it when it is.
                     if (UseStart != null && !Using)
                     {
                         Using = true;
                         UseStart.Invoke();
 
                     }
-                    if (UseEnd != null && Using)
+                    else if (UseEnd != null && Using)
                     {
                         UseEnd.Invoke();
                         Using = false;

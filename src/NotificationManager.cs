@@ -7,8 +7,8 @@ namespace BrireLor
         public HUDManager hudManager;
 
         /// <summary>
-        /// Sets the small notification text and shows its panel. A big notification only requests
-        /// its group, and the text and subtext are not stored. With debug set, nothing happens.
+        /// Sets the small notification text and shows its panel, or for a big notification its title
+        /// and subtitle and its panel. With debug set, nothing happens.
         /// </summary>
         public void Notify(string notificationText, string subtext = "", bool bigNotification = false, bool debug = false)
         {
@@ -16,6 +16,8 @@ namespace BrireLor
             {
                 if (bigNotification)
                 {
+                    hudManager.BigNotificationTitle = notificationText;
+                    hudManager.BigNotificationSubtitle = subtext;
                     hudManager.DisplayUIGroup(HUDGroup.BigNotificationArea);
                 }
                 else

@@ -90,7 +90,7 @@ namespace BrireLor {
         /// <summary>
         /// Maps a stick to one of nine directions from the signs of its axes; any nonzero value
         /// counts, with no dead zone. Diagonals are checked before single directions so a stick at
-        /// vertical 0.5, horizontal 0.5 gives TopLeft rather than TopMid.
+        /// vertical 0.5, horizontal 0.5 gives TopRight rather than TopMid.
         /// </summary>
         public InputDirection GetInputDirection(bool leftStick = false) {
             float input_vertical = Input.GetAxis(leftStick ? RunGamepadInput : RotateCameraVerticalGamepadInput);
@@ -108,12 +108,12 @@ namespace BrireLor {
                 bottom = true;
             }
 
-            // A positive horizontal value is mapped to left and a negative one to right.
+            // A positive horizontal value is mapped to right and a negative one to left.
             if (input_horizontal > 0) {
-                left = true;
+                right = true;
             }
             if (input_horizontal < 0) {
-                right = true;
+                left = true;
             }
 
             if (top && left) {
@@ -429,6 +429,16 @@ namespace BrireLor {
                     HandleButtonInputOldState[inputName] = true;
                     return;
                 }
+                // With the chord held, start the chord timer on the down edge; the chorded
+                // callback waits for release.
+                if (!HandleButtonChordedPressed[inputName]) {
+                    if (HandleButtonDoublePressStarted[inputName] && HandleButtonChordedTimer[inputName] < doublePressDelayTime) {
+                        HandleButtonChordedTimerActive[inputName] = false;
+                    }
+                    HandleButtonChordedTimer[inputName] = 0;
+                    HandleButtonChordedTimerActive[inputName] = true;
+                }
+                HandleButtonChordedPressed[inputName] = true;
             } else {
                 HandleButtonInputInUse[inputName] = false;
                 // Release edge of a solo press. The timer picks long or short, and short is the
@@ -443,35 +453,22 @@ namespace BrireLor {
                     }
                 }
 
-                // Reached only on frames when the input is not pressed.
-                if (HandleButtonInputOldState[inputName] && !chordedButtonPressed) {
-                    if (!HandleButtonChordedPressed[inputName]) {
-                        if (HandleButtonDoublePressStarted[inputName] && HandleButtonChordedTimer[inputName] < doublePressDelayTime) {
-                            HandleButtonChordedTimerActive[inputName] = false;
+                HandleButtonChordedTimerActive[inputName] = false;
+                // Fires the chorded callback once when the chord state ends, choosing long or
+                // short by the chord timer.
+                if (HandleButtonChordedPressed[inputName]) {
+                    if (HandleButtonChordedTimer[inputName] > longPressTime && chordedLongPress != null) {
+                        chordedLongPress();
+                    } else {
+                        if (chordedShortPress != null) {
+                            chordedShortPress();
                         }
-                        HandleButtonChordedTimer[inputName] = 0;
-                        HandleButtonChordedTimerActive[inputName] = true;
                     }
-                    HandleButtonChordedPressed[inputName] = true;
-                    return;
-                } else {
-                    HandleButtonChordedTimerActive[inputName] = false;
-                    // Fires the chorded callback once when the chord state ends, choosing long or
-                    // short by the chord timer.
-                    if (HandleButtonChordedPressed[inputName]) {
-                        if (HandleButtonChordedTimer[inputName] > longPressTime && chordedLongPress != null) {
-                            chordedLongPress();
-                        } else {
-                            if (chordedShortPress != null) {
-                                chordedShortPress();
-                            }
-                        }
-                        HandleButtonChordedTimerActive[inputName] = true;
-                        HandleButtonDoublePressStarted[inputName] = true;
-                    }
-                    HandleButtonChordedTimer[inputName] = 0;
-                    HandleButtonChordedPressed[inputName] = false;
+                    HandleButtonChordedTimerActive[inputName] = true;
+                    HandleButtonDoublePressStarted[inputName] = true;
                 }
+                HandleButtonChordedTimer[inputName] = 0;
+                HandleButtonChordedPressed[inputName] = false;
             }
 
 

@@ -90,8 +90,7 @@ namespace BrireLor
                         break;
                 }
                 Weapon.ActorStats.ExpendStamina(StaminaCost, Increment);
-                // MagicCost is passed to ExpendStamina as well.
-                Weapon.ActorStats.ExpendStamina(MagicCost, Increment);
+                Weapon.ActorStats.ExpendMagic(MagicCost, Increment);
                 delayTimerActive = true;
             }
         }

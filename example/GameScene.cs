@@ -46,13 +46,16 @@ namespace BrireLor.Example
             Plate("Meadow", 0, "Brire Meadow");
             Plate("OldRoad", 10, "Old Road");
             Box(Child("Cliff", null, 0, 5, 20), new Vector3(20, 10, 1));
+            GameObject ramp = Child("Ramp", null, -4, 0.5f, 8);
+            Box(ramp, new Vector3(2, 1, 4));
+            ramp.AddComponent<Ramp>();
 
             GameObject torch = human.GetComponent<InventoryManager>().GetItemByID(5).GetComponent<InventoryItem>().DroppableItem;
             GameObject groundTorch = Object.Instantiate(torch);
             groundTorch.name = "Torch";
             groundTorch.transform.position = new Vector3(0, 1.5f, 1.2f);
 
-            GameObject chest = Child("Chest", null, 2, 0.5f, 0.2f);
+            GameObject chest = Child("Chest", null, 2, 1.2f, 0.2f);
             Box(chest, Vector3.one);
             Container chestContents = chest.AddComponent<Container>();
             chestContents.Name = "Old Chest";
@@ -161,6 +164,11 @@ namespace BrireLor.Example
             Move(charm, 6, "Spark", EquipableArea.Ability, 0, 10, hitBoxes);
             Equipable swordGear = sword.gameObject.AddComponent<Equipable>();
             Setup(swordGear, 6, "Iron Sword", EquipableArea.Right, equipment, stats);
+            swordGear.StanceID = 2;
+            Weapon fists = rightHand.gameObject.AddComponent<Weapon>();
+            fists.EquipmentManager = equipment;
+            fists.ActorStats = stats;
+            fists.StanceID = 1;
             Move(swordGear, 7, "Slash", EquipableArea.Right, 10, 0, hitBoxes);
             hitBox.Weapon = rightHand;
             equipment.LeftHandEquipSlots = new List<GameObject> { leftHand.gameObject };

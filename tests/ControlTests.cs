@@ -1,0 +1,207 @@
+using UnityEngine;
+using Xunit;
+
+namespace BrireLor.Tests
+{
+    public class ControlTests
+    {
+        private const string Agent = "Vestax Ulix/PlayerAgent";
+
+        [Fact]
+        public void GamepadAndKeyboardMoveThePlayer()
+        {
+            Game.Start();
+            Transform body = Game.Player.transform;
+            Animator animator = Game.Player.GetComponent<Animator>();
+
+            Game.Play("axis:LeftAnalogVertical=1", 60);
+            Assert.Equal(1, body.position.z, 2);
+            Assert.Equal(1f, animator.Parameters["InputVertical"]);
+            Game.Play("axis:LeftAnalogHorizontal=1", 60);
+            Assert.Equal(1, body.position.x, 2);
+            Game.Play("axis:LeftAnalogVertical=0.005", 60);
+            Assert.Equal(1, body.position.z, 2);
+            Assert.Equal(0f, animator.Parameters["InputMagnitude"]);
+
+            Game.Get<PlayerInputManager>(Agent).InputModeGamepad = false;
+            Game.Play("w", 60);
+            Game.Play("a", 60);
+            Assert.Equal(2, body.position.z, 2);
+            Assert.Equal(0, body.position.x, 2);
+            Game.Play("");
+            Assert.False(Game.Player.GetComponent<ActorMotor>().Moving);
+        }
+
+        [Fact]
+        public void SprintDrainsStaminaUntilExhausted()
+        {
+            Game.Start();
+            ActorStatistics player = Game.Player;
+            ActorMotor motor = player.GetComponent<ActorMotor>();
+            player.Stamina = 10;
+            motor.StartSprint();
+            Game.Play("");
+            Assert.Equal(8, player.Stamina, 3);
+
+            Game.Play("", 10);
+            Assert.False(motor.Sprinting);
+        }
+
+        [Fact]
+        public void CameraCyclesTurnsZoomsAndHandsItselfOn()
+        {
+            Game.Start();
+            PlayerCameraManager cameras = Game.Get<PlayerCameraManager>(Agent);
+            Game.Play("axis:RightStickClick=1");
+            Game.Play("");
+            Assert.Same(cameras.CenterCamera, cameras.ActiveCamera);
+            Assert.False(cameras.FirstPersonActive);
+            Camera centre = cameras.CenterCamera.GetComponentInChildren<Camera>();
+            Assert.Same(centre, Game.Get<FogVolumeData>("FogData").GameCamera);
+            Assert.Same(centre.transform, Game.Get<Suimono.Core.SuimonoModule>("Water").setCamera);
+
+            // Holding the stick click while pushing forward zooms out.
+            float lensZ = centre.transform.localPosition.z;
+            Game.Play("axis:RightStickClick=1 axis:LeftAnalogVertical=1", 2);
+            Assert.True(centre.transform.localPosition.z > lensZ);
+            Game.Play("");
+            Assert.Same(cameras.RightCamera, cameras.ActiveCamera);
+            Game.Play("axis:RightStickClick=1");
+            Game.Play("");
+            Game.Play("axis:RightStickClick=1");
+            Game.Play("");
+            Assert.Same(cameras.FirstPersonCamera, cameras.ActiveCamera);
+            Assert.True(cameras.FirstPersonActive);
+
+            // Back to the centre: turning right beyond the head's band turns the head with it.
+            Game.Play("axis:RightStickClick=1");
+            Game.Play("");
+            Game.Play("axis:RightAnalogHorizontal=1", 36);
+            Assert.Equal(120, cameras.cameraX, 1);
+            Assert.Equal(300, Game.Get<Transform>("Vestax Ulix/Head").eulerAngles.y, 1);
+
+            // Moving realigns the body with the camera.
+            Game.Play("axis:LeftAnalogVertical=1");
+            Assert.Equal(0, cameras.cameraX);
+            Assert.Equal(120, Game.Player.transform.eulerAngles.y, 1);
+        }
+
+        [Fact]
+        public void CameraPitchStopsAtItsLimit()
+        {
+            Game.Start();
+            PlayerCameraManager cameras = Game.Get<PlayerCameraManager>(Agent);
+            Game.Play("axis:RightStickClick=1");
+            Game.Play("");
+            Game.Play("axis:RightAnalogVertical=1", 120);
+            Assert.InRange(cameras.cameraY, 85, cameras.CameraMaxY);
+            Game.Play("axis:RightAnalogVertical=-1", 240);
+            Assert.InRange(cameras.cameraY, cameras.CameraMinY, -65);
+        }
+
+        [Fact]
+        public void StickDirectionsFollowTheirSigns()
+        {
+            Game.Start();
+            PlayerInputManager input = Game.Get<PlayerInputManager>(Agent);
+            Game.Play("axis:RightAnalogHorizontal=1");
+            Assert.Equal(InputDirection.MidRight, input.GetInputDirection());
+            Game.Play("axis:RightAnalogHorizontal=-0.5 axis:RightAnalogVertical=0.5");
+            Assert.Equal(InputDirection.TopLeft, input.GetInputDirection());
+            Game.Play("axis:LeftAnalogHorizontal=0.5 axis:LeftAnalogVertical=-0.5");
+            Assert.Equal(InputDirection.BottomRight, input.GetInputDirection(true));
+            Game.Play("");
+            Assert.Equal(InputDirection.MidMid, input.GetInputDirection(true));
+        }
+
+        [Fact]
+        public void StationMountsAtTheAnchorAndActivateDismounts()
+        {
+            Game.Start();
+            ActorMotor motor = Game.Player.GetComponent<ActorMotor>();
+            Animator animator = Game.Player.GetComponent<Animator>();
+            Assert.Null(Game.Send("Vestax_Ulix.StartUsingStation=Bench"));
+            Game.Play("axis:LeftAnalogVertical=1");
+
+            Assert.True(motor.UsingStation);
+            Assert.Equal(Game.Get<Transform>("Bench/Seat").position, motor.transform.position);
+            Assert.Equal(2, animator.Parameters["MountType"]);
+            Assert.Equal(true, animator.Parameters["Mounted"]);
+            Assert.Contains("MountingStart", animator.Triggers);
+            Assert.Contains("Bench: sat down", EngineHost.Log);
+            Assert.Equal(15, Game.Get<PlayerCameraManager>(Agent).cameraX);
+
+            Game.Play("button:AButton");
+            Assert.False(motor.UsingStation);
+            Assert.Equal(false, animator.Parameters["Mounted"]);
+            Assert.Contains("MountingEnd", animator.Triggers);
+            Assert.Contains("Bench: stood up", EngineHost.Log);
+        }
+
+        [Fact]
+        public void GrappleAttachesSticksAndPullsThenReleasesWhenTooFar()
+        {
+            Game.Start();
+            Grapple grapple = Game.Get<Grapple>(Agent);
+            Game.Play("axis:Fire1=1");
+            Assert.True(grapple.isAttached);
+            Assert.Contains("Attaching", EngineHost.Log);
+            GameObject hook = Game.Get<Transform>("Hook(Clone)").gameObject;
+            Assert.Equal(19.5f, hook.transform.position.z, 2);
+            Game.Play("");
+            Assert.True(hook.GetComponent<GrappleAttachment>().CollisionStuck);
+
+            // Input waits a second; then a release and a press within half a second pull.
+            Game.Play("", 61);
+            Assert.Contains("Starting Dettachment", EngineHost.Log);
+            Game.Play("axis:Fire1=1");
+            Assert.Contains("Pulling", EngineHost.Log);
+            Game.Play("", 30);
+            Assert.True(Game.Player.transform.position.z > 5);
+
+            Game.Play("", 150);
+            Assert.False(grapple.isAttached);
+            Assert.False(hook);
+        }
+
+        [Fact]
+        public void GrappleDetachesWithoutASecondPress()
+        {
+            Game.Start();
+            Grapple grapple = Game.Get<Grapple>(Agent);
+            grapple.StartGrapple();
+            Game.Play("");
+            Assert.True(grapple.isAttached);
+            Game.Play("", 100);
+            Assert.Contains("Detaching", EngineHost.Log);
+            Assert.False(grapple.isAttached);
+            Assert.Null(BrireLor.Example.ScenePath.Find("Hook(Clone)"));
+        }
+
+        [Fact]
+        public void SelectorPromptsAndPicksUpOrOpens()
+        {
+            Game.Start();
+            ActorStatistics player = Game.Player;
+            Selector selector = Game.Get<Selector>(Agent);
+            Assert.Equal("Pick up Torch", selector.TightSelectorText.text);
+            Assert.Equal(Color.white, selector.TightSelectorText.color);
+
+            Game.Play("button:AButton");
+            Game.Play("", 2);
+            Assert.Equal(2, player.Inventory.Inventory.Contents[5]);
+            Assert.Null(BrireLor.Example.ScenePath.Find("Torch"));
+            Assert.Equal("", selector.TightSelectorText.text);
+            Assert.Same(selector.DefaultIcon, selector.TightSelectorIcon.sprite);
+
+            player.transform.eulerAngles = new Vector3(0, 90, 0);
+            Game.Get<Selectable>("Chest").Danger = true;
+            Game.Play("");
+            Assert.Equal("Open Old Chest", selector.TightSelectorText.text);
+            Assert.Equal(Color.red, selector.TightSelectorText.color);
+            Game.Play("button:AButton");
+            Assert.True(player.Inventory.TransferScreenOpen);
+            Assert.Same(Game.Get<Container>("Chest"), player.Inventory.TransferOther);
+        }
+    }
+}

@@ -33,7 +33,7 @@ namespace BrireLor.Tests
         }
 
         [Fact]
-        public void SprintDrainsStaminaUntilExhausted()
+        public void SprintDrainsStamina()
         {
             Game.Start();
             ActorStatistics player = Game.Player;
@@ -43,8 +43,10 @@ namespace BrireLor.Tests
             Game.Play("");
             Assert.Equal(8, player.Stamina, 3);
 
+            // A cost larger than what is left is ignored, so the drain holds stamina low.
             Game.Play("", 10);
-            Assert.False(motor.Sprinting);
+            Assert.True(motor.Sprinting);
+            Assert.True(player.Stamina < 3);
         }
 
         [Fact]

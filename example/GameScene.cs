@@ -152,16 +152,17 @@ namespace BrireLor.Example
             HitBox[] hitBoxes = { hitBox };
 
             GameObject gear = Child("Equipment", human);
-            Equipable leftHand = Gear(gear, "Left Hand", EquipableArea.Left, equipment, stats);
+            Equipable leftHand = Gear(gear, 11, "Left Hand", EquipableArea.Left, equipment, stats);
             Move(leftHand, 1, "Left Jab", EquipableArea.Left, 5, 0, hitBoxes);
             Move(leftHand, 2, "Left Hook", EquipableArea.Left, 8, 0, hitBoxes);
-            Equipable rightHand = Gear(gear, "Right Hand", EquipableArea.Right, equipment, stats);
+            Equipable rightHand = Gear(gear, 12, "Right Hand", EquipableArea.Right, equipment, stats);
             Move(rightHand, 3, "Right Jab", EquipableArea.Right, 5, 0, hitBoxes);
             Move(rightHand, 4, "Uppercut", EquipableArea.Right, 8, 0, hitBoxes);
-            Equipable noEquipment = Gear(gear, "No Equipment", EquipableArea.Ability, equipment, stats);
+            Equipable noEquipment = Gear(gear, 13, "No Equipment", EquipableArea.Ability, equipment, stats);
             Move(noEquipment, 5, "High Kick", EquipableArea.Ability, 10, 0, hitBoxes);
-            Equipable charm = Gear(gear, "Spark Charm", EquipableArea.Ability, equipment, stats);
+            Equipable charm = Gear(gear, 14, "Spark Charm", EquipableArea.Ability, equipment, stats);
             Move(charm, 6, "Spark", EquipableArea.Ability, 0, 10, hitBoxes);
+            Move(charm, 8, "Flare", EquipableArea.Ability, 0, 20, hitBoxes);
             Equipable swordGear = sword.gameObject.AddComponent<Equipable>();
             Setup(swordGear, 6, "Iron Sword", EquipableArea.Right, equipment, stats);
             swordGear.StanceID = 2;
@@ -417,10 +418,10 @@ namespace BrireLor.Example
             return human.GetComponent<InventoryManager>().GetItemByID(id);
         }
 
-        private static Equipable Gear(GameObject parent, string name, EquipableArea area, EquipmentManager equipment, ActorStatistics stats)
+        private static Equipable Gear(GameObject parent, int id, string name, EquipableArea area, EquipmentManager equipment, ActorStatistics stats)
         {
             Equipable gear = Child(name, parent).AddComponent<Equipable>();
-            Setup(gear, 0, name, area, equipment, stats);
+            Setup(gear, id, name, area, equipment, stats);
             return gear;
         }
 

@@ -129,7 +129,6 @@ namespace BrireLor.Example
             inventory.ItemDictionary = items;
             InventoryItem shirt = Item(items, 1, "Linen Shirt", ItemType.Equipable, "A plain shirt of undyed linen.", human);
             shirt.WardrobeKey = "Shirt";
-            shirt.AparrelSlot = (AparrelSlot)1;
             shirt.PhysicalCondition = shirt.MaxPhysicalCondition = 100;
             shirt.FullProtectedDamageTypes = new[] { (DamageType)1 };
             shirt.FullyProtectedDamageWeights = new[] { (DamageWeight)1 };
@@ -398,6 +397,7 @@ namespace BrireLor.Example
             item.Type = type;
             item.Description = description;
             item.InventoryManager = owner;
+            item.AparrelSlot = (AparrelSlot)1;
             item.PhysicalWeight = 1;
             item.MonetaryValue = 5 * id;
 

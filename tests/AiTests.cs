@@ -26,5 +26,73 @@ namespace BrireLor.Tests
             Assert.Equal(AIConfidence.Confident, strategizer.ConfidenceLevel);
             Assert.Equal(AIBattleStrategy.ChargeToAttack, strategizer.CurrentStrategy);
         }
+
+        [Fact]
+        public void ActorTargetsTheActorInRange()
+        {
+            Game.Start();
+            Game.Player.transform.position = new Vector3(0, 0, -40);
+            Game.Mira.transform.position = new Vector3(2, 0, -40);
+            Game.Mira.GetComponent<TargetSelector>().FindCombatTarget();
+            Assert.Same(Game.Player, Game.Mira.GetComponent<BattleStrategizer>().TargetStats);
+        }
+
+        [Fact]
+        public void LoudActorIsInvestigatedAndQuietOneIsNot()
+        {
+            Game.Start();
+            ActorStatistics mira = Game.Mira;
+            Navigator navigator = mira.GetComponent<Navigator>();
+            mira.transform.position = new Vector3(0, 0, 15.3f);
+            ThreatAwareness awareness = mira.GetComponent<ThreatAwareness>();
+
+            awareness.CheckForLoudActors();
+            Assert.Equal(Vector3.zero, navigator.CurrentWayPointPosition);
+
+            Game.Player.NoiseBeingProduced = 80;
+            Game.Player.transform.position = new Vector3(0, 0, 0.1f);
+            awareness.CheckForLoudActors();
+            Assert.Equal(0.1f, navigator.CurrentWayPointPosition.z, 3);
+            Assert.Equal(0.5f, mira.GetComponent<Animator>().Parameters["InputVertical"]);
+            Assert.Equal(AIHostility.GuardingNonHostile, awareness.HostilityLevel);
+        }
+
+        [Fact]
+        public void NavigatorWalksRunsAvoidsAdvancesAndArrives()
+        {
+            Game.Start();
+            ActorStatistics mira = Game.Mira;
+            Navigator navigator = mira.GetComponent<Navigator>();
+            Animator animator = mira.GetComponent<Animator>();
+            mira.transform.position = new Vector3(0, 0, -3);
+            navigator.CurrentWayPointPosition = new Vector3(0, 0, 40);
+
+            navigator.MoveToWayPoint();
+            Assert.Equal(0.5f, animator.Parameters["InputVertical"]);
+            navigator.MoveToWayPoint(true);
+            Assert.Equal(1f, animator.Parameters["InputVertical"]);
+            navigator.MoveToWayPoint(true, true);
+            Assert.Equal(1.5f, animator.Parameters["InputVertical"]);
+
+            // The player stands in the way within near distance, so Mira turns aside.
+            for (int i = 0; i < 10; i++)
+            {
+                Game.Play("");
+                navigator.MoveToWayPoint();
+            }
+            Assert.NotEqual(0, mira.transform.eulerAngles.y);
+
+            int arrivals = 0;
+            navigator.OnDestinationReached.AddListener(() => arrivals++);
+            navigator.CurrentWayPointPosition = mira.transform.position;
+            navigator.NextWayPointPosition = new Vector3(1, 2, 3);
+            navigator.MoveToWayPoint();
+            Assert.Equal(new Vector3(1, 2, 3), navigator.CurrentWayPointPosition);
+            Assert.Null(navigator.NextWayPointPosition);
+            Assert.Equal(0, arrivals);
+            navigator.CurrentWayPointPosition = mira.transform.position;
+            navigator.MoveToWayPoint();
+            Assert.Equal(1, arrivals);
+        }
     }
 }

@@ -84,7 +84,6 @@ namespace BrireLor
         /// </summary>
         public void RemoveEquipmentFromSlots(GameObject equipment)
         {
-            List<GameObject> tempEquips = new List<GameObject>();
             GameObject[] tempArray = new GameObject[0];
 
             switch (equipment.GetComponent<Equipable>().EquipableArea)

@@ -36,15 +36,7 @@ namespace UnityEngine
         /// </summary>
         public static void LoadScene(string name)
         {
-            foreach (GameObject gameObject in objects.ToArray())
-            {
-                MarkDestroyed(gameObject);
-            }
-            objects.Clear();
-            coroutines.Clear();
-            pendingDestroy.Clear();
-            touching.Clear();
-            pendingScene = null;
+            ClearScene();
             SceneName = name;
             scenes[name]();
         }
@@ -91,12 +83,8 @@ namespace UnityEngine
         /// </summary>
         public static void Reset()
         {
+            ClearScene();
             scenes.Clear();
-            objects.Clear();
-            coroutines.Clear();
-            pendingDestroy.Clear();
-            touching.Clear();
-            pendingScene = null;
             SceneName = null;
             QuitRequested = false;
             Log.Clear();
@@ -322,6 +310,19 @@ namespace UnityEngine
             {
                 obj.destroyed = true;
             }
+        }
+
+        private static void ClearScene()
+        {
+            foreach (GameObject gameObject in objects.ToArray())
+            {
+                MarkDestroyed(gameObject);
+            }
+            objects.Clear();
+            coroutines.Clear();
+            pendingDestroy.Clear();
+            touching.Clear();
+            pendingScene = null;
         }
 
         private static void MarkDestroyed(GameObject gameObject)

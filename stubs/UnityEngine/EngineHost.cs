@@ -234,20 +234,25 @@ namespace UnityEngine
         private static void SendCollisions()
         {
             List<Collider> colliders = ActiveColliders();
-            HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
-            for (int i = 0; i < colliders.Count; i++)
+            int count = colliders.Count;
+            Vector3[] min = new Vector3[count];
+            Vector3[] max = new Vector3[count];
+            Rigidbody[] bodies = new Rigidbody[count];
+            for (int i = 0; i < count; i++)
             {
-                colliders[i].GetBox(out Vector3 minA, out Vector3 maxA);
-                Rigidbody bodyA = colliders[i].GetComponentInParent<Rigidbody>();
-                for (int j = i + 1; j < colliders.Count; j++)
+                colliders[i].GetBox(out min[i], out max[i]);
+                bodies[i] = colliders[i].GetComponentInParent<Rigidbody>();
+            }
+            HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < count; i++)
+            {
+                for (int j = i + 1; j < count; j++)
                 {
-                    Rigidbody bodyB = colliders[j].GetComponentInParent<Rigidbody>();
-                    if ((bodyA == null && bodyB == null) || (bodyA != null && ReferenceEquals(bodyA, bodyB)))
+                    if ((bodies[i] == null && bodies[j] == null) || (bodies[i] != null && ReferenceEquals(bodies[i], bodies[j])))
                     {
                         continue;
                     }
-                    colliders[j].GetBox(out Vector3 minB, out Vector3 maxB);
-                    if (minA.x < maxB.x && maxA.x > minB.x && minA.y < maxB.y && maxA.y > minB.y && minA.z < maxB.z && maxA.z > minB.z)
+                    if (min[i].x < max[j].x && max[i].x > min[j].x && min[i].y < max[j].y && max[i].y > min[j].y && min[i].z < max[j].z && max[i].z > min[j].z)
                     {
                         now.Add((colliders[i], colliders[j]));
                     }

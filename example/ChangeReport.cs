@@ -7,9 +7,10 @@ using UnityEngine.UI;
 namespace BrireLor.Example
 {
     /// <summary>
-    /// Prints, after each frame, only what changed: the scene loaded, log lines, texts, slider values,
-    /// image colours and enabled states, group alphas, objects switched on or off, root objects that
-    /// moved, and Animator parameters and triggers. Only objects that are on are read.
+    /// Prints, after each frame, only what changed: the scene loaded, log lines, texts and their
+    /// colours, slider values, image colours, sprites and enabled states, group alphas, objects
+    /// switched on or off, root objects that moved, and Animator parameters and triggers. Only objects
+    /// that are on are read.
     /// </summary>
     public sealed class ChangeReport
     {
@@ -81,6 +82,7 @@ namespace BrireLor.Example
                     if (component is Text text)
                     {
                         Note(text, "text", "text \"" + text.text.Replace("\n", "\\n") + "\"", path, text.text.Length > 0, silent);
+                        Note(text, "color", "text color " + text.color, path, false, silent);
                     }
                     else if (component is Slider slider)
                     {
@@ -90,6 +92,7 @@ namespace BrireLor.Example
                     {
                         Note(image, "color", "color " + image.color, path, false, silent);
                         Note(image, "enabled", image.enabled ? "image on" : "image off", path, true, silent);
+                        Note(image, "sprite", "sprite " + (image.sprite == null ? "none" : image.sprite.name), path, false, silent);
                     }
                     else if (component is CanvasGroup group)
                     {

@@ -16,13 +16,14 @@ namespace BrireLor.Example
         private readonly List<string> buttons = new List<string>();
         private readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         private readonly List<string> calls = new List<string>();
+        private readonly List<string> sets = new List<string>();
         private bool mouse0;
 
         public int Frames { get; private set; } = 1;
 
         /// <summary>
         /// Words: a key name, button:NAME, axis:NAME=VALUE, mouse0, mouse:X,Y,
-        /// send:OBJECT.METHOD[=VALUE,...] and frames:N.
+        /// send:OBJECT.METHOD[=VALUE,...], set:OBJECT.FIELD=VALUE and frames:N.
         /// </summary>
         public static FrameInput Parse(string line)
         {
@@ -51,6 +52,10 @@ namespace BrireLor.Example
                 {
                     input.calls.Add(word.Substring(5));
                 }
+                else if (word.StartsWith("set:"))
+                {
+                    input.sets.Add(word.Substring(4));
+                }
                 else if (word.StartsWith("frames:"))
                 {
                     input.Frames = int.Parse(word.Substring(7));
@@ -64,12 +69,21 @@ namespace BrireLor.Example
         }
 
         /// <summary>
-        /// Hands the held input to the engine; the public calls are made on the line's first frame only.
+        /// Hands the held input to the engine; the fields are set and the public calls made on the
+        /// line's first frame only.
         /// </summary>
         public void Apply(bool firstFrame, ChangeReport report)
         {
             if (firstFrame)
             {
+                foreach (string set in sets)
+                {
+                    string failure = PublicCall.Set(set);
+                    if (failure != null)
+                    {
+                        report.Print("set " + set + ": " + failure);
+                    }
+                }
                 foreach (string call in calls)
                 {
                     string failure = PublicCall.Invoke(call);

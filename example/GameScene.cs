@@ -54,6 +54,7 @@ namespace BrireLor.Example
             GameObject groundTorch = Object.Instantiate(torch);
             groundTorch.name = "Torch";
             groundTorch.transform.position = new Vector3(0, 1.5f, 1.2f);
+            groundTorch.GetComponent<Selectable>().Danger = true;
 
             GameObject chest = Child("Chest", null, 2, 1.2f, 0.2f);
             Box(chest, Vector3.one);
@@ -65,6 +66,7 @@ namespace BrireLor.Example
             chestSelectable.Name = "Old Chest";
             chestSelectable.Interaction = "Open";
             chestSelectable.Container = chestContents;
+            chestSelectable.Icon = new Sprite { name = "Chest" };
 
             GameObject bench = Child("Bench", null, -3, 0.5f, 0);
             Box(bench, new Vector3(2, 1, 1));
@@ -205,6 +207,7 @@ namespace BrireLor.Example
             motor.PhysicsManager = physics;
             motor.EquipmentManager = equipment;
             motor.Stats = stats;
+            motor.RampMagnitude = 1;
 
             receiver.ActorStats = stats;
             receiver.ArmorOnSlot = new[] { shirt };

@@ -155,7 +155,6 @@ namespace BrireLor.Tests
             Assert.Equal(RigidbodyConstraints.None, physics.RigidBody.constraints);
 
             ActorMotor motor = mira.GetComponent<ActorMotor>();
-            motor.RampMagnitude = 1;
             mira.transform.position = new Vector3(-4, 0, 8);
             Game.Play("");
             Assert.True(motor.BodyCollidingWithRamp);

@@ -187,7 +187,7 @@ namespace BrireLor.Tests
             ActorStatistics player = Game.Player;
             Selector selector = Game.Get<Selector>(Agent);
             Assert.Equal("Pick up Torch", selector.TightSelectorText.text);
-            Assert.Equal(Color.white, selector.TightSelectorText.color);
+            Assert.Equal(Color.red, selector.TightSelectorText.color);
 
             Game.Play("button:AButton");
             Game.Play("", 2);
@@ -197,10 +197,10 @@ namespace BrireLor.Tests
             Assert.Same(selector.DefaultIcon, selector.TightSelectorIcon.sprite);
 
             player.transform.eulerAngles = new Vector3(0, 90, 0);
-            Game.Get<Selectable>("Chest").Danger = true;
             Game.Play("");
             Assert.Equal("Open Old Chest", selector.TightSelectorText.text);
-            Assert.Equal(Color.red, selector.TightSelectorText.color);
+            Assert.Equal(Color.white, selector.TightSelectorText.color);
+            Assert.Equal("Chest", selector.TightSelectorIcon.sprite.name);
             Game.Play("button:AButton");
             Assert.True(player.Inventory.TransferScreenOpen);
             Assert.Same(Game.Get<Container>("Chest"), player.Inventory.TransferOther);

@@ -46,7 +46,7 @@ namespace BrireLor.Tests
             // The ability's magic cost is paid out of magic.
             stamina = player.Stamina;
             float magic = player.Magic;
-            Game.Play("axis:XButton=1");
+            Game.Play("button:XButton");
             Game.Play("");
             Assert.Contains("UseAbilityEquipment", animator.Triggers);
             Assert.Equal(magic - 10, player.Magic);

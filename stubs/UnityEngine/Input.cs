@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Input (Unity can't run here): reads what the host says is held in this
-// frame; a key or the mouse button is down only on the first frame it is held.
+// frame; a key or the mouse button is down only on the first frame it is held, and a held button's
+// axis reads 1 unless the axis is given a value.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -32,7 +33,11 @@ namespace UnityEngine
 
         public static float GetAxis(string axisName)
         {
-            return axes.TryGetValue(axisName, out float value) ? value : 0;
+            if (axes.TryGetValue(axisName, out float value))
+            {
+                return value;
+            }
+            return buttons.Contains(axisName) ? 1 : 0;
         }
 
         public static bool GetButton(string buttonName)

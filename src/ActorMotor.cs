@@ -70,14 +70,15 @@ namespace BrireLor
                     // Sprint overrides the magnitude each frame with 1.5, matching
                     // SprintMagnitude.
                     Animator.SetFloat(AnimationMagnitudeField, 1.5f);
-                    if(Stats.Stamina <= 0)
+                    // Stamina recovery rate is spent as well as the sprint cost, so sprinting
+                    // drains net SprintCost and recovery is cancelled. The sprint ends once the
+                    // stamina left can't pay that step, as ExpendStamina would refuse it.
+                    if(Stats.Stamina <= Stats.StaminaRecoveryRate + Stats.SprintCost)
                     {
                         Sprinting = false;
                     }
                     else
                     {
-                        // Stamina recovery rate is spent as well as the sprint cost, so sprinting
-                        // drains net SprintCost and recovery is cancelled.
                         Stats.ExpendStamina(Stats.StaminaRecoveryRate + Stats.SprintCost, false);
                     }
                 }

@@ -455,7 +455,7 @@ namespace BrireLor
         void Update()
         {
             // Each stat runs this every frame while it can heal. It snaps down to its max once
-            // reached, even for dead actors.
+            // past it, even for dead actors, and refreshes the HUD only while it recovers or snaps.
             if (CanHealH)
             {
                 if (Health < MaxHealth)
@@ -463,12 +463,13 @@ namespace BrireLor
                     // Recovery is per frame, not per second, so the regeneration speed depends on
                     // frame rate.
                     Health += HealthRecoveryRate;
+                    updateStatusUI();
                 }
-                else
+                else if (Health > MaxHealth)
                 {
                     Health = MaxHealth;
+                    updateStatusUI();
                 }
-                updateStatusUI();
             }
 
             if (CanHealS)
@@ -476,12 +477,13 @@ namespace BrireLor
                 if (Stamina < MaxStamina)
                 {
                     Stamina += StaminaRecoveryRate;
+                    updateStatusUI();
                 }
-                else
+                else if (Stamina > MaxStamina)
                 {
                     Stamina = MaxStamina;
+                    updateStatusUI();
                 }
-                updateStatusUI();
             }
 
             if (CanHealM)
@@ -489,12 +491,13 @@ namespace BrireLor
                 if (Magic < MaxMagic)
                 {
                     Magic += MagicRecoveryRate;
+                    updateStatusUI();
                 }
-                else
+                else if (Magic > MaxMagic)
                 {
                     Magic = MaxMagic;
+                    updateStatusUI();
                 }
-                updateStatusUI();
             }
         }
     }

@@ -68,16 +68,20 @@ public class MainMenu : MonoBehaviour
 
     public void NewGame()
     {
+        // The slow motion belongs to the intro.
+        Time.timeScale = 1;
         UnityEngine.SceneManagement.SceneManager.LoadScene("New Game Demo Scene");
     }
 
     public void LoadGame()
     {
+        Time.timeScale = 1;
         SceneManager.LoadScene("Load Game");
     }
 
     public void OpenSettings()
     {
+        Time.timeScale = 1;
         SceneManager.LoadScene("Settings Menu");
     }
 

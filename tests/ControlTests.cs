@@ -43,10 +43,12 @@ namespace BrireLor.Tests
             Game.Play("");
             Assert.Equal(8, player.Stamina, 3);
 
-            // A cost larger than what is left is ignored, so the drain holds stamina low.
+            // The sprint ends when what is left can't pay a step, and recovery starts again.
+            Game.Play("", 4);
+            Assert.False(motor.Sprinting);
+            float low = player.Stamina;
             Game.Play("", 10);
-            Assert.True(motor.Sprinting);
-            Assert.True(player.Stamina < 3);
+            Assert.Equal(low + 2, player.Stamina, 3);
         }
 
         [Fact]

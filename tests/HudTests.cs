@@ -32,6 +32,12 @@ namespace BrireLor.Tests
             Game.Play("", 25);
             Assert.Equal(0, selector.alpha);
             Assert.False(hud.SelectorAreaUIGroupTimerActive);
+
+            // Full stats leave the bars alone, so their group fades too.
+            Game.Player.Stamina = Game.Player.MaxStamina;
+            Game.Player.Magic = Game.Player.MaxMagic;
+            Game.Play("", 150);
+            Assert.Equal(0, hud.StatBarUIGroup.alpha);
         }
 
         [Fact]

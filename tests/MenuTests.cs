@@ -55,6 +55,7 @@ namespace BrireLor.Tests
             Assert.Null(Game.Send("MainMenu.NewGame"));
             Game.Play("");
             Assert.Equal(Scenes.Game, EngineHost.SceneName);
+            Assert.Equal(1, Time.timeScale);
         }
     }
 }

@@ -13,7 +13,7 @@ namespace BrireLor.Example
     /// </summary>
     public static class GameScene
     {
-        public const string PlayerCode = "A-sc05_02_07/ra2_15/aa2_3/sa2_1/fr1_2/rb1_40/rf1_10/bsJawDefinition_0.5/plTrue/hs03/fh01/fd02/hr120/hg080/hb040/ha255/mm150/ms120/mh110/nmVestax_Ulix/iid01-iusTrue-icn80-/iid06-iusTrue-icn95-/";
+        public const string PlayerCode = "A-sc05_02_07/ra2_15/aa2_3/sa2_1/fr1_2/rb1_40/rf1_10/bsJawDefinition_0.5/plTrue/hs03/fh01/fd02/hr120/hg080/hb040/ha255/mm150/ms120/mh110/nmVestax_Ulix/iid01-iusTrue-icn80-/iid06-iusTrue-icn95-/iid03-/iid04-/iid05-/";
         public const string NpcCode = "A-nmMira_Hollow/plFalse/mh120/iid01-iusTrue-icn90-/";
 
         private static AudioClip[] sounds;
@@ -201,7 +201,7 @@ namespace BrireLor.Example
             loot.Container = backpack;
 
             backpack.Name = "Backpack";
-            backpack.StartingItems = new[] { ItemObject(human, 3), ItemObject(human, 4), ItemObject(human, 5) };
+            backpack.StartingItems = new GameObject[0];
 
             motor.Animator = animator;
             motor.PhysicsManager = physics;

@@ -148,26 +148,31 @@ namespace BrireLor
             newInput += "hb" + Instance.GetComponentInChildren<BlendshapeLoader>().HairColorB.ToString("000") + "/";
             newInput += "ha" + Instance.GetComponentInChildren<BlendshapeLoader>().HairColorA.ToString("000") + "/";
 
-            // These are written unpadded, but the loader reads exactly three characters after the
-            // tag. Each max stat must therefore have three digits.
-            newInput += string.Format("mm{0}/", Instance.GetComponentInChildren<ActorStatistics>().MaxMagic);
-            newInput += string.Format("ms{0}/", Instance.GetComponentInChildren<ActorStatistics>().MaxStamina);
-            newInput += string.Format("mh{0}/", Instance.GetComponentInChildren<ActorStatistics>().MaxHealth);
+            // Max stats are padded to three digits, as the loader reads exactly three characters
+            // after the tag. For example, MaxHealth 90 gives "mh090/".
+            newInput += "mm" + Instance.GetComponentInChildren<ActorStatistics>().MaxMagic.ToString("000") + "/";
+            newInput += "ms" + Instance.GetComponentInChildren<ActorStatistics>().MaxStamina.ToString("000") + "/";
+            newInput += "mh" + Instance.GetComponentInChildren<ActorStatistics>().MaxHealth.ToString("000") + "/";
 
             // The name is written as LoadActor reads it: first and last names joined by an underscore.
             newInput += "nm" + Instance.GetComponentInChildren<ActorStatistics>().FirstName + "_" + Instance.GetComponentInChildren<ActorStatistics>().LastName + "/";
 
-            // Item id 0 is skipped. Each item is written as "iid", a two-digit id, "-ius" with
-            // True or False, then "-icn" with a two-digit condition and "-/". For example:
-            // "iid04-iusTrue-icn80-/". The trailing dash lets the loader's inner split see the
-            // condition field before the slash ends the entry.
+            // Item id 0 is skipped. Each unit held is written as "iid" and a two-digit id, as the
+            // loader adds one unit per entry; the first also carries "-ius" with True or False
+            // and "-icn" with the condition. Each entry ends in "-/". For example:
+            // "iid04-iusTrue-icn80-/iid04-/". The trailing dash lets the loader's inner split see
+            // the last field before the slash ends the entry.
             foreach (int s in Instance.GetComponentInChildren<ActorStatistics>().Inventory.Inventory.Contents.Keys)
             {
-                if (s != 0)
+                for (int unit = 0; s != 0 && unit < Instance.GetComponentInChildren<ActorStatistics>().Inventory.Inventory.Contents[s]; unit++)
                 {
                     newInput += "iid" + s.ToString("00");
-                    newInput += string.Format("-ius{0}", Instance.GetComponentInChildren<ActorStatistics>().Inventory.GetItemByID(s).GetComponent<InventoryItem>().Using); 
-                    newInput += "-icn" + Instance.GetComponentInChildren<ActorStatistics>().Inventory.GetItemByID(s).GetComponent<InventoryItem>().PhysicalCondition.ToString("00") + "-/";
+                    if (unit == 0)
+                    {
+                        newInput += string.Format("-ius{0}", Instance.GetComponentInChildren<ActorStatistics>().Inventory.GetItemByID(s).GetComponent<InventoryItem>().Using);
+                        newInput += "-icn" + Instance.GetComponentInChildren<ActorStatistics>().Inventory.GetItemByID(s).GetComponent<InventoryItem>().PhysicalCondition.ToString("00");
+                    }
+                    newInput += "-/";
                 }
             }
 
@@ -313,6 +318,19 @@ namespace BrireLor
                                 }
                                 break;
 
+                            // A saved position, in whole units, replaces the start location.
+                            case "lx":
+                                Instance.transform.position = new Vector3(int.Parse(str.Substring(2)), Instance.transform.position.y, Instance.transform.position.z);
+                                break;
+
+                            case "ly":
+                                Instance.transform.position = new Vector3(Instance.transform.position.x, int.Parse(str.Substring(2)), Instance.transform.position.z);
+                                break;
+
+                            case "lz":
+                                Instance.transform.position = new Vector3(Instance.transform.position.x, Instance.transform.position.y, int.Parse(str.Substring(2)));
+                                break;
+
                             case "hs":
                                 j = int.Parse(str.Substring(2, 2));
                                 Instance.GetComponent<BlendshapeLoader>().HairstyleID = j;
@@ -409,7 +427,7 @@ namespace BrireLor
                                                 // set in "iid", so "iid" must come first in the
                                                 // entry.
                                                 case "icn":
-                                                    actorIDOrCardID = int.Parse(str3.Substring(3, 2));
+                                                    actorIDOrCardID = int.Parse(str3.Substring(3));
                                                     Instance.GetComponent<ActorStatistics>().Inventory.GetItemByID(itemID).GetComponentInChildren<InventoryItem>().PhysicalCondition = actorIDOrCardID;
                                                     break;
 
@@ -440,6 +458,8 @@ namespace BrireLor
                     }
                 }
             }
+
+            Instance.GetComponent<BlendshapeLoader>().LoadBlendshapes(Instance.GetComponent<BlendshapeLoader>().Blendshapes);
 
             // Registration happens after parsing, so every load, including a reload, gets a fresh
             // instance id.

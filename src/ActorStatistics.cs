@@ -401,31 +401,21 @@ namespace BrireLor
             }
 
             // Indices 0 to 3 become skill categories with 9 skills each, and index 4 fills the 9
-            // Attributes instead. Any existing values at those keys are overwritten with defaults.
+            // Attributes instead. Only missing values get the defaults; loaded ones are kept.
             for (int i = 0; i < 5; i++)
             {
                 if (i != 4)
                 {
-                    Dictionary<int, int> temp = new Dictionary<int, int>();
-                    for (int j = 0; j < 9; j++)
-                    {
-                        if (!temp.ContainsKey(j))
-                        {
-                            temp.Add(j, DefaultSkillValue);
-                        }
-                        else
-                        {
-                            temp[j] = DefaultSkillValue;
-                        }
-                    }
-
                     if (!SkillValueCategories.ContainsKey(i))
                     {
-                        SkillValueCategories.Add(i, temp);
+                        SkillValueCategories.Add(i, new Dictionary<int, int>());
                     }
-                    else
+                    for (int j = 0; j < 9; j++)
                     {
-                        SkillValueCategories[i] = temp;
+                        if (!SkillValueCategories[i].ContainsKey(j))
+                        {
+                            SkillValueCategories[i].Add(j, DefaultSkillValue);
+                        }
                     }
                 }
                 else
@@ -435,10 +425,6 @@ namespace BrireLor
                         if (!Attributes.ContainsKey(j))
                         {
                             Attributes.Add(j, DefaultAttributeValue);
-                        }
-                        else
-                        {
-                            Attributes[j] = DefaultAttributeValue;
                         }
                     }
                 }

@@ -69,9 +69,15 @@ namespace BrireLor.Tests
             Game.Start();
             ActorStatistics player = Game.Player;
             player.RegionalFame[1] = 33;
-            player.Inventory.GetItemByID(1).GetComponent<InventoryItem>().PhysicalCondition = 50;
+            player.SkillValueCategories[1][3] = 9;
+            player.MaxHealth = 90;
+            player.transform.position = new Vector3(-3, 0, 4);
+            player.Inventory.GetItemByID(1).GetComponent<InventoryItem>().PhysicalCondition = 100;
+            player.Inventory.Inventory.Contents[5] = 2;
+            player.Inventory.Inventory.Contents.Remove(3);
 
             Assert.Null(Game.Send("PlayerLoader.SaveActor"));
+            EngineHost.Log.Clear();
             Assert.Null(Game.Send("PlayerLoader.LoadActor=true"));
             Game.Play("");
 
@@ -83,12 +89,16 @@ namespace BrireLor.Tests
             Assert.Equal("Ulix", reborn.LastName);
             Assert.Equal(33, reborn.RegionalFame[1]);
             Assert.Equal(15, reborn.RespectForActor[2]);
-            Assert.Equal(110, reborn.MaxHealth);
+            Assert.Equal(9, reborn.SkillValueCategories[1][3]);
+            Assert.Equal(90, reborn.MaxHealth);
+            Assert.Equal(new Vector3(-3, 0, 4), reborn.transform.position);
             Assert.Equal(0.5f, reborn.GetComponent<BlendshapeLoader>().Blendshapes["JawDefinition"]);
+            Assert.Contains("csbss - 48", EngineHost.Log);
             InventoryItem shirt = reborn.Inventory.GetItemByID(1).GetComponent<InventoryItem>();
-            Assert.Equal(50, shirt.PhysicalCondition);
+            Assert.Equal(100, shirt.PhysicalCondition);
             Assert.True(shirt.Using);
-            Assert.Equal(new[] { 1, 6, 3, 4, 5 }, reborn.Inventory.Inventory.Contents.Keys);
+            Assert.Equal(new[] { 1, 6, 4, 5 }, reborn.Inventory.Inventory.Contents.Keys);
+            Assert.Equal(2, reborn.Inventory.Inventory.Contents[5]);
             Assert.True(Game.Get<Transform>("Vestax Ulix/PlayerAgent").gameObject.activeSelf);
         }
 

@@ -56,19 +56,12 @@ namespace BrireLor
             {
                 int currentItemAmount = Contents[itemID];
 
-                //First reset our current equipped item.
-
-                if (InventoryManager.EquipmentManager.LeftHandCurrentEquipIndex == itemID)
+                //First take equipment out of its slots.
+                GameObject item = InventoryManager.GetItemByID(itemID);
+                if (item != null && item.GetComponent<Equipable>() != null)
                 {
-                    InventoryManager.EquipmentManager.LeftHandCurrentEquipIndex = 0;
-                }
-                if (InventoryManager.EquipmentManager.AbilityCurrentEquipIndex == itemID)
-                {
-                    InventoryManager.EquipmentManager.AbilityCurrentEquipIndex = 0;
-                }
-                if (InventoryManager.EquipmentManager.RightHandCurrentEquipIndex == itemID)
-                {
-                    InventoryManager.EquipmentManager.RightHandCurrentEquipIndex = 0;
+                    InventoryManager.EquipmentManager.RemoveEquipmentFromSlots(item);
+                    item.GetComponent<InventoryItem>().Using = false;
                 }
 
                 //Next, unequip 
@@ -87,6 +80,7 @@ namespace BrireLor
                     }
 
                     InventoryManager.ApparrelManager.CurrentlyActiveIDs = apparrelContains.ToArray();
+                    item.GetComponent<InventoryItem>().Using = false;
                     InventoryManager.ApparrelManager.UpdateApparrel();
                 }
 

@@ -225,8 +225,9 @@ namespace BrireLor
                     {
                         if (TransferScreenOpen)
                         {
-                            // ID 0 means nothing was selected, so no transfer happens.
-                            if (SelectedItemID != 0)
+                            // ID 0 means nothing was selected and -1 no row at the index, so
+                            // only a real ID is transferred.
+                            if (SelectedItemID > 0)
                             {
                                 int MenuActivateSoundIndex = Random.Range(0, MenuActivateSounds.Length);
                                 ActorStats.AudioSource.clip = MenuActivateSounds[MenuActivateSoundIndex];
@@ -237,7 +238,7 @@ namespace BrireLor
                                     // into the other container; otherwise it moves the opposite
                                     // way.
                                     TransferOther.AddItem(SelectedItemID, SelectedAmount);
-                                    RemoveItem();
+                                    Inventory.RemoveItem(SelectedItemID, SelectedAmount);
                                     if (InventoryScreenOpen)
                                     {
                                         UpdateInventoryScreen();
@@ -290,6 +291,7 @@ namespace BrireLor
                     {
                         SelectedItemIndex = 0;
                         TransferTargetSelf = !TransferTargetSelf;
+                        UpdateTransferScreen();
                     }
                     else if (InventoryScreenOpen)
                     {
@@ -513,9 +515,15 @@ namespace BrireLor
             CurrentMagicLabel.text = ActorStats.Magic.ToString();
             MaxMagicLabel.text = ActorStats.MaxMagic.ToString();
             MagicSlider.value = ActorStats.Magic;
+            ActorStats.CarryWeight = (int)Inventory.Contents.Sum(held => GetItemByID(held.Key) == null ? 0 : GetItemByID(held.Key).GetComponent<InventoryItem>().PhysicalWeight * held.Value);
             CurrentCarryWeightLabel.text = ActorStats.CarryWeight.ToString();
             MaxCarryWeightLabel.text = ActorStats.MaxCarryWeight.ToString();
             CurrentGoldLabel.text = ActorStats.Gold.ToString();
+            // A cached row shows only while its item is held.
+            foreach (KeyValuePair<int, GameObject> cached in rows)
+            {
+                cached.Value.active = Inventory.Contents.ContainsKey(cached.Key);
+            }
             for (int i = 0; i < Inventory.Contents.Count; i++)
             {
 
@@ -610,7 +618,7 @@ namespace BrireLor
         /// </summary>
         public void DropItem()
         {
-            RemoveItem();
+            Inventory.RemoveItem(SelectedItemID, SelectedAmount);
             for (int i = 0; i < SelectedAmount; i++)
             {
                 GetItemByID(SelectedItemID).GetComponent<InventoryItem>().DroppedStartPosition = DroppedItemStartPosition;

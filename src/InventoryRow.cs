@@ -21,11 +21,12 @@ namespace BrireLor
         }
 
         /// <summary>
-        /// Activates with whatever SelectedAmount was last set.
+        /// Activates one of the item the row shows.
         /// </summary>
         public void Activate()
         {
             InventoryManager.SelectedItemID = ItemID;
+            InventoryManager.SelectedAmount = 1;
             InventoryManager.ActivateItem();
         }
     }

@@ -47,6 +47,7 @@ namespace BrireLor.Tests
             Assert.False(rows[1].Find("highlight/bar").GetComponent<Image>().enabled);
             Assert.Equal("A plain shirt of undyed linen.", Game.Text(Screen + "Description"));
             Assert.Equal("110", Game.Text(Screen + "MaxHealth"));
+            Assert.Equal("5", Game.Text(Screen + "Weight"));
 
             Game.Play("axis:DPadVerticalAxis=1");
             Game.Play("");
@@ -75,7 +76,8 @@ namespace BrireLor.Tests
             Game.Play("button:SelectButton");
             Game.Play("");
 
-            Press("AButton");
+            const string firstRow = "Vestax_Ulix/PlayerAgent/Menu/InventoryScreen/Rows/Row(Clone).Activate";
+            Assert.Null(Game.Send(firstRow));
             Assert.False(player.Inventory.GetItemByID(1).GetComponent<InventoryItem>().Using);
             Assert.False(Game.Get<Transform>("Vestax Ulix/Wardrobe/Shirt").gameObject.activeSelf);
             Assert.True(Game.Get<Transform>("Vestax Ulix/Wardrobe/Underpants").gameObject.activeSelf);
@@ -92,6 +94,7 @@ namespace BrireLor.Tests
             Game.Play("");
             Press("AButton");
             Assert.False(player.Inventory.Inventory.Contents.ContainsKey(4));
+            Assert.Equal(4, Rows(Screen + "Rows").FindAll(row => row.gameObject.activeSelf).Count);
 
             // A click on the torch's row lights it, a second puts it out.
             InventoryRow torchRow = Rows(Screen + "Rows").Find(row => row.GetComponent<InventoryRow>().ItemID == 5).GetComponent<InventoryRow>();
@@ -105,6 +108,14 @@ namespace BrireLor.Tests
             Assert.False(player.Inventory.Inventory.Contents.ContainsKey(5));
             GameObject dropped = ScenePath.Find("Torch (dropped)(Clone)");
             Assert.Equal(Game.Get<Transform>("Vestax Ulix/DropPoint").position, dropped.transform.position);
+
+            // A dropped worn shirt is taken off.
+            Assert.Null(Game.Send(firstRow));
+            Assert.True(Game.Get<Transform>("Vestax Ulix/Wardrobe/Shirt").gameObject.activeSelf);
+            player.Inventory.SelectedItemIndex = 0;
+            Press("XButton");
+            Assert.False(player.Inventory.Inventory.Contents.ContainsKey(1));
+            Assert.False(Game.Get<Transform>("Vestax Ulix/Wardrobe/Shirt").gameObject.activeSelf);
         }
 
         [Fact]
@@ -148,11 +159,26 @@ namespace BrireLor.Tests
 
             Press("XButton");
             Assert.True(player.Inventory.TransferTargetSelf);
+            Assert.Equal(6, Rows(transfer + "Rows").FindAll(row => row.gameObject.activeSelf).Count);
+            Assert.Equal(Color.white, Game.Get<Text>(transfer + "Self").color);
+
+            // What is given is taken off and out of the equipment slots.
             Press("AButton");
             Assert.Equal(1, chest.Contents[1]);
             Assert.False(player.Inventory.Inventory.Contents.ContainsKey(1));
-            Assert.Equal(Color.white, Game.Get<Text>(transfer + "Self").color);
-            Assert.Equal(5, Rows(transfer + "Rows").FindAll(row => row.gameObject.activeSelf).Count);
+            Assert.False(Game.Get<Transform>("Vestax Ulix/Wardrobe/Shirt").gameObject.activeSelf);
+            Press("AButton");
+            Assert.Equal(1, chest.Contents[6]);
+            Assert.DoesNotContain(player.Inventory.GetItemByID(6), player.GetComponent<EquipmentManager>().RightHandEquipSlots);
+            Assert.Equal("Right Hand", Game.Get<HUDManager>("Vestax Ulix/PlayerAgent/HUD").RightHandEquipDisplayValue);
+
+            // Nothing is taken from an emptied chest.
+            Press("XButton");
+            chest.Contents.Clear();
+            EngineHost.Log.Clear();
+            Press("AButton");
+            Assert.False(player.Inventory.Inventory.Contents.ContainsKey(-1));
+            Assert.Empty(EngineHost.Log);
         }
 
         [Fact]

@@ -22,6 +22,7 @@ namespace BrireLor
         public int MaxConsoleLines = 10;
         private string subWordDelimiter = ".";
         private string wordDelimiter = " ";
+        private string invalidCommandText = "INVALID COMMAND";
         private string[] commandWords = { "kill", "resurrect", "spawn", "respawn", "despawn", "setplayer", "tgm" };
 
         public InstanceManager InstanceManager;
@@ -47,15 +48,17 @@ namespace BrireLor
 
                 for (int i = 0; i  < consoleViableKeys.Length; i++)
                 {
+                    // The result shown after a command lasts until the next keystroke, which
+                    // replaces it.
                     if (Input.GetKeyDown(consoleViableKeys[i] + ""))
                     {
-                        ConsoleInput += consoleViableKeys[i];
+                        ConsoleInput = (ConsoleInput == invalidCommandText ? "" : ConsoleInput) + consoleViableKeys[i];
                     }
                     else if (Input.GetKeyDown($"{SpaceKey}") == true && oldSpaceKeyState == false)
                     {
                         // Trimming first means repeated presses never leave more than one trailing
                         // space.
-                        ConsoleInput = ConsoleInput.TrimEnd() + " ";
+                        ConsoleInput = (ConsoleInput == invalidCommandText ? "" : ConsoleInput).TrimEnd() + " ";
                     }
                 }
 
@@ -94,7 +97,7 @@ namespace BrireLor
 
                 if (Input.GetKeyDown($"{BackspaceKey}") == true && !string.IsNullOrEmpty(ConsoleInput))
                 {
-                    ConsoleInput = ConsoleInput.Substring(0, ConsoleInput.Length - 1);
+                    ConsoleInput = ConsoleInput == invalidCommandText ? "" : ConsoleInput.Substring(0, ConsoleInput.Length - 1);
                 }
 
                 consoleLinesString = "";
@@ -210,7 +213,7 @@ namespace BrireLor
             }
             newLines[MaxConsoleLines -1] = ConsoleInput;
             // The input line is reused to show the result until the next keystroke.
-            ConsoleInput = commandFound ? "" : "INVALID COMMAND";
+            ConsoleInput = commandFound ? "" : invalidCommandText;
             consoleLines = newLines;
         }
 
@@ -256,7 +259,7 @@ namespace BrireLor
 
         /// <summary>
         /// Control moves by switching the child named "PlayerAgent" off on the current player and
-        /// on for the target. CurrentPlayerInstanceID is not changed here.
+        /// on for the target, which becomes the current player.
         /// </summary>
         void SetActorToPlayer(string instaceID)
         {
@@ -275,6 +278,7 @@ namespace BrireLor
                     child.gameObject.active = true;
                 }
             }
+            InstanceManager.CurrentPlayerInstanceID = instaceID;
         }
 
         void ToggleActorGodMode(string instaceID)

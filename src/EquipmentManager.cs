@@ -287,10 +287,8 @@ namespace BrireLor
         }
 
         /// <summary>
-        /// Wrap only happens once the index has already reached Count. Stepping from the last item
-        /// gives Count, and the later UpdateTechniqueAnimationParameters resets it to 0. Example: 3
-        /// slots, index 2 -&gt; 3 -&gt; reset to 0. With next false, index 0 becomes -1, and the
-        /// &gt;= Count checks do not catch negatives.
+        /// Steps the equipment index, wrapping from the last slot to 0 and, with next false, from 0
+        /// to the last. Example: 3 slots, index 2 -&gt; 0. An index already out of range resets to 0.
         /// </summary>
         public void ChangeEquip(EquipableArea area, bool next = true)
         {
@@ -304,7 +302,7 @@ namespace BrireLor
                     }
                     else
                     {
-                        LeftHandCurrentEquipIndex += next ? 1 : -1;
+                        LeftHandCurrentEquipIndex = WrapIndex(LeftHandCurrentEquipIndex, LeftHandEquipSlots.Count, next);
                     }
                     break;
                 case EquipableArea.Ability:
@@ -315,7 +313,7 @@ namespace BrireLor
                     }
                     else
                     {
-                        AbilityCurrentEquipIndex += next ? 1 : -1;
+                        AbilityCurrentEquipIndex = WrapIndex(AbilityCurrentEquipIndex, AbilityEquipSlots.Count, next);
                     }
                     break;
                 case EquipableArea.Right:
@@ -326,12 +324,20 @@ namespace BrireLor
                     }
                     else
                     {
-                        RightHandCurrentEquipIndex += next ? 1 : -1;
+                        RightHandCurrentEquipIndex = WrapIndex(RightHandCurrentEquipIndex, RightHandEquipSlots.Count, next);
                     }
                     break;
             }
 
             UpdateTechniqueAnimationParameters();
+        }
+
+        /// <summary>
+        /// One step forward or back through count entries, wrapping at either end.
+        /// </summary>
+        private static int WrapIndex(int index, int count, bool next)
+        {
+            return (index + (next ? 1 : -1) + count) % count;
         }
 
         public void ResetTechnique(EquipableArea area)
@@ -356,8 +362,7 @@ namespace BrireLor
 
         /// <summary>
         /// Same wrap rule as ChangeEquip, applied to the technique index within the selected
-        /// equipment. A technique index equal to Length is caught by the following
-        /// UpdateTechniqueAnimationParameters.
+        /// equipment.
         /// </summary>
         public void ChangeTechnique(EquipableArea area, bool next = true)
         {
@@ -370,7 +375,7 @@ namespace BrireLor
                     }
                     else
                     {
-                        LeftHandCurrentTechniqueIndex += next ? 1 : -1;
+                        LeftHandCurrentTechniqueIndex = WrapIndex(LeftHandCurrentTechniqueIndex, LeftHandEquipSlots[LeftHandCurrentEquipIndex].GetComponent<Equipable>().Techniques.Length, next);
                     }
                     break;
                 case EquipableArea.Ability:
@@ -380,7 +385,7 @@ namespace BrireLor
                     }
                     else
                     {
-                        AbilityCurrentTechniqueIndex += next ? 1 : -1;
+                        AbilityCurrentTechniqueIndex = WrapIndex(AbilityCurrentTechniqueIndex, AbilityEquipSlots[AbilityCurrentEquipIndex].GetComponent<Equipable>().Techniques.Length, next);
                     }
                     break;
                 case EquipableArea.Right:
@@ -390,7 +395,7 @@ namespace BrireLor
                     }
                     else
                     {
-                        RightHandCurrentTechniqueIndex += next ? 1 : -1;
+                        RightHandCurrentTechniqueIndex = WrapIndex(RightHandCurrentTechniqueIndex, RightHandEquipSlots[RightHandCurrentEquipIndex].GetComponent<Equipable>().Techniques.Length, next);
                     }
                     break;
             }

@@ -133,8 +133,8 @@ public class Grapple : MonoBehaviour
         }
 
         // Break range is maxDistance plus breakChainDistance; with the defaults, 30 + 0.5 means
-        // the hook releases beyond 30.5 units. This check runs even when not attached.
-        if (Vector3.Distance(Player.transform.position, attachedPoint) > (maxDistance + breakChainDistance)) {
+        // the hook releases beyond 30.5 units. This check runs only while a hook is attached or out.
+        if ((isAttached || attachment != null) && Vector3.Distance(Player.transform.position, attachedPoint) > (maxDistance + breakChainDistance)) {
             //Too far away, release
             if(attachment != null) {
                 Destroy(attachment);

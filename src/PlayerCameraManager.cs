@@ -55,10 +55,12 @@ namespace BrireLor
 
         void Update()
         {
-            // A station fixes the camera offsets; they are overwritten every frame while it is in
-            // use.
+            // A station holds the camera at its offsets while it is in use: the camera is turned by
+            // whatever separates it from them, so the offsets and the camera agree.
             if (ActorMotor.UsingStation)
             {
+                ActiveCamera.transform.RotateAround(CameraTarget.position, Vector3.up, ActorMotor.TargetStation.CameraX - cameraX);
+                ActiveCamera.transform.RotateAround(CameraTarget.position, ActiveCamera.transform.TransformDirection(-Vector3.right), ActorMotor.TargetStation.CameraY - cameraY);
                 cameraX = ActorMotor.TargetStation.CameraX;
                 cameraY = ActorMotor.TargetStation.CameraY;
             }
@@ -107,11 +109,6 @@ namespace BrireLor
 
         public void ZoomOut(bool request = true)
         {
-
-            if (!FirstPersonActive)
-            {
-                CameraZoom += cameraZoomStep;
-            }
 
             if (!FirstPersonActive)
             {
@@ -187,7 +184,7 @@ namespace BrireLor
             cameraY = 0;
 
             // The cycle runs first person, then center, right, left, and back to first person.
-            // Case 0 turns center on, case 1 turns left off and right on, and so on.
+            // Case 0 turns center on, case 1 turns center off and right on, and so on.
             switch (activeCameraIndex)
             {
                 case 0:
@@ -198,7 +195,7 @@ namespace BrireLor
                     activeCameraIndex++;
                     break;
                 case 1:
-                    LeftCamera.active = false;
+                    CenterCamera.active = false;
                     RightCamera.active = true;
                     ActiveCamera = RightCamera;
                     activeCameraIndex++;

@@ -81,6 +81,10 @@ namespace BrireLor {
         bool oldCameraState = false;
         bool oldDropState = false;
         bool oldCrouchState = false;
+        /// <summary>
+        /// Inputs held as a chord for another button; their own press does not fire on release.
+        /// </summary>
+        HashSet<string> chordsInUse = new HashSet<string>();
         #endregion
 
         void Start() {
@@ -214,19 +218,30 @@ namespace BrireLor {
                 }
                 #endregion
                 #region movement
+                // Holding the camera stick click while pushing the run axis zooms instead of
+                // moving: forward zooms out, back zooms in. oldCameraState requires the click to
+                // have been held since the previous frame.
+                if (oldCameraState == true && input_camera != 0 && input_run != 0) {
+                    overCamera = true;
+                    if (input_run > 0) {
+                        CameraManager.ZoomOut(true);
+                    } else {
+                        CameraManager.ZoomIn();
+                    }
+                }
                 // Run and strafe are sent every frame, with zero when idle, so motion stops as
-                // soon as the stick is released.
-                if (input_run > InputMin || input_run < -InputMin) {
+                // soon as the stick is released; while zooming neither is sent.
+                if (!overCamera && (input_run > InputMin || input_run < -InputMin)) {
                     ActorMotor.Run(input_run);
                     moving = true;
-                } else {
+                } else if (!overCamera) {
                     ActorMotor.Run(0);
                 }
                 // Strafe has no dead zone, unlike run, so any nonzero drift counts as movement.
-                if (input_strafe != 0) {
+                if (!overCamera && input_strafe != 0) {
                     ActorMotor.Strafe(input_strafe);
                     moving = true;
-                } else {
+                } else if (!overCamera) {
                     ActorMotor.Strafe(0);
                 }
                 if (input_vertical != 0) {
@@ -238,17 +253,6 @@ namespace BrireLor {
                     CameraManager.RotateHorizontal(input_horizontal);
                 } else {
                     CameraManager.RotateHorizontal(0);
-                }
-                // Holding the camera stick click while pushing the run axis zooms instead of
-                // moving: forward zooms out, back zooms in. oldCameraState requires the click to
-                // have been held since the previous frame.
-                if (oldCameraState == true && input_camera != 0 && input_run != 0) {
-                    overCamera = true;
-                    if (input_run > 0) {
-                        CameraManager.ZoomOut(true);
-                    } else {
-                        CameraManager.ZoomIn();
-                    }
                 }
                 // Menu navigation is suppressed during a zoom so the same input does not also
                 // scroll menus.
@@ -439,8 +443,14 @@ namespace BrireLor {
                     HandleButtonChordedTimerActive[inputName] = true;
                 }
                 HandleButtonChordedPressed[inputName] = true;
+                chordsInUse.Add(chordedInput);
             } else {
                 HandleButtonInputInUse[inputName] = false;
+                // A button that served as a chord fires no press of its own.
+                if (chordsInUse.Remove(inputName)) {
+                    HandleButtonInputOldState[inputName] = false;
+                    HandleButtonTimerActive[inputName] = false;
+                }
                 // Release edge of a solo press. The timer picks long or short, and short is the
                 // fallback when longPress is null.
                 if (HandleButtonInputOldState[inputName]) {

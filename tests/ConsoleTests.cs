@@ -39,6 +39,8 @@ namespace BrireLor.Tests
 
             Command("dance");
             Assert.StartsWith("INVALID COMMAND\ndance\nkill " + Game.Mira.InstanceID.Substring(0, 4) + "a\n", Console.ConsoleText.text);
+            Game.Type("k");
+            Assert.Equal("k", Console.ConsoleInput);
 
             Game.Play("up");
             Assert.Equal("dance", Console.ConsoleInput);
@@ -66,6 +68,9 @@ namespace BrireLor.Tests
             Command("setplayer " + mira);
             Assert.True(Game.Get<Transform>("Mira Hollow/PlayerAgent").gameObject.activeSelf);
             Assert.False(Game.Get<Transform>("Vestax Ulix/PlayerAgent").gameObject.activeSelf);
+            Command("setplayer " + Game.Player.InstanceID.ToLower());
+            Assert.False(Game.Get<Transform>("Mira Hollow/PlayerAgent").gameObject.activeSelf);
+            Assert.True(Game.Get<Transform>("Vestax Ulix/PlayerAgent").gameObject.activeSelf);
 
             Command("spawn " + mira + " 2");
             Assert.Equal(4, instances.Instances.Length);

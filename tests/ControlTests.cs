@@ -64,12 +64,16 @@ namespace BrireLor.Tests
             Assert.Same(centre, Game.Get<FogVolumeData>("FogData").GameCamera);
             Assert.Same(centre.transform, Game.Get<Suimono.Core.SuimonoModule>("Water").setCamera);
 
-            // Holding the stick click while pushing forward zooms out.
+            // Holding the stick click while pushing forward zooms out one step, without walking.
             float lensZ = centre.transform.localPosition.z;
-            Game.Play("axis:RightStickClick=1 axis:LeftAnalogVertical=1", 2);
-            Assert.True(centre.transform.localPosition.z > lensZ);
+            Game.Play("axis:RightStickClick=1 axis:LeftAnalogVertical=1");
+            float bodyZ = Game.Player.transform.position.z;
+            Game.Play("axis:RightStickClick=1 axis:LeftAnalogVertical=1");
+            Assert.Equal(lensZ + 0.1f, centre.transform.localPosition.z, 3);
+            Assert.Equal(bodyZ, Game.Player.transform.position.z);
             Game.Play("");
             Assert.Same(cameras.RightCamera, cameras.ActiveCamera);
+            Assert.False(cameras.CenterCamera.activeSelf);
             Game.Play("axis:RightStickClick=1");
             Game.Play("");
             Game.Play("axis:RightStickClick=1");
@@ -134,12 +138,21 @@ namespace BrireLor.Tests
             Assert.Contains("MountingStart", animator.Triggers);
             Assert.Contains("Bench: sat down", EngineHost.Log);
             Assert.Equal(15, Game.Get<PlayerCameraManager>(Agent).cameraX);
+            Game.Play("", 5);
+            Assert.Equal(Game.Get<Transform>("Bench/Seat").eulerAngles, motor.transform.eulerAngles);
 
             Game.Play("button:AButton");
             Assert.False(motor.UsingStation);
             Assert.Equal(false, animator.Parameters["Mounted"]);
             Assert.Contains("MountingEnd", animator.Triggers);
             Assert.Contains("Bench: stood up", EngineHost.Log);
+
+            // Standing up, the stick walks a straight line.
+            Game.Play("axis:LeftAnalogVertical=1", 10);
+            float heading = motor.transform.eulerAngles.y;
+            Game.Play("axis:LeftAnalogVertical=1", 20);
+            Assert.Equal(heading, motor.transform.eulerAngles.y, 2);
+            Assert.Equal(0, Game.Get<PlayerCameraManager>(Agent).cameraX);
         }
 
         [Fact]
@@ -180,6 +193,14 @@ namespace BrireLor.Tests
             Assert.Contains("Detaching", EngineHost.Log);
             Assert.False(grapple.isAttached);
             Assert.Null(BrireLor.Example.ScenePath.Find("Hook(Clone)"));
+
+            // Far from the last hook point, a new hook still attaches.
+            Game.Play("", 60);
+            Game.Player.transform.position = new Vector3(0, 0, -11.5f);
+            Game.Mira.transform.position = new Vector3(0, 0, -5);
+            grapple.StartGrapple();
+            Game.Play("");
+            Assert.True(grapple.isAttached);
         }
 
         [Fact]

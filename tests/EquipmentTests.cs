@@ -24,6 +24,12 @@ namespace BrireLor.Tests
             Game.Play("button:RightBumper");
             Game.Play("", 2);
             Assert.Equal("Uppercut", Game.Text(Hud + "RightTechnique"));
+            Game.Play("button:RightBumper");
+            Game.Play("", 2);
+            Assert.Equal("Right Jab", Game.Text(Hud + "RightTechnique"));
+            Assert.Equal(3, animator.Parameters["RightEquipment"]);
+            Game.Play("button:RightBumper");
+            Game.Play("", 2);
 
             float stamina = player.Stamina;
             Game.Play("axis:RightTrigger=1");
@@ -71,6 +77,7 @@ namespace BrireLor.Tests
             Assert.Equal("Spark Charm", Game.Text(Hud + "AbilityEquip"));
             Assert.Equal("Flare", Game.Text(Hud + "AbilityTechnique"));
             Assert.Equal("Left Jab", Game.Text(Hud + "LeftTechnique"));
+            Assert.Equal("Iron Sword", Game.Text(Hud + "RightEquip"));
 
             Game.Play("button:LeftBumper");
             Game.Play("", 2);

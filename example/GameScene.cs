@@ -220,7 +220,6 @@ namespace BrireLor.Example
             navigator.Motor = motor;
             navigator.Awareness = awareness;
             strategizer.ActorStats = stats;
-            strategizer.TargetStats = stats;
             targetSelector.Strategizer = strategizer;
             targetSelector.Statistics = stats;
 

@@ -69,11 +69,11 @@ namespace BrireLor
 
             if (Vector3.Distance(CurrentWayPointPosition, gameObject.transform.position) > Awareness.MaxNearDistance)
             {
-                //We are definately not standing on the waypoint.
+                //We are definately not standing on the waypoint. Close to it, just walk.
+                float newMagnitude = walkMagnitude;
                 if (Vector3.Distance(CurrentWayPointPosition, gameObject.transform.position) > Awareness.MaxMediumDistance)
                 {
                     //We are definitely far away from the waypoint.
-                    float newMagnitude = walkMagnitude;
                     if (run)
                     {
                         newMagnitude = runMagnitude;
@@ -83,23 +83,23 @@ namespace BrireLor
                     {
                         newMagnitude = sprintMagnitude;
                     }
-
-                    Motor.Run(newMagnitude);
-                    
-                    //Check the distance, and potentially reroute.
-                    //For now, code it that a refresh of the way points is called if arrival at the way point is not
-                    //within a given threshold. As of now, move is only called on update, so it won't be a problem checking things every frame.
-                    
-                    //Set up a rotation towards the way point.
-                    if (turning == false)
-                    {
-                        Motor.RotateToDirection(Quaternion.Lerp(gameObject.transform.rotation,Quaternion.LookRotation(CurrentWayPointPosition - gameObject.transform.position), (rotationTimer * rotationSpeed)).eulerAngles, true);
-                        rotationTimer += Time.deltaTime;
-                    }
                 }
-                
-                //Check for obstacles ahead and in the way. If so, start rerouting.
-                if (Physics.Linecast(gameObject.transform.position, gameObject.transform.forward, out RaycastHit hit))
+
+                Motor.Run(newMagnitude);
+
+                //Check the distance, and potentially reroute.
+                //For now, code it that a refresh of the way points is called if arrival at the way point is not
+                //within a given threshold. As of now, move is only called on update, so it won't be a problem checking things every frame.
+
+                //Set up a rotation towards the way point.
+                if (turning == false)
+                {
+                    Motor.RotateToDirection(Quaternion.Lerp(gameObject.transform.rotation,Quaternion.LookRotation(CurrentWayPointPosition - gameObject.transform.position), (rotationTimer * rotationSpeed)).eulerAngles, true);
+                    rotationTimer += Time.deltaTime;
+                }
+
+                //Check for obstacles ahead and in the way, as far as the medium distance. If so, start rerouting.
+                if (Physics.Linecast(gameObject.transform.position, gameObject.transform.position + gameObject.transform.forward * Awareness.MaxMediumDistance, out RaycastHit hit))
                 {
                     if (Vector3.Distance(gameObject.transform.position, hit.transform.position) < Awareness.MaxNearDistance)
                     {
@@ -114,8 +114,7 @@ namespace BrireLor
                     }
                     else
                     {
-                        turning = false; //Way is clear. We do not need to turn.
-                        rotationTimer = 0.0f;
+                        turning = false; //Way is clear. We do not need to turn; the turn toward the way point goes on.
                         
                         if (Vector3.Distance(gameObject.transform.position, hit.transform.position) < Awareness.MaxMediumDistance)
                         {
@@ -129,7 +128,6 @@ namespace BrireLor
                 else
                 {
                     turning = false;
-                    rotationTimer = 0.0f;
                 }
             }
             else

@@ -24,12 +24,10 @@ namespace BrireLor
         {
             //Check for enemies in the area around the AI.
             Collider[] enemiesInRange = Physics.OverlapSphere(gameObject.transform.position, Statistics.Awareness.MaxMediumDistance);
-            // Any collider in range counts here, even one with no ActorStatistics.
-            bool hasFoundValidTarget = (enemiesInRange.Length > 0);
-            
-            // This is an index into enemiesInRange, starting at 0, so the first collider is picked
-            // when no candidate beats the threshold.
-            int squadMembersInBattle = 0;
+            // Only colliders of another actor are candidates. This is an index into enemiesInRange,
+            // starting at the first candidate, which is picked when no candidate beats the threshold.
+            int squadMembersInBattle = System.Array.FindIndex(enemiesInRange, candidate => candidate.transform.gameObject.GetComponent<ActorStatistics>() != null && candidate.transform.gameObject.GetComponent<ActorStatistics>() != Statistics);
+            bool hasFoundValidTarget = squadMembersInBattle >= 0;
             int threatCheckCount = 0;
             // Holds the best ConfidenceScore seen so far. Starting at 0 means only positive scores
             // can win.
@@ -46,8 +44,9 @@ namespace BrireLor
                 BattleStrategizer inRangeActorStrategizer = inRangeActor != null ? inRangeActor.GetComponentInChildren<BattleStrategizer>() : null;
 
                 // Checks stop once comparisonIterations improvements have been recorded. The
-                // confidence refresh at the bottom of the loop still runs for every actor.
-                if (inRangeActor != null && threatCheckCount < comparisonIterations)
+                // confidence refresh at the bottom of the loop still runs for every actor with a
+                // target.
+                if (inRangeActor != null && inRangeActor != Statistics && threatCheckCount < comparisonIterations)
                 {
                     switch (relationship)
                     {
@@ -91,8 +90,8 @@ namespace BrireLor
                     }             
                 }
                 
-                //Set a statistics comparison for characters around this AI.
-                if (inRangeActorStrategizer != null)
+                //Set a statistics comparison for characters around this AI that have a target.
+                if (inRangeActorStrategizer != null && inRangeActorStrategizer.TargetStats != null)
                 {
                     inRangeActorStrategizer.DetermineConfidenceLevel();
                 }

@@ -52,6 +52,7 @@ namespace BrireLor
             //Special cases would follow further if navigation is allowed (mostly in hostile cases though).
             
             Motor.RotateToDirection(Quaternion.Lerp(gameObject.transform.rotation,Quaternion.LookRotation(threatActor.gameObject.transform.position - gameObject.transform.position, Vector3.up), rotationTimer * rotationSpeed).eulerAngles, true);
+            rotationTimer += Time.deltaTime;
 
             //See if the actor makes you alert if they get close (prepare for combat, move towards).
             if (navigateTowards)

@@ -31,10 +31,15 @@ namespace BrireLor.Tests
         public void ActorTargetsTheActorInRange()
         {
             Game.Start();
+            BattleStrategizer strategizer = Game.Mira.GetComponent<BattleStrategizer>();
+            Assert.Null(Game.Send("Mira_Hollow.FindCombatTarget"));
+            Assert.Same(Game.Player, strategizer.TargetStats);
+            Assert.Null(Game.Send("Mira_Hollow.DetermineConfidenceLevel"));
+
+            // With no other actor in range the target stays.
             Game.Player.transform.position = new Vector3(0, 0, -40);
-            Game.Mira.transform.position = new Vector3(2, 0, -40);
-            Game.Mira.GetComponent<TargetSelector>().FindCombatTarget();
-            Assert.Same(Game.Player, Game.Mira.GetComponent<BattleStrategizer>().TargetStats);
+            Assert.Null(Game.Send("Mira_Hollow.FindCombatTarget"));
+            Assert.Same(Game.Player, strategizer.TargetStats);
         }
 
         [Fact]
@@ -55,6 +60,14 @@ namespace BrireLor.Tests
             Assert.Equal(0.1f, navigator.CurrentWayPointPosition.z, 3);
             Assert.Equal(0.5f, mira.GetComponent<Animator>().Parameters["InputVertical"]);
             Assert.Equal(AIHostility.GuardingNonHostile, awareness.HostilityLevel);
+
+            // Investigating turns Mira toward the threat behind her.
+            for (int i = 0; i < 30; i++)
+            {
+                Game.Play("");
+                awareness.InvestigateThreat(Game.Player);
+            }
+            Assert.InRange(mira.transform.eulerAngles.y, 1, 179);
         }
 
         [Fact]
@@ -93,6 +106,18 @@ namespace BrireLor.Tests
             navigator.CurrentWayPointPosition = mira.transform.position;
             navigator.MoveToWayPoint();
             Assert.Equal(1, arrivals);
+
+            // On a clear way a waypoint 10 m to the side is turned to and walked to.
+            mira.transform.position = new Vector3(3, 0, -2);
+            mira.transform.eulerAngles = new Vector3(0, 180, 0);
+            navigator.CurrentWayPointPosition = new Vector3(-7, 0, -2);
+            for (int i = 0; i < 3000 && arrivals == 1; i++)
+            {
+                Game.Play("");
+                navigator.MoveToWayPoint();
+            }
+            Assert.Equal(2, arrivals);
+            Assert.InRange(Vector3.Distance(mira.transform.position, navigator.CurrentWayPointPosition), 4.9f, 5);
         }
     }
 }

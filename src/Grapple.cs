@@ -146,6 +146,8 @@ public class Grapple : MonoBehaviour
 
             
             isAttached = false;
+            attachedObject = null;
+            attachedCharacter = null;
             return;
         }
 

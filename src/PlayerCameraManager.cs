@@ -46,6 +46,10 @@ namespace BrireLor
         /// </summary>
         public float cameraX;
         public float cameraY;
+        /// <summary>
+        /// Distance the zoom steps have moved the lens along its view axis from where it started.
+        /// </summary>
+        private float cameraZoomTotal;
 
 
         void Start()
@@ -74,10 +78,10 @@ namespace BrireLor
                     {
                         if (FirstPersonActive == false)
                         {
-                            // The pending zoom is added once to the camera's world Z and then
-                            // cleared, so CameraZoom holds a per-frame change, not an absolute
+                            // The pending zoom moves the lens once along its own view axis and is
+                            // then cleared, so CameraZoom holds a per-frame change, not an absolute
                             // distance.
-                            child.position = new Vector3(child.position.x, child.position.y, child.position.z + CameraZoom);
+                            child.Translate(new Vector3(0, 0, CameraZoom));
                             CameraZoom = 0;
                         }
                     }
@@ -94,15 +98,17 @@ namespace BrireLor
         {
             if (!FirstPersonActive)
             {
-                // The pending change is clamped at CameraMinZoom. From 0 with a step of 0.1 it
-                // goes to -0.1, then -0.2, and then stays at -0.2.
-                if (CameraZoom - cameraZoomStep > CameraMinZoom)
+                // The lens's zoom from where it started is clamped at CameraMinZoom. From 0 with a
+                // step of 0.1 it goes to -0.1, then -0.2, and then stays at -0.2.
+                if (cameraZoomTotal - cameraZoomStep > CameraMinZoom)
                 {
                     CameraZoom -= cameraZoomStep;
+                    cameraZoomTotal -= cameraZoomStep;
                 }
                 else
                 {
-                    CameraZoom = CameraMinZoom;
+                    CameraZoom += CameraMinZoom - cameraZoomTotal;
+                    cameraZoomTotal = CameraMinZoom;
                 }
             }
         }
@@ -112,13 +118,15 @@ namespace BrireLor
 
             if (!FirstPersonActive)
             {
-                if (CameraZoom + cameraZoomStep < CameraMaxZoom)
+                if (cameraZoomTotal + cameraZoomStep < CameraMaxZoom)
                 {
                     CameraZoom += cameraZoomStep;
+                    cameraZoomTotal += cameraZoomStep;
                 }
                 else
                 {
-                    CameraZoom = CameraMaxZoom;
+                    CameraZoom += CameraMaxZoom - cameraZoomTotal;
+                    cameraZoomTotal = CameraMaxZoom;
                 }
             }
         }
@@ -178,10 +186,20 @@ namespace BrireLor
         public void SwitchCamera()
         {
 
-            // The pitch is undone before switching so the next camera starts level, and the
-            // tracked offset is reset to match.
+            // The pitch, turn and zoom are undone before switching so the next camera starts at
+            // rest, and the tracked offsets are reset to match.
             ActiveCamera.transform.RotateAround(CameraTarget.position, ActiveCamera.transform.TransformDirection(-Vector3.right), -cameraY);
             cameraY = 0;
+            ActiveCamera.transform.RotateAround(CameraTarget.position, Vector3.up, -cameraX);
+            cameraX = 0;
+            foreach (Transform child in ActiveCamera.transform)
+            {
+                if (child.gameObject.CompareTag("MainCamera"))
+                {
+                    child.Translate(new Vector3(0, 0, -cameraZoomTotal));
+                }
+            }
+            cameraZoomTotal = 0;
 
             // The cycle runs first person, then center, right, left, and back to first person.
             // Case 0 turns center on, case 1 turns center off and right on, and so on.

@@ -220,9 +220,11 @@ namespace BrireLor {
                 #region movement
                 // Holding the camera stick click while pushing the run axis zooms instead of
                 // moving: forward zooms out, back zooms in. oldCameraState requires the click to
-                // have been held since the previous frame.
+                // have been held since the previous frame. A click held to zoom serves as a chord,
+                // so its release does not switch the camera.
                 if (oldCameraState == true && input_camera != 0 && input_run != 0) {
                     overCamera = true;
+                    chordsInUse.Add(ChangeCameraGamepadInput);
                     if (input_run > 0) {
                         CameraManager.ZoomOut(true);
                     } else {
@@ -237,8 +239,7 @@ namespace BrireLor {
                 } else if (!overCamera) {
                     ActorMotor.Run(0);
                 }
-                // Strafe has no dead zone, unlike run, so any nonzero drift counts as movement.
-                if (!overCamera && input_strafe != 0) {
+                if (!overCamera && (input_strafe > InputMin || input_strafe < -InputMin)) {
                     ActorMotor.Strafe(input_strafe);
                     moving = true;
                 } else if (!overCamera) {
@@ -424,13 +425,16 @@ namespace BrireLor {
                     HandleButtonInputInUse[inputName] = true;
                 }
                 // While the chord is not held, only start the hold timer on the down edge and
-                // return; the callback waits for release.
+                // return; the callback waits for release. A press that was chorded stays the
+                // chord's until release, even if the chord is let go first.
                 if (!chordedButtonPressed) {
-                    if (!HandleButtonInputOldState[inputName]) {
-                        HandleButtonTimer[inputName] = 0;
-                        HandleButtonTimerActive[inputName] = true;
+                    if (!HandleButtonChordedPressed[inputName]) {
+                        if (!HandleButtonInputOldState[inputName]) {
+                            HandleButtonTimer[inputName] = 0;
+                            HandleButtonTimerActive[inputName] = true;
+                        }
+                        HandleButtonInputOldState[inputName] = true;
                     }
-                    HandleButtonInputOldState[inputName] = true;
                     return;
                 }
                 // With the chord held, start the chord timer on the down edge; the chorded
@@ -443,6 +447,9 @@ namespace BrireLor {
                     HandleButtonChordedTimerActive[inputName] = true;
                 }
                 HandleButtonChordedPressed[inputName] = true;
+                // A press begun before the chord joined fires no press of its own.
+                HandleButtonInputOldState[inputName] = false;
+                HandleButtonTimerActive[inputName] = false;
                 chordsInUse.Add(chordedInput);
             } else {
                 HandleButtonInputInUse[inputName] = false;

@@ -19,8 +19,10 @@ namespace BrireLor.Tests
             Assert.Equal(1f, animator.Parameters["InputVertical"]);
             Game.Play("axis:LeftAnalogHorizontal=1", 60);
             Assert.Equal(1, body.position.x, 2);
-            Game.Play("axis:LeftAnalogVertical=0.005", 60);
+            float x = body.position.x;
+            Game.Play("axis:LeftAnalogVertical=0.005 axis:LeftAnalogHorizontal=0.005", 60);
             Assert.Equal(1, body.position.z, 2);
+            Assert.Equal(x, body.position.x);
             Assert.Equal(0f, animator.Parameters["InputMagnitude"]);
 
             Game.Get<PlayerInputManager>(Agent).InputModeGamepad = false;
@@ -72,6 +74,9 @@ namespace BrireLor.Tests
             Assert.Equal(lensZ + 0.1f, centre.transform.localPosition.z, 3);
             Assert.Equal(bodyZ, Game.Player.transform.position.z);
             Game.Play("");
+            Assert.Same(cameras.CenterCamera, cameras.ActiveCamera);
+            Game.Play("axis:RightStickClick=1");
+            Game.Play("");
             Assert.Same(cameras.RightCamera, cameras.ActiveCamera);
             Assert.False(cameras.CenterCamera.activeSelf);
             Game.Play("axis:RightStickClick=1");
@@ -92,6 +97,34 @@ namespace BrireLor.Tests
             Game.Play("axis:LeftAnalogVertical=1");
             Assert.Equal(0, cameras.cameraX);
             Assert.Equal(120, Game.Player.transform.eulerAngles.y, 1);
+        }
+
+        [Fact]
+        public void ZoomFollowsTheLensWithinItsLimitsAndASwitchStartsAtRest()
+        {
+            Game.Start();
+            PlayerCameraManager cameras = Game.Get<PlayerCameraManager>(Agent);
+            Game.Play("button:RightStickClick");
+            Game.Play("");
+            Transform lens = cameras.CenterCamera.transform.GetChild(0);
+            float start = lens.localPosition.z;
+            Game.Play("axis:RightAnalogHorizontal=1", 27);
+            Game.Play("button:RightStickClick");
+            Game.Play("button:RightStickClick axis:LeftAnalogVertical=1", 30);
+            Assert.Equal(0, lens.localPosition.x, 3);
+            Assert.Equal(start + cameras.CameraMaxZoom, lens.localPosition.z, 3);
+            Game.Play("button:RightStickClick axis:LeftAnalogVertical=-1", 30);
+            Assert.Equal(start + cameras.CameraMinZoom, lens.localPosition.z, 3);
+
+            // A switch undoes the turn and the zoom, so the run that follows goes straight.
+            Game.Play("");
+            Game.Play("button:RightStickClick");
+            Game.Play("");
+            Assert.Same(cameras.RightCamera, cameras.ActiveCamera);
+            Assert.Equal(start, lens.localPosition.z, 3);
+            Game.Play("axis:LeftAnalogVertical=1", 40);
+            Assert.Equal(0, Game.Player.transform.eulerAngles.y, 2);
+            Assert.True(Game.Player.transform.position.z > 0.5f);
         }
 
         [Fact]
@@ -201,6 +234,19 @@ namespace BrireLor.Tests
             grapple.StartGrapple();
             Game.Play("");
             Assert.True(grapple.isAttached);
+
+            // A hooked actor pulled beyond the break range is let go and forgotten: the next hook
+            // sits on the cliff and pulls the player.
+            Game.Play("", 62);
+            Game.Play("axis:Fire1=1");
+            Game.Play("axis:Fire1=1", 130);
+            Assert.True(grapple.isAttached);
+            Assert.NotNull(BrireLor.Example.ScenePath.Find("Hook(Clone)"));
+            float before = Game.Player.transform.position.z;
+            Game.Play("", 62);
+            Game.Play("axis:Fire1=1");
+            Game.Play("", 30);
+            Assert.True(Game.Player.transform.position.z > before + 5);
         }
 
         [Fact]

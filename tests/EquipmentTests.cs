@@ -83,6 +83,20 @@ namespace BrireLor.Tests
             Game.Play("", 2);
             Assert.Equal("Left Hook", Game.Text(Hud + "LeftTechnique"));
             Assert.Equal("Flare", Game.Text(Hud + "AbilityTechnique"));
+
+            // In any order of pressing and letting go, only the chord's change is made.
+            Game.Play("button:LeftBumper");
+            Game.Play("button:LeftBumper button:RightBumper", 3);
+            Game.Play("", 2);
+            Assert.Equal("No Equipment", Game.Text(Hud + "AbilityEquip"));
+            Assert.Equal("Left Hook", Game.Text(Hud + "LeftTechnique"));
+            Game.Play("button:RightBumper");
+            Game.Play("button:LeftBumper button:RightBumper", 3);
+            Game.Play("button:LeftBumper", 3);
+            Game.Play("", 2);
+            Assert.Equal("Spark Charm", Game.Text(Hud + "AbilityEquip"));
+            Assert.Equal("Left Hook", Game.Text(Hud + "LeftTechnique"));
+            Assert.Equal("Iron Sword", Game.Text(Hud + "RightEquip"));
         }
 
         [Fact]

@@ -105,6 +105,10 @@ namespace BrireLor.Example
             {
                 return value;
             }
+            if (Nullable.GetUnderlyingType(type) != null)
+            {
+                return Convert(value, Nullable.GetUnderlyingType(type));
+            }
             if (type.IsEnum)
             {
                 return Enum.Parse(type, value, true);

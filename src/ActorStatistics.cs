@@ -233,8 +233,8 @@ namespace BrireLor
                 case ProtectionLevel.Full:
                     finalDamage = (int)((float)FullProtectionMultiplier * (baseDamage + (momentum * MomentumToDamageMultiplier) ));
                     // Full protection caps the damage so this hit alone never drops Health to
-                    // zero. Example: Health 30 and damage 40 leaves Health at 1.
-                    if (finalDamage > Health)
+                    // zero. Example: Health 30 and damage 40 leaves Health at 1, as does damage 30.
+                    if (finalDamage >= Health)
                     {
                         finalDamage = Health - 1;
                     }

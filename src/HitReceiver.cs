@@ -25,8 +25,8 @@ namespace BrireLor
         }
 
         /// <summary>
-        /// Plays a random hit sound, finds the protection level from worn armour, wears every piece
-        /// down, then forwards the hit to the actor's statistics.
+        /// Plays a random hit sound, finds the protection level from worn armour, wears every worn
+        /// piece down, then forwards the hit to the actor's statistics.
         /// </summary>
         public void ApplyHit(int baseDamage, float momentum, PhysicalMaterial material, DamageType damageType, DamageWeight damageWeight, int skillValue, UnityEvent weaponHitEvent = null, UnityEvent gripHitEvent = null)
         {
@@ -41,6 +41,11 @@ namespace BrireLor
 
             foreach (InventoryItem item in ArmorOnSlot)
             {
+                // Armour that is not being worn neither protects nor wears.
+                if (!item.Using)
+                {
+                    continue;
+                }
                 if (item.FullProtection.ContainsKey(damageWeight) && item.FullProtection[damageWeight].ContainsKey(damageType) && item.FullProtection[damageWeight][damageType])
                 {
                     protectionLevel = ProtectionLevel.Full;
@@ -51,7 +56,7 @@ namespace BrireLor
                 {
                     protectionLevel = ProtectionLevel.Partial;
                 }
-                // Every piece on the slot degrades whether or not it protected against this hit.
+                // Every worn piece on the slot degrades whether or not it protected against this hit.
                 item.Degrade(material, Material, baseDamage, momentum);
             }
 

@@ -104,7 +104,7 @@ namespace BrireLor
                     if (Vector3.Distance(gameObject.transform.position, hit.transform.position) < Awareness.MaxNearDistance)
                     {
                         turning = true;
-                        Motor.RotateToDirection(Quaternion.Lerp(gameObject.transform.rotation,Quaternion.Euler(new Vector3(gameObject.transform.rotation.x, gameObject.transform.rotation.y + (rotationIterationDegrees * rotationIterations),gameObject.transform.rotation.z)), (rotationTimer * rotationSpeed)).eulerAngles, true);
+                        Motor.RotateToDirection(Quaternion.Lerp(gameObject.transform.rotation,Quaternion.Euler(new Vector3(gameObject.transform.eulerAngles.x, gameObject.transform.eulerAngles.y + (rotationIterationDegrees * rotationIterations),gameObject.transform.eulerAngles.z)), (rotationTimer * rotationSpeed)).eulerAngles, true);
                         rotationTimer += Time.deltaTime;
 
                         // From zero or a negative count the step grows more negative, and from a
@@ -127,7 +127,9 @@ namespace BrireLor
                 }
                 else
                 {
+                    // The way ahead is clear, so the next obstacle's turn starts again from 0 steps.
                     turning = false;
+                    rotationIterations = 0;
                 }
             }
             else
@@ -136,7 +138,8 @@ namespace BrireLor
                 turning = false;
                 rotationTimer = 0.0f;
                 
-                //We are at the way point.
+                //We are at the way point, so stop.
+                Motor.Stop();
                 if (NextWayPointPosition.HasValue)
                 {
                     // Advancing here means the next call steers toward the new point.

@@ -119,7 +119,8 @@ namespace BrireLor
             {
                 ActorStatistics hitActor = col.transform.gameObject.GetComponent<ActorStatistics>();
 
-                if (hitActor != null)
+                // The listener does not hear itself.
+                if (hitActor != null && hitActor != Statistics)
                 {
                     int noiseDetected = hitActor.NoiseBeingProduced;
 

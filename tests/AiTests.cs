@@ -68,6 +68,19 @@ namespace BrireLor.Tests
                 awareness.InvestigateThreat(Game.Player);
             }
             Assert.InRange(mira.transform.eulerAngles.y, 1, 179);
+
+            // The louder listener does not hear itself: she turns toward the player only.
+            mira.transform.position = new Vector3(1.5f, 0, 5);
+            mira.transform.eulerAngles = Vector3.zero;
+            awareness.HostilityLevel = AIHostility.GuardingNonHostile;
+            Game.Player.NoiseBeingProduced = 50;
+            mira.NoiseBeingProduced = 90;
+            for (int i = 0; i < 200; i++)
+            {
+                Game.Play("send:Mira_Hollow.CheckForLoudActors");
+            }
+            Assert.Equal(0.1f, navigator.CurrentWayPointPosition.z, 3);
+            Assert.InRange(mira.transform.eulerAngles.y, 190, 205);
         }
 
         [Fact]
@@ -118,6 +131,31 @@ namespace BrireLor.Tests
             }
             Assert.Equal(2, arrivals);
             Assert.InRange(Vector3.Distance(mira.transform.position, navigator.CurrentWayPointPosition), 4.9f, 5);
+
+            // The obstacle turn is taken from her own heading: facing the player along -x, she turns
+            // to her left.
+            mira.transform.position = new Vector3(3, 0, 0);
+            Game.Play("send:Mira_Hollow.RotateToDirection=0;270;0 set:Mira_Hollow.CurrentWayPointPosition=-40;0;0");
+            for (int i = 0; i < 5; i++)
+            {
+                Game.Play("send:Mira_Hollow.MoveToWayPoint");
+            }
+            Assert.InRange(mira.transform.eulerAngles.y, 250, 269.9f);
+
+            // Walking at the player, she turns aside and passes beside him, then stops at each
+            // waypoint in turn.
+            mira.transform.position = new Vector3(1.5f, 0, 5);
+            Game.Play("send:Mira_Hollow.RotateToDirection=0;196.7;0 set:Mira_Hollow.CurrentWayPointPosition=-4.5;0;-15 set:Mira_Hollow.NextWayPointPosition=12;0;-30");
+            float closest = float.MaxValue;
+            for (int i = 0; i < 5000 && arrivals == 2; i++)
+            {
+                Game.Play("send:Mira_Hollow.MoveToWayPoint");
+                closest = System.Math.Min(closest, Vector3.Distance(mira.transform.position, Game.Player.transform.position));
+            }
+            Assert.Equal(3, arrivals);
+            Assert.True(closest > 0.5f, "passed within " + closest);
+            Assert.InRange(Vector3.Distance(mira.transform.position, new Vector3(12, 0, -30)), 4.9f, 5);
+            Assert.Equal(0f, animator.Parameters["InputMagnitude"]);
         }
     }
 }

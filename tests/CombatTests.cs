@@ -83,9 +83,19 @@ namespace BrireLor.Tests
             Assert.Equal(100 - 40, mira.Health);
 
             // Full protection never lets one hit take the last of the health.
-            mira.Health = 5;
+            mira.Health = 10;
             Hit(1, 1);
             Assert.Equal(1, mira.Health);
+            Assert.True(mira.Alive);
+
+            // Armour taken off neither protects nor wears.
+            InventoryItem shirt = mira.Inventory.GetItemByID(1).GetComponent<InventoryItem>();
+            shirt.Activate(mira.GetComponent<ApparrelManager>());
+            float condition = shirt.PhysicalCondition;
+            mira.Health = 100;
+            Hit(0, 0);
+            Assert.Equal(100 - 40, mira.Health);
+            Assert.Equal(condition, shirt.PhysicalCondition);
         }
 
         [Fact]

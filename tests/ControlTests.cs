@@ -201,13 +201,21 @@ namespace BrireLor.Tests
             Game.Play("");
             Assert.True(hook.GetComponent<GrappleAttachment>().CollisionStuck);
 
-            // Input waits a second; then a release and a press within half a second pull.
-            Game.Play("", 61);
+            // Input waits a second; then a release and a press within half a second pull. The
+            // player's fist, swung on the way, hits Mira as he flies past her.
+            ActorStatistics mira = Game.Mira;
+            mira.CanHealH = false;
+            mira.Health = 100;
+            mira.transform.position = new Vector3(0.8f, 0, 5);
+            Game.Play("", 53);
+            Game.Play("axis:RightTrigger=1");
+            Game.Play("", 8);
             Assert.Contains("Starting Dettachment", EngineHost.Log);
             Game.Play("axis:Fire1=1");
             Assert.Contains("Pulling", EngineHost.Log);
             Game.Play("", 30);
             Assert.True(Game.Player.transform.position.z > 5);
+            Assert.Equal(93, mira.Health);
 
             Game.Play("", 150);
             Assert.False(grapple.isAttached);

@@ -1,26 +1,32 @@
 // Stand-in for MalbersAnimations.Controller.MAnimal, an outside animal-controller asset that can't be
-// had here: an external force moves the animal each frame until it is removed.
+// had here: an external force sets the velocity of the animal's Rigidbody, which moves it each frame
+// until the force is removed.
 using UnityEngine;
 
 namespace MalbersAnimations.Controller
 {
     public class MAnimal : MonoBehaviour
     {
-        private Vector3 externalForce;
+        private bool forced;
 
         public void Force_Add(Vector3 direction, float force, float acceleration, bool resetGravity, bool forceAirControl)
         {
-            externalForce = direction.normalized * force;
+            GetComponent<Rigidbody>().velocity = direction.normalized * force;
+            forced = true;
         }
 
         public void Force_Remove(float deceleration)
         {
-            externalForce = Vector3.zero;
+            GetComponent<Rigidbody>().velocity = Vector3.zero;
+            forced = false;
         }
 
         void Update()
         {
-            transform.position = transform.position + externalForce * Time.deltaTime;
+            if (forced)
+            {
+                transform.position = transform.position + GetComponent<Rigidbody>().velocity * Time.deltaTime;
+            }
         }
     }
 }

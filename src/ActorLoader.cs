@@ -155,7 +155,7 @@ namespace BrireLor
             newInput += "mh" + Instance.GetComponentInChildren<ActorStatistics>().MaxHealth.ToString("000") + "/";
 
             // The name is written as LoadActor reads it: first and last names joined by an underscore.
-            newInput += "nm" + Instance.GetComponentInChildren<ActorStatistics>().FirstName + "_" + Instance.GetComponentInChildren<ActorStatistics>().LastName + "/";
+            newInput += "nm" + Instance.GetComponentInChildren<ActorStatistics>().FirstName + (string.IsNullOrEmpty(Instance.GetComponentInChildren<ActorStatistics>().LastName) ? "" : "_" + Instance.GetComponentInChildren<ActorStatistics>().LastName) + "/";
 
             // Item id 0 is skipped. Each unit held is written as "iid" and a two-digit id, as the
             // loader adds one unit per entry; the first also carries "-ius" with True or False
@@ -373,10 +373,11 @@ namespace BrireLor
 
                             // Text before the first underscore becomes the first name and the rest
                             // becomes the last name. The object name uses spaces instead, so
-                            // "nmVestax_Ulix" gives Vestax, Ulix and "Vestax Ulix".
+                            // "nmVestax_Ulix" gives Vestax, Ulix and "Vestax Ulix"; "nmMira" gives Mira
+                            // with no last name.
                             case "nm":
                                 Instance.GetComponent<ActorStatistics>().FirstName = str.Substring(2).Contains("_") ? str.Substring(2, str.Substring(2).IndexOf("_")) : str.Substring(2);
-                                if (str.Substring(2).Contains("_")) Instance.GetComponent<ActorStatistics>().LastName = str.Substring(str.IndexOf("_") + 1);
+                                Instance.GetComponent<ActorStatistics>().LastName = str.Substring(2).Contains("_") ? str.Substring(str.IndexOf("_") + 1) : "";
                                 Instance.name = str.Substring(2).Replace("_", " ");
                                 break;
                             case "ms":

@@ -331,9 +331,6 @@ namespace BrireLor
 
         public void ExpendMagic(int amount, bool increment = false)
         {
-            // The HUD refreshes here before the change, so the shown Magic lags one call behind.
-            updateStatusUI();
-
             if (!increment)
             {
                 if (Magic > amount)
@@ -355,6 +352,9 @@ namespace BrireLor
                     MagicTemporarilyRemovedIncrements.Add((int)amount);
                 }
             }
+
+            // The HUD refreshes after the change, so it shows the Magic left.
+            updateStatusUI();
         }
 
 
@@ -362,7 +362,7 @@ namespace BrireLor
         {
             Alive = false;
             // LootSelectable must be assigned, or Kill throws before the body can be looted.
-            LootSelectable.Name = FirstName + " " + LastName;
+            LootSelectable.Name = string.IsNullOrEmpty(LastName) ? FirstName : FirstName + " " + LastName;
             LootSelectable.enabled = true;
         }
 

@@ -320,12 +320,12 @@ namespace BrireLor
         }
 
         /// <summary>
-        /// Wraps within the player's inventory only, even while the transfer screen shows the other
-        /// container.
+        /// Wraps within the list being browsed, as the d-pad does: the other container when the
+        /// transfer screen targets it, otherwise the player's inventory.
         /// </summary>
         public void NextIndex()
         {
-            if (SelectedItemIndex < Inventory.Contents.Count - 1)
+            if (SelectedItemIndex < (TransferScreenOpen && !TransferTargetSelf ? TransferOther.Contents.Count - 1 : Inventory.Contents.Count - 1))
             {
                 SelectedItemIndex++;
             }
@@ -353,7 +353,7 @@ namespace BrireLor
             }
             else
             {
-                SelectedItemIndex = Inventory.Contents.Count - 1;
+                SelectedItemIndex = TransferScreenOpen && !TransferTargetSelf ? TransferOther.Contents.Count - 1 : Inventory.Contents.Count - 1;
             }
 
             if (InventoryScreenOpen)

@@ -100,6 +100,18 @@ namespace BrireLor.Tests
             Assert.Equal(new[] { 1, 6, 4, 5 }, reborn.Inventory.Inventory.Contents.Keys);
             Assert.Equal(2, reborn.Inventory.Inventory.Contents[5]);
             Assert.True(Game.Get<Transform>("Vestax Ulix/PlayerAgent").gameObject.activeSelf);
+
+            // A one-word name has no last name, and is saved and loaded back as one word.
+            ActorLoader loader = Game.Get<ActorLoader>("MiraLoader");
+            Game.Play("set:MiraLoader.Input=A-nmMira/plFalse/");
+            Game.Play("send:MiraLoader.LoadActor");
+            Assert.Null(Game.Send("MiraLoader.SaveActor"));
+            Assert.Contains("nmMira/", loader.Input);
+            Assert.Null(Game.Send("MiraLoader.LoadActor"));
+            ActorStatistics mira = loader.Instance.GetComponent<ActorStatistics>();
+            Assert.Equal("", mira.LastName);
+            mira.Kill();
+            Assert.Equal("Mira", mira.LootSelectable.Name);
         }
 
         [Fact]
@@ -113,6 +125,7 @@ namespace BrireLor.Tests
 
             player.ExpendStamina(30);
             player.ExpendMagic(20);
+            Assert.Equal(player.Magic, hud.MagicDisplayValue);
             player.ExpendStamina(5, true);
             player.ExpendMagic(5, true);
             Assert.Equal(stamina - 30, player.Stamina, 3);

@@ -153,6 +153,17 @@ namespace BrireLor.Tests
             Assert.Equal("Old Chest", Game.Text(transfer + "Other"));
             Assert.Equal(new[] { "Leather Belt", "Red Draught" }, Rows(transfer + "Rows").ConvertAll(row => row.Find("name").GetComponent<Text>().text));
 
+            // The arrow calls wrap within the chest's two rows, as the d-pad does.
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.Null(Game.Send("Vestax_Ulix.NextIndex"));
+            }
+            Assert.Equal(1, player.Inventory.SelectedItemIndex);
+            Game.Send("Vestax_Ulix.PreviousIndex");
+            Game.Send("Vestax_Ulix.PreviousIndex");
+            Assert.Equal(1, player.Inventory.SelectedItemIndex);
+            Game.Send("Vestax_Ulix.NextIndex");
+
             Press("AButton");
             Assert.False(chest.Contents.ContainsKey(2));
             Assert.Equal(1, player.Inventory.Inventory.Contents[2]);

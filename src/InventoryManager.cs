@@ -126,27 +126,9 @@ namespace BrireLor
                     int MenuClickSoundIndex = Random.Range(0, MenuClickSounds.Length);
                     ActorStats.AudioSource.clip = MenuClickSounds[MenuClickSoundIndex];
                     ActorStats.AudioSource.Play();
-                    if (SelectedItemIndex > 0)
-                    {
-                        SelectedItemIndex--;
-                    }
-                    else
-                    {
-                        // Wraps to the last row of whichever list is being browsed: the other
-                        // container when the transfer screen targets it, otherwise the player's
-                        // inventory. With 5 items, pressing up at 0 selects 4.
-                        SelectedItemIndex = TransferScreenOpen && !TransferTargetSelf ? TransferOther.Contents.Count - 1 : Inventory.Contents.Count - 1;
-                    }
-
-                    if (InventoryScreenOpen)
-                    {
-                        UpdateInventoryScreen();
-                    }
-
-                    if (TransferScreenOpen)
-                    {
-                        UpdateTransferScreen();
-                    }
+                    // Wraps to the last row of whichever list is being browsed. With 5 items,
+                    // pressing up at 0 selects 4.
+                    PreviousIndex();
                 }
                 if (!downArrowInputOldState && DownArrowInputNewState)
                 {
@@ -155,24 +137,7 @@ namespace BrireLor
                     ActorStats.AudioSource.Play();
                     // Wraps back to 0 after the last row, so with 5 items pressing down at 4
                     // selects 0.
-                    if (SelectedItemIndex < (TransferScreenOpen && !TransferTargetSelf ? TransferOther.Contents.Count - 1 : Inventory.Contents.Count - 1))
-                    {
-                        SelectedItemIndex++;
-                    }
-                    else
-                    {
-                        SelectedItemIndex = 0;
-                    }
-
-                    if (InventoryScreenOpen)
-                    {
-                        UpdateInventoryScreen();
-                    }
-
-                    if (TransferScreenOpen)
-                    {
-                        UpdateTransferScreen();
-                    }
+                    NextIndex();
                 }
                 // We are a bit hacky, we don't want to perform actions more than once when the input axes are floats.
                 // This code here works all the same for keyboard buttons, but frustratingly enough when the player is both
@@ -320,8 +285,8 @@ namespace BrireLor
         }
 
         /// <summary>
-        /// Wraps within the list being browsed, as the d-pad does: the other container when the
-        /// transfer screen targets it, otherwise the player's inventory.
+        /// Wraps within the list being browsed: the other container when the transfer screen
+        /// targets it, otherwise the player's inventory. The d-pad steps through these too.
         /// </summary>
         public void NextIndex()
         {

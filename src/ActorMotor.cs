@@ -70,16 +70,16 @@ namespace BrireLor
                     // Sprint overrides the magnitude each frame with 1.5, matching
                     // SprintMagnitude.
                     Animator.SetFloat(AnimationMagnitudeField, 1.5f);
-                    // Stamina recovery rate is spent as well as the sprint cost, so sprinting
-                    // drains net SprintCost and recovery is cancelled. The sprint ends once the
-                    // stamina left can't pay that step, as ExpendStamina would refuse it.
-                    if(Stats.Stamina <= Stats.StaminaRecoveryRate + Stats.SprintCost)
+                    // This frame's stamina recovery is spent as well as the sprint cost, so
+                    // sprinting drains net SprintCost and recovery is cancelled. The sprint ends
+                    // once the stamina left can't pay that step, as ExpendStamina would refuse it.
+                    if(Stats.Stamina < Stats.StaminaRecoveryRate * Time.deltaTime + Stats.SprintCost)
                     {
                         Sprinting = false;
                     }
                     else
                     {
-                        Stats.ExpendStamina(Stats.StaminaRecoveryRate + Stats.SprintCost, false);
+                        Stats.ExpendStamina(Stats.StaminaRecoveryRate * Time.deltaTime + Stats.SprintCost, false);
                     }
                 }
             }
@@ -182,9 +182,9 @@ namespace BrireLor
                 }
                 else
                 {
-                    // Without animation the body turns about its right axis, at
-                    // NonAnimatedSpeedMult of the base speed.
-                    transform.Rotate(-transform.right * value * BaseSpeed * NonAnimatedSpeedMult);
+                    // Without animation the body turns about its up axis, at
+                    // NonAnimatedSpeedMult of the base speed per second.
+                    transform.Rotate(Vector3.up * value * BaseSpeed * NonAnimatedSpeedMult * Time.deltaTime);
                 }
             }
         }

@@ -59,10 +59,9 @@ namespace BrireLor {
 				PhysicsEnabled = true;
 			}
 			if (PhysicsEnabled) {
-				// Force is scaled by frame time, so the same push applies a smaller force at
-				// higher frame rates. Nothing is applied unless physics was already on or this
-				// push enabled it.
-				RigidBody.AddForceAtPosition(direction * magnitude * Time.deltaTime, sublocation);
+				// The push is applied at once, as an impulse, whatever the frame rate. Nothing is
+				// applied unless physics was already on or this push enabled it.
+				RigidBody.AddForceAtPosition(direction * magnitude, sublocation, ForceMode.Impulse);
 			}
 			
 		}

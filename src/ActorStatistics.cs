@@ -281,9 +281,9 @@ namespace BrireLor
         {
             if (!increment)
             {
-                // A direct cost that is greater than or equal to the current Stamina is ignored
-                // instead of clamped, so Stamina never goes below zero this way.
-                if (Stamina > amount)
+                // A direct cost up to the current Stamina is paid, so Stamina can reach zero; a
+                // greater one is ignored instead of clamped, so Stamina never goes below zero.
+                if (Stamina >= amount)
                 {
                     Stamina -= amount;
                 }
@@ -333,7 +333,7 @@ namespace BrireLor
         {
             if (!increment)
             {
-                if (Magic > amount)
+                if (Magic >= amount)
                 {
                     Magic -= amount;
                 }
@@ -440,15 +440,14 @@ namespace BrireLor
         // Update is called once per frame
         void Update()
         {
-            // Each stat runs this every frame while it can heal. It snaps down to its max once
-            // past it, even for dead actors, and refreshes the HUD only while it recovers or snaps.
-            if (CanHealH)
+            // Each stat runs this every frame while it can heal, health only while alive. It
+            // recovers its rate per second, snaps down to its max once past it, and refreshes the
+            // HUD only while it recovers or snaps.
+            if (CanHealH && Alive)
             {
                 if (Health < MaxHealth)
                 {
-                    // Recovery is per frame, not per second, so the regeneration speed depends on
-                    // frame rate.
-                    Health += HealthRecoveryRate;
+                    Health += HealthRecoveryRate * Time.deltaTime;
                     updateStatusUI();
                 }
                 else if (Health > MaxHealth)
@@ -462,7 +461,7 @@ namespace BrireLor
             {
                 if (Stamina < MaxStamina)
                 {
-                    Stamina += StaminaRecoveryRate;
+                    Stamina += StaminaRecoveryRate * Time.deltaTime;
                     updateStatusUI();
                 }
                 else if (Stamina > MaxStamina)
@@ -476,7 +475,7 @@ namespace BrireLor
             {
                 if (Magic < MaxMagic)
                 {
-                    Magic += MagicRecoveryRate;
+                    Magic += MagicRecoveryRate * Time.deltaTime;
                     updateStatusUI();
                 }
                 else if (Magic > MaxMagic)

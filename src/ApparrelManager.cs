@@ -60,12 +60,11 @@ namespace BrireLor
                 }
             }
 
-            // Settled once, after every worn item is on. With an empty key, Find is still called
-            // in the else branch.
-            if (hasBelt && UnderpantsKey.Length > 0)
-                Wardrobe.transform.Find(UnderpantsKey).gameObject.active = true;
-            else
-                Wardrobe.transform.Find(UnderpantsKey).gameObject.active = false;
+            // Settled once, after every worn item is on. An empty key, or one no wardrobe child
+            // has, leaves the wardrobe as it is.
+            Transform underpants = UnderpantsKey.Length > 0 ? Wardrobe.transform.Find(UnderpantsKey) : null;
+            if (underpants != null)
+                underpants.gameObject.active = hasBelt;
         }
     }
 }

@@ -169,7 +169,8 @@ namespace BrireLor
 
             //Measure eligibility of AI to flee the current scenario.
             //Skipped the first time this function is run, or else the value is inflated (ConfidenceScore is 0 at default).
-            if (ConfidenceScore != 0 && confScore - ConfidenceScore > highHealthConfidenceThreshold)
+            //The AI should flee when its confidence falls sharply from the previous score.
+            if (ConfidenceScore != 0 && ConfidenceScore - confScore > highHealthConfidenceThreshold)
             {
                 shouldFlee = true;
             }

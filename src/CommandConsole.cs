@@ -69,8 +69,8 @@ namespace BrireLor
                 if (Input.GetKeyDown(UpArrowKey))
                 {
                     // Recalls the newest history entry, which SubmitCurrentInput always writes to
-                    // the last slot.
-                    ConsoleInput = consoleLines[consoleLines.Length - 1];
+                    // the last slot; with no history yet the input is left empty.
+                    ConsoleInput = consoleLines[consoleLines.Length - 1] ?? "";
                 }
                 
                 if (Input.GetMouseButtonDown(0))

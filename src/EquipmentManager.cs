@@ -123,9 +123,9 @@ namespace BrireLor
                     break;
             }
 
-            // UpdateHUD indexes element 0 of every list, so an area left empty here makes it
-            // throw.
-            UpdateHUD();
+            // Refreshes the animator parameters and the HUD, which shows an area left empty here
+            // as blank.
+            UpdateTechniqueAnimationParameters();
         }
 
         public void UseLeft()
@@ -405,9 +405,9 @@ namespace BrireLor
 
         /// <summary>
         /// For each area, an out-of-range index resets both indices to 0 and binds the animator to
-        /// slot 0's first technique without setting that area's animator integer. That reset path
-        /// needs slot 0 to have at least one technique. In range, the animator integer receives the
-        /// selected technique's ID.
+        /// slot 0's first technique, if the area holds any, without setting that area's animator
+        /// integer. That reset path needs slot 0 to have at least one technique. In range, the
+        /// animator integer receives the selected technique's ID.
         /// </summary>
         public void UpdateTechniqueAnimationParameters()
         {
@@ -416,7 +416,10 @@ namespace BrireLor
                 LeftHandCurrentTechniqueIndex >= LeftHandEquipSlots[LeftHandCurrentEquipIndex].GetComponent<Equipable>().Techniques.Length
             )
             {
-                LeftHandEquipSlots[0].GetComponent<Equipable>().Techniques[0].GetComponent<Technique>().CharacterAnimator = CharacterAnimator;
+                if (LeftHandEquipSlots.Count > 0)
+                {
+                    LeftHandEquipSlots[0].GetComponent<Equipable>().Techniques[0].GetComponent<Technique>().CharacterAnimator = CharacterAnimator;
+                }
                 LeftHandCurrentEquipIndex = 0;
                 LeftHandCurrentTechniqueIndex = 0;
             }
@@ -431,7 +434,10 @@ namespace BrireLor
                 AbilityCurrentTechniqueIndex >= AbilityEquipSlots[AbilityCurrentEquipIndex].GetComponent<Equipable>().Techniques.Length
             )
             {
-                AbilityEquipSlots[0].GetComponent<Equipable>().Techniques[0].GetComponent<Technique>().CharacterAnimator = CharacterAnimator;
+                if (AbilityEquipSlots.Count > 0)
+                {
+                    AbilityEquipSlots[0].GetComponent<Equipable>().Techniques[0].GetComponent<Technique>().CharacterAnimator = CharacterAnimator;
+                }
                 AbilityCurrentEquipIndex = 0;
                 AbilityCurrentTechniqueIndex = 0;
             }
@@ -445,7 +451,10 @@ namespace BrireLor
                 RightHandCurrentEquipIndex >= RightHandEquipSlots.Count ||
                 RightHandCurrentTechniqueIndex >= RightHandEquipSlots[RightHandCurrentEquipIndex].GetComponent<Equipable>().Techniques.Length
             ) {
-                RightHandEquipSlots[0].GetComponent<Equipable>().Techniques[0].GetComponent<Technique>().CharacterAnimator = CharacterAnimator;
+                if (RightHandEquipSlots.Count > 0)
+                {
+                    RightHandEquipSlots[0].GetComponent<Equipable>().Techniques[0].GetComponent<Technique>().CharacterAnimator = CharacterAnimator;
+                }
                 RightHandCurrentEquipIndex = 0;
                 RightHandCurrentTechniqueIndex = 0;
             }
@@ -459,19 +468,20 @@ namespace BrireLor
         }
 
         /// <summary>
-        /// Reads the current item and technique of all three areas, so every list must hold a valid
-        /// entry at its current index whenever a HUD is attached.
+        /// Reads the current item and technique of all three areas, so every list that holds any
+        /// entry must hold a valid one at its current index whenever a HUD is attached. An empty
+        /// area shows blank texts.
         /// </summary>
         public void UpdateHUD()
         {
             if(hudManager != null)
             {
-                hudManager.LeftHandTechniqueDisplayValue = LeftHandEquipSlots[LeftHandCurrentEquipIndex].GetComponent<Equipable>().Techniques[LeftHandCurrentTechniqueIndex].GetComponent<Technique>().FriendlyName;
-                hudManager.LeftHandEquipDisplayValue = LeftHandEquipSlots[LeftHandCurrentEquipIndex].GetComponent<Equipable>().FriendlyName;
-                hudManager.AbilityTechniqueDisplayValue = AbilityEquipSlots[AbilityCurrentEquipIndex].GetComponent<Equipable>().Techniques[AbilityCurrentTechniqueIndex].GetComponent<Technique>().FriendlyName;
-                hudManager.AbilityEquipDisplayValue = AbilityEquipSlots[AbilityCurrentEquipIndex].GetComponent<Equipable>().FriendlyName;
-                hudManager.RightHandTechniqueDisplayValue = RightHandEquipSlots[RightHandCurrentEquipIndex].GetComponent<Equipable>().Techniques[RightHandCurrentTechniqueIndex].GetComponent<Technique>().FriendlyName;
-                hudManager.RightHandEquipDisplayValue = RightHandEquipSlots[RightHandCurrentEquipIndex].GetComponent<Equipable>().FriendlyName;
+                hudManager.LeftHandTechniqueDisplayValue = LeftHandEquipSlots.Count == 0 ? "" : LeftHandEquipSlots[LeftHandCurrentEquipIndex].GetComponent<Equipable>().Techniques[LeftHandCurrentTechniqueIndex].GetComponent<Technique>().FriendlyName;
+                hudManager.LeftHandEquipDisplayValue = LeftHandEquipSlots.Count == 0 ? "" : LeftHandEquipSlots[LeftHandCurrentEquipIndex].GetComponent<Equipable>().FriendlyName;
+                hudManager.AbilityTechniqueDisplayValue = AbilityEquipSlots.Count == 0 ? "" : AbilityEquipSlots[AbilityCurrentEquipIndex].GetComponent<Equipable>().Techniques[AbilityCurrentTechniqueIndex].GetComponent<Technique>().FriendlyName;
+                hudManager.AbilityEquipDisplayValue = AbilityEquipSlots.Count == 0 ? "" : AbilityEquipSlots[AbilityCurrentEquipIndex].GetComponent<Equipable>().FriendlyName;
+                hudManager.RightHandTechniqueDisplayValue = RightHandEquipSlots.Count == 0 ? "" : RightHandEquipSlots[RightHandCurrentEquipIndex].GetComponent<Equipable>().Techniques[RightHandCurrentTechniqueIndex].GetComponent<Technique>().FriendlyName;
+                hudManager.RightHandEquipDisplayValue = RightHandEquipSlots.Count == 0 ? "" : RightHandEquipSlots[RightHandCurrentEquipIndex].GetComponent<Equipable>().FriendlyName;
 
                 // Shows the equipment HUD group. The meaning of the 2 is set by HUDManager.
                 hudManager.DisplayUIGroup(HUDGroup.EquipmentArea, 2);

@@ -100,12 +100,14 @@ public class Grapple : MonoBehaviour
     }
 
     /// <summary>
-    /// One chain object with a LineRenderer is created here and reused for the component's
-    /// lifetime; Update assumes it exists.
+    /// One chain object with a LineRenderer and its material is created here and reused for the
+    /// component's lifetime; Update assumes it exists. Shader.Find needs this shader included in
+    /// the build or it returns null.
     /// </summary>
     void Start() {
         chain = new GameObject("Chain");
         chain.AddComponent<LineRenderer>();
+        chain.GetComponent<LineRenderer>().material = new Material(Shader.Find("Legacy Shaders/Particles/Additive"));
     }
 
     void Update() {
@@ -144,8 +146,17 @@ public class Grapple : MonoBehaviour
                 Destroy(ropeSegment);
             }
 
+            // Forces added while holding the player back are removed, as they are once back in range.
+            if (limitingPosition) {
+                Player.Force_Remove(0);
+                if (attachedCharacter != null) {
+                    attachedCharacter.Force_Remove(0);
+                }
+                limitingPosition = false;
+            }
             
             isAttached = false;
+            hasPullChainInputSequenceStarted = false;
             attachedObject = null;
             attachedCharacter = null;
             return;
@@ -223,9 +234,6 @@ public class Grapple : MonoBehaviour
             //Handle visual representation
             var chainRenderer = chain.GetComponent<LineRenderer>();
             chainRenderer.SetColors(Color.blue, Color.blue);
-            // A new material is created every attached frame; Shader.Find needs this shader
-            // included in the build or it returns null.
-            chainRenderer.material = new Material(Shader.Find("Legacy Shaders/Particles/Additive"));
             chainRenderer.SetWidth(1, 1);
             chainRenderer.SetPosition(0, Player.transform.position);
             chainRenderer.SetPosition(1, attachedPoint);
@@ -238,7 +246,8 @@ public class Grapple : MonoBehaviour
                 ropeSegment.transform.position = (attachedPoint + cameraTransform.position) / 2;
                 var attachmentPosition = attachedPoint - cameraTransform.position;
                 Vector3 forceDirection = attachmentPosition / attachmentPosition.magnitude;
-                ropeSegment.transform.rotation = new Quaternion(forceDirection.x, forceDirection.y, forceDirection.z + defaultRopeSegmentOrientation, 0);
+                // The segment's length runs along its y axis, turned onto the hook's direction.
+                ropeSegment.transform.rotation = Quaternion.LookRotation(forceDirection) * Quaternion.Euler(defaultRopeSegmentOrientation, 0, 0);
                 float ropeLength = Vector3.Distance(attachedPoint, Player.transform.position);
                 ropeSegment.transform.localScale = new Vector3(0.1f, ropeLength / 2, 0.1f);
             }
@@ -257,8 +266,9 @@ public class Grapple : MonoBehaviour
                     hasPullChainInputSequenceStarted = false;
                     attachedObject = null;
                     attachedCharacter = null;
-                    // The attachment is unparented before it is destroyed.
+                    // The attachment is unparented before it is destroyed, and the chain hidden.
                     attachment.transform.parent = null;
+                    chain.GetComponent<LineRenderer>().SetWidth(0, 0);
                     Destroy(ropeSegment);
                     Destroy(attachment);
                 } else if (CheckInputDepressedThisFrame()) {
@@ -309,7 +319,7 @@ public class Grapple : MonoBehaviour
                 }
 
                 //Hook is out of range, delete it
-                if (Vector3.Distance(Player.transform.position, gameObject.transform.position) > Player.GetComponent<Grapple>().maxDistance) {
+                if (Vector3.Distance(Player.transform.position, attachment.transform.position) > Player.GetComponent<Grapple>().maxDistance) {
                     timer = 0;
                     Destroy(attachment);
                     inputPaused = false;
@@ -368,7 +378,7 @@ public class Grapple : MonoBehaviour
                         attachment.GetComponent<Rigidbody>().AddForce(forceDirection * PushForce);
 
                         attachment.transform.position = hit.point;
-                        attachment.transform.rotation = Quaternion.Euler(cameraTransform.rotation.x, gameObject.transform.rotation.y, 0);
+                        attachment.transform.rotation = Quaternion.Euler(cameraTransform.eulerAngles.x, gameObject.transform.eulerAngles.y, 0);
 
                         // Parenting makes the hook follow what it hit; a character takes
                         // precedence over a rigidbody.

@@ -41,8 +41,11 @@ namespace BrireLor
                 if (LookTarget == null)//it not looking at a thing, look to where the camera is looking
                     newRotation = new Vector3((CameraManager.ActiveCamera.transform.rotation.eulerAngles.x + RotationXOffset) * RotationXModifier, (CameraManager.ActiveCamera.transform.rotation.eulerAngles.y + RotationYOffset) * RotationYModifier, (-CameraManager.ActiveCamera.transform.rotation.eulerAngles.z) * RotationZModifier);
 
-                else//it is looking at a thing
-                    newRotation = LookTarget.position - HeadBone.position;
+                else//it is looking at a thing: the angles that look from the head to it, offset and scaled alike
+                {
+                    Vector3 lookAngles = Quaternion.LookRotation(LookTarget.position - HeadBone.position).eulerAngles;
+                    newRotation = new Vector3((lookAngles.x + RotationXOffset) * RotationXModifier, (lookAngles.y + RotationYOffset) * RotationYModifier, (-lookAngles.z) * RotationZModifier);
+                }
 
                 bool restrictedRotation = true;
 
@@ -54,7 +57,7 @@ namespace BrireLor
                     previousY = newRotation.y;
                     restrictedRotation = false;
                 }
-                if (newRotation.y + RotationYOffset < RotationYMin)
+                if (newRotation.y - RotationYOffset < RotationYMin)
                 {
                     previousY = newRotation.y;
                     restrictedRotation = false;

@@ -32,11 +32,14 @@ namespace BrireLor
         {
             Debug.Log(string.Format("{0} Damage Taken.", baseDamage));
             // Random.Range with int bounds excludes the upper one, so the index stays within
-            // HitSounds. An empty array makes the next line throw.
+            // HitSounds. An empty array makes the sound lookup below throw.
             int hitSoundIndex = Random.Range(0, HitSounds.Length);
-            // ActorStats is used here before the null check further down.
-            ActorStats.AudioSource.clip = HitSounds[hitSoundIndex];
-            ActorStats.AudioSource.Play();
+            // A receiver with no ActorStats plays no sound, but its armour still wears.
+            if (ActorStats != null)
+            {
+                ActorStats.AudioSource.clip = HitSounds[hitSoundIndex];
+                ActorStats.AudioSource.Play();
+            }
             ProtectionLevel protectionLevel = ProtectionLevel.Unprotected;
 
             foreach (InventoryItem item in ArmorOnSlot)
@@ -50,9 +53,9 @@ namespace BrireLor
                 {
                     protectionLevel = ProtectionLevel.Full;
                 }
-                // Checked after Full, so an item giving both leaves Partial. Later items override
-                // earlier ones, and an item giving neither leaves the previous level in place.
-                if (item.PartialProtection.ContainsKey(damageWeight) && item.PartialProtection[damageWeight].ContainsKey(damageType) && item.PartialProtection[damageWeight][damageType])
+                // Full protection from any worn item stands; Partial only raises an unprotected
+                // level, and an item giving neither leaves the previous level in place.
+                if (protectionLevel != ProtectionLevel.Full && item.PartialProtection.ContainsKey(damageWeight) && item.PartialProtection[damageWeight].ContainsKey(damageType) && item.PartialProtection[damageWeight][damageType])
                 {
                     protectionLevel = ProtectionLevel.Partial;
                 }

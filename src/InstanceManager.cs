@@ -63,9 +63,8 @@ namespace BrireLor
                     return Instances[i];
                 }
             }
-            // When no ID matches, a new empty GameObject is created in the scene and returned,
-            // never null.
-            return new GameObject();
+            // When no ID matches, there is no instance to return.
+            return null;
         }
 
         /// <summary>

@@ -375,8 +375,8 @@ namespace BrireLor
                 IRow.InventoryManager = this;
                 int ID = TransferTargetSelf ? Inventory.GetIDByOwnedIndex(i) : TransferOther.GetIDByOwnedIndex(i);
                 GameObject targetItem = GetItemByID(ID);
-                // Only IDs found in ItemDictionary get a row, which leaves a gap in row positions
-                // for any unknown ID.
+                // Only IDs found in ItemDictionary keep their row, which leaves a gap in row
+                // positions for any unknown ID.
                 if (targetItem != null && targetItem.GetComponent<InventoryItem>() != null)
                 {
                     IRow.ItemID = targetItem.GetComponent<InventoryItem>().ID;
@@ -414,6 +414,11 @@ namespace BrireLor
                         }
                     }
                     TransferRows.Add(row);
+                }
+                else
+                {
+                    // No item to show, so the row made for it goes again.
+                    GameObject.Destroy(row);
                 }
             }
         }
@@ -505,7 +510,8 @@ namespace BrireLor
                 rect.offsetMin = new Vector2(0.0f, InventoryRowHeight * -(i + 1));
                 rect.offsetMax = new Vector2(0.0f, InventoryRowHeight * -i);
                 rect.sizeDelta = new Vector2(0.0f, InventoryRowHeight);
-                if (SelectedItemIndex == i)
+                // A selected ID with no item in the dictionary leaves the description as it was.
+                if (SelectedItemIndex == i && GetItemByID(IRow.ItemID) != null)
                 {
                     DescriptionLabel.text = GetItemByID(Inventory.GetIDByOwnedIndex(i)).GetComponent<InventoryItem>().Description;
                     EffectsLabel.text = string.Join("\n", GetItemByID(Inventory.GetIDByOwnedIndex(i)).GetComponent<InventoryItem>().Effects);

@@ -156,7 +156,7 @@ namespace BrireLor
                         OnDestinationReached.Invoke();
                     }
                     //Since the AI is searching, they need a new destination still. Request it.
-                    else if (Awareness.HostilityLevel == AIHostility.SearchingHostile)
+                    if (Awareness.HostilityLevel == AIHostility.SearchingHostile)
                     {
                         RequestNewDestination.Invoke();
                     }

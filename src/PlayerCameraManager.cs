@@ -139,13 +139,16 @@ namespace BrireLor
 
 
                 // Outside the threshold the offset is divided each call, so 8 with a brake of 2
-                // goes to 4, 2, 1, 0.5, 0.25, 0.125 and then snaps to 0.
+                // goes to 4, 2, 1, 0.5, 0.25, 0.125 and then snaps to 0. The camera turns back by
+                // what the offset loses.
                 if (cameraX < RotationSpeedStopThreshold && cameraX > -RotationSpeedStopThreshold)
                 {
+                    ActiveCamera.transform.RotateAround(CameraTarget.position, Vector3.up, -cameraX);
                     cameraX = 0;
                 }
                 else
                 {
+                    ActiveCamera.transform.RotateAround(CameraTarget.position, Vector3.up, cameraX / RotationSpeedBrakeSpeed - cameraX);
                     cameraX = cameraX / RotationSpeedBrakeSpeed;
                 }
             }

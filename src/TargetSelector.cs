@@ -43,10 +43,10 @@ namespace BrireLor
                 FactionRelationship relationship = Statistics.FactionManager.GetActorFactionRelationship(inRangeActor);
                 BattleStrategizer inRangeActorStrategizer = inRangeActor != null ? inRangeActor.GetComponentInChildren<BattleStrategizer>() : null;
 
-                // Checks stop once comparisonIterations improvements have been recorded. The
-                // confidence refresh at the bottom of the loop still runs for every actor with a
-                // target.
-                if (inRangeActor != null && inRangeActor != Statistics && threatCheckCount < comparisonIterations)
+                // Only another actor with a strategizer is compared. Checks stop once
+                // comparisonIterations improvements have been recorded. The confidence refresh at
+                // the bottom of the loop still runs for every actor with a target.
+                if (inRangeActor != null && inRangeActor != Statistics && inRangeActorStrategizer != null && threatCheckCount < comparisonIterations)
                 {
                     switch (relationship)
                     {
@@ -100,9 +100,10 @@ namespace BrireLor
             //Select the highest comparison actor.
             if (hasFoundValidTarget)
             {
-                // Overwrites any TargetStats copied inside the loop with the collider at the
-                // chosen index.
-                Strategizer.TargetStats = enemiesInRange[squadMembersInBattle].transform.gameObject.GetComponent<ActorStatistics>();
+                // Overwrites any TargetStats copied inside the loop: an ally that won the
+                // comparison hands on its own target, else the first other actor is the target.
+                ActorStatistics chosenActor = enemiesInRange[squadMembersInBattle].transform.gameObject.GetComponent<ActorStatistics>();
+                Strategizer.TargetStats = readyToFightCount > 0 ? chosenActor.GetComponentInChildren<BattleStrategizer>().TargetStats : chosenActor;
             }
         }
         

@@ -71,11 +71,10 @@ namespace BrireLor
 
         public void Use()
         {
-            // Passes when either cost is nonzero and the pool for that cost is strictly greater
-            // than it, or when both costs are zero.
-            if ((StaminaCost != 0 && Weapon.ActorStats.Stamina > StaminaCost) || 
-                (MagicCost != 0 && Weapon.ActorStats.Magic > MagicCost) || 
-                (MagicCost == 0 && StaminaCost == 0))
+            // Passes when each nonzero cost is covered by its own pool, as the spends below
+            // would pay it.
+            if ((StaminaCost == 0 || Weapon.ActorStats.Stamina >= StaminaCost) && 
+                (MagicCost == 0 || Weapon.ActorStats.Magic >= MagicCost))
             {
                 switch (EquipSlots)
                 {

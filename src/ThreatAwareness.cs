@@ -67,7 +67,7 @@ namespace BrireLor
                 //We are already facing the thing, see if it is worth getting combative at close proximity.
                 //As of now, check is for direct raycast of an enemy superceding this range, but so must our mechanic check
                 //later to keep the game dynamic.
-                if (Physics.Linecast(gameObject.transform.position, gameObject.transform.forward, out RaycastHit rayHit))
+                if (Physics.Linecast(gameObject.transform.position, gameObject.transform.position + gameObject.transform.forward * MaxNearDistance, out RaycastHit rayHit))
                 {
                     ActorStatistics hitActor = rayHit.transform.gameObject.GetComponent<ActorStatistics>();
                     

@@ -132,27 +132,36 @@ namespace BrireLor.Tests
             Assert.Equal(magic - 20, player.Magic, 3);
 
             Game.Play("");
-            Assert.Equal(stamina - 30 + player.StaminaRecoveryRate, player.Stamina, 3);
+            Assert.Equal(stamina - 30 + player.StaminaRecoveryRate / 60, player.Stamina, 3);
             Assert.Equal(player.Stamina, hud.StaminaDisplayValue);
             Assert.Equal(player.Magic, hud.MagicDisplayValue);
 
-            player.Stamina = player.MaxStamina - 0.1f;
-            player.Magic = player.MaxMagic - 0.1f;
+            player.Stamina = player.MaxStamina - 0.001f;
+            player.Magic = player.MaxMagic - 0.001f;
             Game.Play("", 2);
             Assert.Equal(player.MaxStamina, player.Stamina);
             Assert.Equal(player.MaxMagic, player.Magic);
+
+            // A dead actor's health does not recover.
+            ActorStatistics mira = Game.Mira;
+            mira.Health = 50;
+            mira.Kill();
+            Game.Play("");
+            Assert.Equal(50, mira.Health);
         }
 
         [Fact]
-        public void DirectCostsLargerThanWhatIsLeftAreIgnored()
+        public void DirectCostsUpToWhatIsLeftArePaidAndLargerOnesIgnored()
         {
             Game.Start();
             ActorStatistics player = Game.Player;
+            player.CanHealS = false;
+            player.CanHealM = false;
             player.Stamina = 10;
             player.Magic = 10;
             player.ExpendStamina(10);
             player.ExpendMagic(11);
-            Assert.Equal(10, player.Stamina);
+            Assert.Equal(0, player.Stamina);
             Assert.Equal(10, player.Magic);
         }
 

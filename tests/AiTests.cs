@@ -25,6 +25,15 @@ namespace BrireLor.Tests
             Assert.Equal(14, strategizer.ConfidenceScore);
             Assert.Equal(AIConfidence.Confident, strategizer.ConfidenceLevel);
             Assert.Equal(AIBattleStrategy.ChargeToAttack, strategizer.CurrentStrategy);
+
+            // A sharp fall from the last score makes the choice one step more cautious.
+            strategizer.ConfidenceScore = 90;
+            strategizer.TargetStats.Health = 100;
+            strategizer.TargetStats.OffBalance = false;
+            strategizer.DetermineConfidenceLevel();
+            strategizer.SelectStrategy();
+            Assert.Equal(AIConfidence.Confident, strategizer.ConfidenceLevel);
+            Assert.Equal(AIBattleStrategy.LureIntoCounter, strategizer.CurrentStrategy);
         }
 
         [Fact]
@@ -36,10 +45,24 @@ namespace BrireLor.Tests
             Assert.Same(Game.Player, strategizer.TargetStats);
             Assert.Null(Game.Send("Mira_Hollow.DetermineConfidenceLevel"));
 
-            // With no other actor in range the target stays.
-            Game.Player.transform.position = new Vector3(0, 0, -40);
+            // An ally whose own target wins the comparison hands that target on, and an actor
+            // without a strategizer is passed over.
+            ActorStatistics foe = new GameObject("Foe").AddComponent<ActorStatistics>();
+            foe.Health = 20;
+            Game.Player.GetComponent<BattleStrategizer>().TargetStats = foe;
+            GameObject bystander = new GameObject("Bystander");
+            bystander.AddComponent<ActorStatistics>();
+            bystander.AddComponent<BoxCollider>();
+            bystander.transform.position = Game.Mira.transform.position + Vector3.right;
             Assert.Null(Game.Send("Mira_Hollow.FindCombatTarget"));
-            Assert.Same(Game.Player, strategizer.TargetStats);
+            Assert.Same(foe, strategizer.TargetStats);
+
+            // With no other actor in range the target stays.
+            Object.Destroy(bystander);
+            Game.Player.transform.position = new Vector3(0, 0, -40);
+            Game.Play("");
+            Assert.Null(Game.Send("Mira_Hollow.FindCombatTarget"));
+            Assert.Same(foe, strategizer.TargetStats);
         }
 
         [Fact]
@@ -156,6 +179,14 @@ namespace BrireLor.Tests
             Assert.True(closest > 0.5f, "passed within " + closest);
             Assert.InRange(Vector3.Distance(mira.transform.position, new Vector3(12, 0, -30)), 4.9f, 5);
             Assert.Equal(0f, animator.Parameters["InputMagnitude"]);
+
+            // Searching as a hostile, she also asks for a new destination when she arrives.
+            int requests = 0;
+            navigator.RequestNewDestination.AddListener(() => requests++);
+            mira.GetComponent<ThreatAwareness>().HostilityLevel = AIHostility.SearchingHostile;
+            navigator.MoveToWayPoint();
+            Assert.Equal(4, arrivals);
+            Assert.Equal(1, requests);
         }
     }
 }

@@ -82,14 +82,20 @@ namespace BrireLor.Tests
             Hit(0, 1);
             Assert.Equal(100 - 40, mira.Health);
 
-            // Full protection never lets one hit take the last of the health.
+            // Full protection never lets one hit take the last of the health, even where the
+            // armour lists partial protection too.
             mira.Health = 10;
+            Hit(1, 1);
+            Assert.Equal(1, mira.Health);
+            Assert.True(mira.Alive);
+            InventoryItem shirt = mira.Inventory.GetItemByID(1).GetComponent<InventoryItem>();
+            shirt.PartialProtection[(DamageWeight)1] = new System.Collections.Generic.Dictionary<DamageType, bool> { { (DamageType)1, true } };
+            mira.Health = 5;
             Hit(1, 1);
             Assert.Equal(1, mira.Health);
             Assert.True(mira.Alive);
 
             // Armour taken off neither protects nor wears.
-            InventoryItem shirt = mira.Inventory.GetItemByID(1).GetComponent<InventoryItem>();
             shirt.Activate(mira.GetComponent<ApparrelManager>());
             float condition = shirt.PhysicalCondition;
             mira.Health = 100;
@@ -151,9 +157,10 @@ namespace BrireLor.Tests
             Assert.Contains("Stagger", mira.GetComponent<Animator>().Triggers);
             Assert.False(mira.Staggered);
 
+            // A strong pull is given at once, whatever the frame time.
             physics.GetPulled(Vector3.zero, Vector3.forward, 35);
             Assert.True(physics.PhysicsEnabled);
-            Assert.True(physics.RigidBody.velocity.z < 0);
+            Assert.Equal(-35 / physics.RigidBody.mass, physics.RigidBody.velocity.z, 3);
 
             physics.StartFalling(true);
             Game.Play("");

@@ -26,6 +26,13 @@ namespace BrireLor.Tests
             Game.Play("");
             Assert.True(Console.ConsoleWrapper.activeSelf);
 
+            // With no history yet, the up arrow leaves the input empty, and submitting it answers.
+            Game.Play("up");
+            Game.Play("return");
+            Game.Play("");
+            Assert.DoesNotContain(EngineHost.Log, line => line.Contains("Exception"));
+            Assert.Equal("INVALID COMMAND", Console.ConsoleInput);
+
             Game.Type("kill ");
             Game.Play("mouse:1250,540 mouse0");
             Assert.Equal("kill " + Game.Mira.InstanceID, Console.ConsoleInput);

@@ -31,7 +31,19 @@ namespace BrireLor.Tests
             Assert.Equal(2, body.position.z, 2);
             Assert.Equal(0, body.position.x, 2);
             Game.Play("");
-            Assert.False(Game.Player.GetComponent<ActorMotor>().Moving);
+            ActorMotor motor = Game.Player.GetComponent<ActorMotor>();
+            Assert.False(motor.Moving);
+
+            // Without animation, as after death, a turn is about the up axis, at its rate a second.
+            Game.Player.Alive = false;
+            Game.Play("");
+            for (int i = 0; i < 60; i++)
+            {
+                motor.Rotate(1);
+                Game.Play("");
+            }
+            Assert.Equal(0, body.eulerAngles.x, 3);
+            Assert.Equal(motor.NonAnimatedSpeedMult, body.eulerAngles.y, 3);
         }
 
         [Fact]
@@ -45,12 +57,14 @@ namespace BrireLor.Tests
             Game.Play("");
             Assert.Equal(8, player.Stamina, 3);
 
-            // The sprint ends when what is left can't pay a step, and recovery starts again.
-            Game.Play("", 4);
+            // The sprint pays its steps down to zero, ends when what is left can't pay a step,
+            // and recovery starts again at its rate per second.
+            Game.Play("", 5);
             Assert.False(motor.Sprinting);
             float low = player.Stamina;
-            Game.Play("", 10);
-            Assert.Equal(low + 2, player.Stamina, 3);
+            Assert.Equal(0, low, 1);
+            Game.Play("", 60);
+            Assert.Equal(low + player.StaminaRecoveryRate, player.Stamina, 3);
         }
 
         [Fact]
@@ -97,6 +111,24 @@ namespace BrireLor.Tests
             Game.Play("axis:LeftAnalogVertical=1");
             Assert.Equal(0, cameras.cameraX);
             Assert.Equal(120, Game.Player.transform.eulerAngles.y, 1);
+
+            // Realigning without the body brakes the turn and turns the camera back with it.
+            float rest = cameras.ActiveCamera.transform.eulerAngles.y;
+            Game.Play("axis:RightAnalogHorizontal=1", 9);
+            for (int i = 0; i < 20; i++)
+            {
+                cameras.RealignCamera();
+            }
+            Assert.Equal(0, cameras.cameraX);
+            Assert.Equal(rest, cameras.ActiveCamera.transform.eulerAngles.y, 1);
+
+            // A look target to the body's right turns the head to it, past the band.
+            Transform head = Game.Get<Transform>("Vestax Ulix/Head");
+            GameObject mark = new GameObject("Mark");
+            mark.transform.position = head.position + Game.Player.transform.right;
+            Game.Get<HeadTurn>(Agent).LookTarget = mark.transform;
+            Game.Play("");
+            Assert.Equal(Game.Player.transform.eulerAngles.y + 90 + 180 - 360, head.eulerAngles.y, 1);
         }
 
         [Fact]
@@ -227,15 +259,29 @@ namespace BrireLor.Tests
         {
             Game.Start();
             Grapple grapple = Game.Get<Grapple>(Agent);
+            LineRenderer chain = Game.Get<LineRenderer>("Chain");
+
+            // Turned to the chest, the hook faces the way the player does.
+            Game.Player.transform.eulerAngles = new Vector3(0, 90, 0);
             grapple.StartGrapple();
             Game.Play("");
             Assert.True(grapple.isAttached);
-            Game.Play("", 100);
+            Assert.Equal(90, Game.Get<Transform>("Hook(Clone)").eulerAngles.y, 1);
+
+            // The chain keeps one material while it is drawn, and is hidden once the hook detaches.
+            Game.Play("", 62);
+            Material material = chain.material;
+            Game.Play("");
+            Assert.Same(material, chain.material);
+            Assert.Equal(1, chain.startWidth);
+            Game.Play("", 37);
             Assert.Contains("Detaching", EngineHost.Log);
             Assert.False(grapple.isAttached);
             Assert.Null(BrireLor.Example.ScenePath.Find("Hook(Clone)"));
+            Assert.Equal(0, chain.startWidth);
 
             // Far from the last hook point, a new hook still attaches.
+            Game.Player.transform.eulerAngles = Vector3.zero;
             Game.Play("", 60);
             Game.Player.transform.position = new Vector3(0, 0, -11.5f);
             Game.Mira.transform.position = new Vector3(0, 0, -5);
@@ -255,6 +301,35 @@ namespace BrireLor.Tests
             Game.Play("axis:Fire1=1");
             Game.Play("", 30);
             Assert.True(Game.Player.transform.position.z > before + 5);
+        }
+
+        [Fact]
+        public void HeldAtTheChainsEndTheRopeFollowsAndABreakLetsGo()
+        {
+            Game.Start();
+            Grapple grapple = Game.Get<Grapple>(Agent);
+            GameObject rope = new GameObject("Rope");
+            grapple.ropeSegment = rope;
+            grapple.StartGrapple();
+            Game.Play("", 62);
+            Assert.True(grapple.isAttached);
+            Assert.Equal(1, rope.transform.up.z, 2);
+
+            // At the end of the chain and moving fast, the player is held back.
+            Rigidbody body = Game.Player.GetComponent<Rigidbody>();
+            Game.Player.transform.position = new Vector3(0, 0, -10.8f);
+            body.velocity = new Vector3(30, 0, 0);
+            Game.Play("");
+            Assert.NotEqual(Vector3.zero, body.velocity);
+
+            // Beyond the break range the hook goes, and the hold with it.
+            Game.Player.transform.position = new Vector3(0, 0, -20);
+            Game.Play("");
+            Assert.False(grapple.isAttached);
+            Vector3 position = Game.Player.transform.position;
+            Game.Play("", 10);
+            Assert.Equal(Vector3.zero, body.velocity);
+            Assert.Equal(position, Game.Player.transform.position);
         }
 
         [Fact]

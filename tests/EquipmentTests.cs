@@ -111,8 +111,19 @@ namespace BrireLor.Tests
 
             equipment.RemoveEquipmentFromSlots(spare);
             Assert.Equal("Left Hand", Assert.Single(equipment.LeftHandEquipSlots).name);
+            // Taking away the chosen ability hands the animator the one left.
+            equipment.ChangeEquip(EquipableArea.Ability);
             equipment.RemoveEquipmentFromSlots(equipment.AbilityEquipSlots[1]);
             Assert.Equal("No Equipment", Assert.Single(equipment.AbilityEquipSlots).name);
+            Assert.Equal(5, Game.Player.GetComponent<Animator>().Parameters["AbilityEquipment"]);
+
+            // An area left empty shows blank on the HUD, and using it does nothing.
+            equipment.RemoveEquipmentFromSlots(equipment.LeftHandEquipSlots[0]);
+            equipment.UseLeft();
+            Game.Play("");
+            Assert.Empty(equipment.LeftHandEquipSlots);
+            Assert.Equal("", Game.Text(Hud + "LeftEquip"));
+            Assert.Equal("", Game.Text(Hud + "LeftTechnique"));
         }
     }
 }

@@ -138,6 +138,12 @@ namespace BrireLor.Tests
             Assert.Empty(Game.Mira.GetComponent<ApparrelManager>().CurrentlyActiveIDs);
             Assert.False(Game.Get<Transform>("Mira Hollow/Wardrobe/Shirt").gameObject.activeSelf);
             Assert.True(underpants.gameObject.activeSelf);
+
+            // A key that no wardrobe child has leaves the wardrobe as it is.
+            ApparrelManager apparel = Game.Mira.GetComponent<ApparrelManager>();
+            apparel.UnderpantsKey = "Loincloth";
+            apparel.UpdateApparrel();
+            Assert.True(apparel.Wardrobe.activeSelf);
         }
 
         [Fact]

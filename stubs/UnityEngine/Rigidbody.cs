@@ -19,7 +19,7 @@ namespace UnityEngine
             velocity = velocity + force / mass;
         }
 
-        public void AddForceAtPosition(Vector3 force, Vector3 position)
+        public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode)
         {
             AddForce(force);
         }

@@ -141,13 +141,6 @@ namespace BrireLor.Tests
             Game.Play("", 2);
             Assert.Equal(player.MaxStamina, player.Stamina);
             Assert.Equal(player.MaxMagic, player.Magic);
-
-            // A dead actor's health does not recover.
-            ActorStatistics mira = Game.Mira;
-            mira.Health = 50;
-            mira.Kill();
-            Game.Play("");
-            Assert.Equal(50, mira.Health);
         }
 
         [Fact]

@@ -73,13 +73,14 @@ namespace BrireLor
                     // This frame's stamina recovery is spent as well as the sprint cost, so
                     // sprinting drains net SprintCost and recovery is cancelled. The sprint ends
                     // once the stamina left can't pay that step, as ExpendStamina would refuse it.
-                    if(Stats.Stamina < Stats.StaminaRecoveryRate * Time.deltaTime + Stats.SprintCost)
+                    float sprintStep = Stats.StaminaRecoveryRate * Time.deltaTime + Stats.SprintCost;
+                    if(Stats.Stamina < sprintStep)
                     {
                         Sprinting = false;
                     }
                     else
                     {
-                        Stats.ExpendStamina(Stats.StaminaRecoveryRate * Time.deltaTime + Stats.SprintCost, false);
+                        Stats.ExpendStamina(sprintStep, false);
                     }
                 }
             }

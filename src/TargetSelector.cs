@@ -26,12 +26,12 @@ namespace BrireLor
             Collider[] enemiesInRange = Physics.OverlapSphere(gameObject.transform.position, Statistics.Awareness.MaxMediumDistance);
             // Only colliders of another actor are candidates. This is an index into enemiesInRange,
             // starting at the first candidate, which is picked when no candidate beats the threshold.
-            int squadMembersInBattle = System.Array.FindIndex(enemiesInRange, candidate => candidate.transform.gameObject.GetComponent<ActorStatistics>() != null && candidate.transform.gameObject.GetComponent<ActorStatistics>() != Statistics);
-            bool hasFoundValidTarget = squadMembersInBattle >= 0;
+            int targetIndex = System.Array.FindIndex(enemiesInRange, candidate => candidate.transform.gameObject.GetComponent<ActorStatistics>() != null && candidate.transform.gameObject.GetComponent<ActorStatistics>() != Statistics);
+            bool hasFoundValidTarget = targetIndex >= 0;
             int threatCheckCount = 0;
             // Holds the best ConfidenceScore seen so far. Starting at 0 means only positive scores
             // can win.
-            int readyToFightCount = 0;
+            int bestConfidenceScore = 0;
             
             //Loop through enemies and assess their threat level, choosing the most significant one.
             for (int i = 0; i < enemiesInRange.Length; i++)
@@ -63,10 +63,10 @@ namespace BrireLor
                                 
                                 // A strictly higher score is needed, so on a tie the earlier index
                                 // is kept.
-                                if (inRangeActorStrategizer.ConfidenceScore > readyToFightCount) //This threat is above all others.
+                                if (inRangeActorStrategizer.ConfidenceScore > bestConfidenceScore) //This threat is above all others.
                                 {
-                                    readyToFightCount = inRangeActorStrategizer.ConfidenceScore; //Update threat evaluation.
-                                    squadMembersInBattle = i; //This is the new most "urgent" threat.
+                                    bestConfidenceScore = inRangeActorStrategizer.ConfidenceScore; //Update threat evaluation.
+                                    targetIndex = i; //This is the new most "urgent" threat.
                                     threatCheckCount++;
                                 }
                             }
@@ -79,10 +79,10 @@ namespace BrireLor
                                 Strategizer.TargetStats = inRangeActorStrategizer.TargetStats;
                                 inRangeActorStrategizer.DetermineConfidenceLevel();
 
-                                if (inRangeActorStrategizer.ConfidenceScore > readyToFightCount) //This threat is above all others.
+                                if (inRangeActorStrategizer.ConfidenceScore > bestConfidenceScore) //This threat is above all others.
                                 {
-                                    readyToFightCount = inRangeActorStrategizer.ConfidenceScore; //Update threat evaluation.
-                                    squadMembersInBattle = i; //This is the new most "urgent" threat.
+                                    bestConfidenceScore = inRangeActorStrategizer.ConfidenceScore; //Update threat evaluation.
+                                    targetIndex = i; //This is the new most "urgent" threat.
                                     threatCheckCount++;
                                 }
                             }
@@ -102,8 +102,8 @@ namespace BrireLor
             {
                 // Overwrites any TargetStats copied inside the loop: an ally that won the
                 // comparison hands on its own target, else the first other actor is the target.
-                ActorStatistics chosenActor = enemiesInRange[squadMembersInBattle].transform.gameObject.GetComponent<ActorStatistics>();
-                Strategizer.TargetStats = readyToFightCount > 0 ? chosenActor.GetComponentInChildren<BattleStrategizer>().TargetStats : chosenActor;
+                ActorStatistics chosenActor = enemiesInRange[targetIndex].transform.gameObject.GetComponent<ActorStatistics>();
+                Strategizer.TargetStats = bestConfidenceScore > 0 ? chosenActor.GetComponentInChildren<BattleStrategizer>().TargetStats : chosenActor;
             }
         }
         

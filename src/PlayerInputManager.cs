@@ -80,7 +80,7 @@ namespace BrireLor {
         bool oldMenuState = false;
         bool oldCameraState = false;
         bool oldDropState = false;
-        bool oldCrouchState = false;
+        bool oldCancelState = false;
         /// <summary>
         /// Inputs held as a chord for another button; their own press does not fire on release.
         /// </summary>
@@ -173,9 +173,8 @@ namespace BrireLor {
                 // not repeat.
                 InventoryManager.OpenInputNewState = oldMenuState == false && input_menu == true;
                 if (InventoryManager.InventoryScreenOpen || InventoryManager.TransferScreenOpen) {
-                    // Cancel closes both screens, but only on its down edge; oldCrouchState holds
-                    // last frame's cancel state.
-                    if (input_cancel && oldCrouchState == false) {
+                    // Cancel closes both screens, but only on its down edge.
+                    if (input_cancel && oldCancelState == false) {
                         InventoryManager.CloseInventoryScreen();
                         InventoryManager.CloseTransferScreen();
                     }
@@ -280,7 +279,7 @@ namespace BrireLor {
                 oldActivateState = input_activate;
                 oldDropState = input_drop;
                 oldMenuState = input_menu;
-                oldCrouchState = input_cancel;
+                oldCancelState = input_cancel;
 
 
 

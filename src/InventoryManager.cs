@@ -425,8 +425,8 @@ namespace BrireLor
 
         public void OpenInventoryScreen()
         {
-            int MenuActivateSoundIndex = Random.Range(0, OpenMenuSounds.Length);
-            ActorStats.AudioSource.clip = OpenMenuSounds[MenuActivateSoundIndex];
+            int OpenMenuSoundIndex = Random.Range(0, OpenMenuSounds.Length);
+            ActorStats.AudioSource.clip = OpenMenuSounds[OpenMenuSoundIndex];
             ActorStats.AudioSource.Play();
             WorldHudWrapper.active = false;
             MenuWrapper.active = true;
@@ -437,8 +437,8 @@ namespace BrireLor
 
         public void OpenTransferMenu(Container transferOther)
         {
-            int MenuActivateSoundIndex = Random.Range(0, OpenMenuSounds.Length);
-            ActorStats.AudioSource.clip = OpenMenuSounds[MenuActivateSoundIndex];
+            int OpenMenuSoundIndex = Random.Range(0, OpenMenuSounds.Length);
+            ActorStats.AudioSource.clip = OpenMenuSounds[OpenMenuSoundIndex];
             ActorStats.AudioSource.Play();
             WorldHudWrapper.active = false;
             MenuWrapper.active = true;
@@ -454,8 +454,8 @@ namespace BrireLor
 
         public void CloseInventoryScreen()
         {
-            int MenuActivateSoundIndex = Random.Range(0, OpenMenuSounds.Length);
-            ActorStats.AudioSource.clip = OpenMenuSounds[MenuActivateSoundIndex];
+            int OpenMenuSoundIndex = Random.Range(0, OpenMenuSounds.Length);
+            ActorStats.AudioSource.clip = OpenMenuSounds[OpenMenuSoundIndex];
             ActorStats.AudioSource.Play();
             WorldHudWrapper.active = true;
             MenuWrapper.active = false;
@@ -465,8 +465,8 @@ namespace BrireLor
 
         public void CloseTransferScreen()
         {
-            int MenuActivateSoundIndex = Random.Range(0, OpenMenuSounds.Length);
-            ActorStats.AudioSource.clip = OpenMenuSounds[MenuActivateSoundIndex];
+            int OpenMenuSoundIndex = Random.Range(0, OpenMenuSounds.Length);
+            ActorStats.AudioSource.clip = OpenMenuSounds[OpenMenuSoundIndex];
             ActorStats.AudioSource.Play();
             WorldHudWrapper.active = true;
             MenuWrapper.active = false;

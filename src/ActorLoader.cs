@@ -207,103 +207,103 @@ namespace BrireLor
             if (!Instance.active) Instance.active = true;
             if (IsPlayer) PlayerTracker.transform.parent = Instance.transform;
 
-            string str = "";
-            // k marks the start of the current entry and i scans for the next slash. Text after
-            // the final slash is ignored, so every entry needs a trailing slash.
-            int k = 2;
-            int j = -1;
-            string str2 = "";
-            int actorIDOrCardID = 0;
-            int card = -1;
-            int secondKey = 0;
+            string entry = "";
+            // entryStart marks the start of the current entry and i scans for the next slash.
+            // Text after the final slash is ignored, so every entry needs a trailing slash.
+            int entryStart = 2;
+            int number = -1;
+            string blendshapeName = "";
+            int value = 0;
+            int skill = -1;
+            int separator = 0;
             float floatValue = 0f;
             int itemID = -1;
-            for (int i = k; i < Input.Length; i++)
+            for (int i = entryStart; i < Input.Length; i++)
             {
                 if (Input[i] == '/')
                 {
-                    str = Input.Substring(k, i - k);
-                    k = i + 1;
+                    entry = Input.Substring(entryStart, i - entryStart);
+                    entryStart = i + 1;
 
                     // Entries of two characters or fewer, such as a bare tag, are skipped.
-                    if (str.Length > 2)
+                    if (entry.Length > 2)
                     {
-                        switch (str.Substring(0, 2))
+                        switch (entry.Substring(0, 2))
                         {
 
                             case "sc":
-                                j = int.Parse(str.Substring(2, 2));
-                                card = int.Parse(str.Substring(5, 2));
-                                actorIDOrCardID = int.Parse(str.Substring(8, 2));
+                                number = int.Parse(entry.Substring(2, 2));
+                                skill = int.Parse(entry.Substring(5, 2));
+                                value = int.Parse(entry.Substring(8, 2));
 
                                 if (Instance.GetComponent<ActorStatistics>().SkillValueCategories == null)
                                     Instance.GetComponent<ActorStatistics>().SkillValueCategories = new Dictionary<int, Dictionary<int, int>>();
 
-                                if (!Instance.GetComponent<ActorStatistics>().SkillValueCategories.ContainsKey(j))
-                                    Instance.GetComponent<ActorStatistics>().SkillValueCategories[j] = new Dictionary<int, int>();
+                                if (!Instance.GetComponent<ActorStatistics>().SkillValueCategories.ContainsKey(number))
+                                    Instance.GetComponent<ActorStatistics>().SkillValueCategories[number] = new Dictionary<int, int>();
 
                                 // A repeated category and skill pair overwrites the earlier value
                                 // rather than adding a second one.
-                                if (!Instance.GetComponent<ActorStatistics>().SkillValueCategories[j].ContainsKey(card))
-                                    Instance.GetComponent<ActorStatistics>().SkillValueCategories[j].Add(card, actorIDOrCardID);
-                                else Instance.GetComponent<ActorStatistics>().SkillValueCategories[j][card] = actorIDOrCardID;
+                                if (!Instance.GetComponent<ActorStatistics>().SkillValueCategories[number].ContainsKey(skill))
+                                    Instance.GetComponent<ActorStatistics>().SkillValueCategories[number].Add(skill, value);
+                                else Instance.GetComponent<ActorStatistics>().SkillValueCategories[number][skill] = value;
 
                                 break;
 
                             case "ra":
-                                secondKey = str.IndexOf('_');
-                                j = int.Parse(str.Substring(2, secondKey - 2));
-                                actorIDOrCardID = int.Parse(str.Substring(secondKey + 1));
+                                separator = entry.IndexOf('_');
+                                number = int.Parse(entry.Substring(2, separator - 2));
+                                value = int.Parse(entry.Substring(separator + 1));
                                 // Later entries with the same key overwrite earlier ones.
-                                Instance.GetComponent<ActorStatistics>().RespectForActor[j] = actorIDOrCardID;
+                                Instance.GetComponent<ActorStatistics>().RespectForActor[number] = value;
                                 break;
 
                             case "aa":
-                                secondKey = str.IndexOf('_');
-                                j = int.Parse(str.Substring(2, secondKey - 2));
-                                actorIDOrCardID = int.Parse(str.Substring(secondKey + 1));
-                                Instance.GetComponent<ActorStatistics>().AdmirationForActor[j] = actorIDOrCardID;
+                                separator = entry.IndexOf('_');
+                                number = int.Parse(entry.Substring(2, separator - 2));
+                                value = int.Parse(entry.Substring(separator + 1));
+                                Instance.GetComponent<ActorStatistics>().AdmirationForActor[number] = value;
                                 break;
 
                             case "sa":
-                                secondKey = str.IndexOf('_');
-                                j = int.Parse(str.Substring(2, secondKey - 2));
-                                actorIDOrCardID = int.Parse(str.Substring(secondKey + 1));
-                                Instance.GetComponent<ActorStatistics>().SuspicionOfActor[j] = actorIDOrCardID;
+                                separator = entry.IndexOf('_');
+                                number = int.Parse(entry.Substring(2, separator - 2));
+                                value = int.Parse(entry.Substring(separator + 1));
+                                Instance.GetComponent<ActorStatistics>().SuspicionOfActor[number] = value;
                                 break;
 
                             case "fr":
-                                secondKey = str.IndexOf('_');
-                                j = int.Parse(str.Substring(2, secondKey - 2));
-                                actorIDOrCardID = int.Parse(str.Substring(secondKey + 1));
-                                Instance.GetComponent<ActorStatistics>().FactionRank[j] = actorIDOrCardID;
+                                separator = entry.IndexOf('_');
+                                number = int.Parse(entry.Substring(2, separator - 2));
+                                value = int.Parse(entry.Substring(separator + 1));
+                                Instance.GetComponent<ActorStatistics>().FactionRank[number] = value;
                                 break;
 
                             case "rb":
-                                secondKey = str.IndexOf('_');
-                                j = int.Parse(str.Substring(2, secondKey - 2));
-                                actorIDOrCardID = int.Parse(str.Substring(secondKey + 1));
-                                Instance.GetComponent<ActorStatistics>().RegionalBounty[j] = actorIDOrCardID;
+                                separator = entry.IndexOf('_');
+                                number = int.Parse(entry.Substring(2, separator - 2));
+                                value = int.Parse(entry.Substring(separator + 1));
+                                Instance.GetComponent<ActorStatistics>().RegionalBounty[number] = value;
                                 break;
 
                             case "rf":
-                                secondKey = str.IndexOf('_');
-                                j = int.Parse(str.Substring(2, secondKey - 2));
-                                actorIDOrCardID = int.Parse(str.Substring(secondKey + 1));
-                                Instance.GetComponent<ActorStatistics>().RegionalFame[j] = actorIDOrCardID;
+                                separator = entry.IndexOf('_');
+                                number = int.Parse(entry.Substring(2, separator - 2));
+                                value = int.Parse(entry.Substring(separator + 1));
+                                Instance.GetComponent<ActorStatistics>().RegionalFame[number] = value;
                                 break;
 
                             case "bs":
-                                secondKey = str.IndexOf('_');
-                                str2 = str.Substring(2, secondKey - 2);
-                                floatValue = float.Parse(str.Substring(secondKey + 1));
-                                Instance.GetComponent<BlendshapeLoader>().Blendshapes[str2] = floatValue;
+                                separator = entry.IndexOf('_');
+                                blendshapeName = entry.Substring(2, separator - 2);
+                                floatValue = float.Parse(entry.Substring(separator + 1));
+                                Instance.GetComponent<BlendshapeLoader>().Blendshapes[blendshapeName] = floatValue;
                                 break;
 
                             case "pl":
                                 // "False" yields "Fals", so anything but "True" counts as false.
                                 // At least four characters must follow the tag.
-                                IsPlayer = str.Substring(2, 4) == "True";
+                                IsPlayer = entry.Substring(2, 4) == "True";
                                 int l = 0;
                                 // Children named PlayerAgent are switched on or off to match the
                                 // decoded flag.
@@ -320,55 +320,55 @@ namespace BrireLor
 
                             // A saved position, in whole units, replaces the start location.
                             case "lx":
-                                Instance.transform.position = new Vector3(int.Parse(str.Substring(2)), Instance.transform.position.y, Instance.transform.position.z);
+                                Instance.transform.position = new Vector3(int.Parse(entry.Substring(2)), Instance.transform.position.y, Instance.transform.position.z);
                                 break;
 
                             case "ly":
-                                Instance.transform.position = new Vector3(Instance.transform.position.x, int.Parse(str.Substring(2)), Instance.transform.position.z);
+                                Instance.transform.position = new Vector3(Instance.transform.position.x, int.Parse(entry.Substring(2)), Instance.transform.position.z);
                                 break;
 
                             case "lz":
-                                Instance.transform.position = new Vector3(Instance.transform.position.x, Instance.transform.position.y, int.Parse(str.Substring(2)));
+                                Instance.transform.position = new Vector3(Instance.transform.position.x, Instance.transform.position.y, int.Parse(entry.Substring(2)));
                                 break;
 
                             case "hs":
-                                j = int.Parse(str.Substring(2, 2));
-                                Instance.GetComponent<BlendshapeLoader>().HairstyleID = j;
+                                number = int.Parse(entry.Substring(2, 2));
+                                Instance.GetComponent<BlendshapeLoader>().HairstyleID = number;
                                 break;
 
                             case "fh":
-                                j = int.Parse(str.Substring(2, 2));
-                                Instance.GetComponent<BlendshapeLoader>().FacialHairID = j;
+                                number = int.Parse(entry.Substring(2, 2));
+                                Instance.GetComponent<BlendshapeLoader>().FacialHairID = number;
                                 break;
 
                             case "fd":
-                                j = int.Parse(str.Substring(2, 2));
-                                Instance.GetComponent<BlendshapeLoader>().FacialDetailID = j;
+                                number = int.Parse(entry.Substring(2, 2));
+                                Instance.GetComponent<BlendshapeLoader>().FacialDetailID = number;
                                 break;
 
                             case "hr":
-                                j = int.Parse(str.Substring(2, 3));
-                                Instance.GetComponent<BlendshapeLoader>().HairColorR = j;
+                                number = int.Parse(entry.Substring(2, 3));
+                                Instance.GetComponent<BlendshapeLoader>().HairColorR = number;
                                 break;
 
                             case "hg":
-                                j = int.Parse(str.Substring(2, 3));
-                                Instance.GetComponent<BlendshapeLoader>().HairColorG = j;
+                                number = int.Parse(entry.Substring(2, 3));
+                                Instance.GetComponent<BlendshapeLoader>().HairColorG = number;
                                 break;
 
                             case "hb":
-                                j = int.Parse(str.Substring(2, 3));
-                                Instance.GetComponent<BlendshapeLoader>().HairColorB = j;
+                                number = int.Parse(entry.Substring(2, 3));
+                                Instance.GetComponent<BlendshapeLoader>().HairColorB = number;
                                 break;
 
                             case "ha":
-                                j = int.Parse(str.Substring(2, 3));
-                                Instance.GetComponent<BlendshapeLoader>().HairColorA = j;
+                                number = int.Parse(entry.Substring(2, 3));
+                                Instance.GetComponent<BlendshapeLoader>().HairColorA = number;
                                 break;
 
                             case "mm":
-                                j = int.Parse(str.Substring(2, 3));
-                                Instance.GetComponent<ActorStatistics>().MaxMagic = j;
+                                number = int.Parse(entry.Substring(2, 3));
+                                Instance.GetComponent<ActorStatistics>().MaxMagic = number;
                                 break;
 
                             // Text before the first underscore becomes the first name and the rest
@@ -376,42 +376,42 @@ namespace BrireLor
                             // "nmVestax_Ulix" gives Vestax, Ulix and "Vestax Ulix"; "nmMira" gives Mira
                             // with no last name.
                             case "nm":
-                                Instance.GetComponent<ActorStatistics>().FirstName = str.Substring(2).Contains("_") ? str.Substring(2, str.Substring(2).IndexOf("_")) : str.Substring(2);
-                                Instance.GetComponent<ActorStatistics>().LastName = str.Substring(2).Contains("_") ? str.Substring(str.IndexOf("_") + 1) : "";
-                                Instance.name = str.Substring(2).Replace("_", " ");
+                                Instance.GetComponent<ActorStatistics>().FirstName = entry.Substring(2).Contains("_") ? entry.Substring(2, entry.Substring(2).IndexOf("_")) : entry.Substring(2);
+                                Instance.GetComponent<ActorStatistics>().LastName = entry.Substring(2).Contains("_") ? entry.Substring(entry.IndexOf("_") + 1) : "";
+                                Instance.name = entry.Substring(2).Replace("_", " ");
                                 break;
                             case "ms":
-                                j = int.Parse(str.Substring(2, 3));
-                                Instance.GetComponent<ActorStatistics>().MaxStamina = j;
+                                number = int.Parse(entry.Substring(2, 3));
+                                Instance.GetComponent<ActorStatistics>().MaxStamina = number;
                                 break;
 
                             case "mh":
-                                j = int.Parse(str.Substring(2, 3));
-                                Instance.GetComponent<ActorStatistics>().MaxHealth = j;
+                                number = int.Parse(entry.Substring(2, 3));
+                                Instance.GetComponent<ActorStatistics>().MaxHealth = number;
                                 break;
 
                             // The outer switch uses only two characters, so "iid" entries land
                             // here. The item id is read at offsets 3 and 4.
                             case "ii":
-                                string str3 = "";
-                                int h = 0;
-                                itemID = int.Parse(str.Substring(3, 2));
+                                string field = "";
+                                int fieldStart = 0;
+                                itemID = int.Parse(entry.Substring(3, 2));
 
                                 // Subfields are split on '-'. The empty text after the last dash
                                 // is never processed.
-                                for (int i2 = h; i2 < str.Length; i2++)
+                                for (int c = fieldStart; c < entry.Length; c++)
                                 {
-                                    if (str[i2] == '-')
+                                    if (entry[c] == '-')
                                     {
-                                        str3 = str.Substring(h, i2 - h);
-                                        h = i2 + 1;
+                                        field = entry.Substring(fieldStart, c - fieldStart);
+                                        fieldStart = c + 1;
 
-                                        if (str3.Length > 2)
+                                        if (field.Length > 2)
                                         {
-                                            switch (str3.Substring(0, 3))
+                                            switch (field.Substring(0, 3))
                                             {
                                                 case "iid":
-                                                    itemID = int.Parse(str.Substring(3, 2));
+                                                    itemID = int.Parse(entry.Substring(3, 2));
 
                                                     // One unit is added through the selection fields,
                                                     // which are then reset so a later add does not reuse
@@ -428,12 +428,12 @@ namespace BrireLor
                                                 // set in "iid", so "iid" must come first in the
                                                 // entry.
                                                 case "icn":
-                                                    actorIDOrCardID = int.Parse(str3.Substring(3));
-                                                    Instance.GetComponent<ActorStatistics>().Inventory.GetItemByID(itemID).GetComponentInChildren<InventoryItem>().PhysicalCondition = actorIDOrCardID;
+                                                    value = int.Parse(field.Substring(3));
+                                                    Instance.GetComponent<ActorStatistics>().Inventory.GetItemByID(itemID).GetComponentInChildren<InventoryItem>().PhysicalCondition = value;
                                                     break;
 
                                                 case "ius":
-                                                    bool on = str3.Substring(3, 4) == "True";
+                                                    bool on = field.Substring(3, 4) == "True";
                                                     Instance.GetComponent<ActorStatistics>().Inventory.GetItemByID(itemID).GetComponentInChildren<InventoryItem>().Using = on;
 
 

@@ -1,4 +1,3 @@
-using System.Numerics;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -213,7 +212,7 @@ namespace BrireLor
                     // Unprotected damage scales the base by momentum rather than adding to it, so
                     // zero momentum deals no damage. Example: 10 base at momentum 20 gives 10 *
                     // (20 * 0.2) = 40, or 400 when off balance.
-                    finalDamage = (int)((float)baseDamage * (momentum * MomentumToDamageMultiplier) * ((OffBalance) ? CriticalBlowMultiplier: 1) );
+                    finalDamage = (int)(baseDamage * (momentum * MomentumToDamageMultiplier) * (OffBalance ? CriticalBlowMultiplier : 1));
                     if (OffBalance)
                     {
                         //Critical Blow
@@ -228,10 +227,10 @@ namespace BrireLor
                     // Partial protection adds the momentum term to the base before scaling.
                     // Example: 10 base at momentum 20 gives 0.5 * (10 + 4) = 7, truncated to an
                     // int.
-                    finalDamage = (int)((float)(PartialProtectionMultiplier) * ((baseDamage) + (momentum * MomentumToDamageMultiplier)) );
+                    finalDamage = (int)(PartialProtectionMultiplier * (baseDamage + (momentum * MomentumToDamageMultiplier)));
                     break;
                 case ProtectionLevel.Full:
-                    finalDamage = (int)((float)FullProtectionMultiplier * (baseDamage + (momentum * MomentumToDamageMultiplier) ));
+                    finalDamage = (int)(FullProtectionMultiplier * (baseDamage + (momentum * MomentumToDamageMultiplier)));
                     // Full protection caps the damage so this hit alone never drops Health to
                     // zero. Example: Health 30 and damage 40 leaves Health at 1, as does damage 30.
                     if (finalDamage >= Health)
@@ -342,14 +341,14 @@ namespace BrireLor
             {
                 if (amount < 0)
                 {
-                    if (MagicTemporarilyRemovedIncrements.Contains((int)-amount))
+                    if (MagicTemporarilyRemovedIncrements.Contains(-amount))
                     {
-                        MagicTemporarilyRemovedIncrements.Remove((int)-amount);
+                        MagicTemporarilyRemovedIncrements.Remove(-amount);
                     }
                 }
                 else
                 {
-                    MagicTemporarilyRemovedIncrements.Add((int)amount);
+                    MagicTemporarilyRemovedIncrements.Add(amount);
                 }
             }
 

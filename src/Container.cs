@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Numerics;
 using System.Collections.Generic;
 using UnityEngine;
 

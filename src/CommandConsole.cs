@@ -54,7 +54,7 @@ namespace BrireLor
                     {
                         ConsoleInput = (ConsoleInput == invalidCommandText ? "" : ConsoleInput) + consoleViableKeys[i];
                     }
-                    else if (Input.GetKeyDown($"{SpaceKey}") == true && oldSpaceKeyState == false)
+                    else if (Input.GetKeyDown(SpaceKey) && !oldSpaceKeyState)
                     {
                         // Trimming first means repeated presses never leave more than one trailing
                         // space.
@@ -64,7 +64,7 @@ namespace BrireLor
 
                 // Remembered so the space branch in the loop fires only on the first frame of a
                 // press.
-                oldSpaceKeyState = Input.GetKeyDown($"{SpaceKey}");
+                oldSpaceKeyState = Input.GetKeyDown(SpaceKey);
 
                 if (Input.GetKeyDown(UpArrowKey))
                 {
@@ -90,12 +90,12 @@ namespace BrireLor
                     }
                 }
 
-                if (Input.GetKeyDown($"{EnterKey}") == true)
+                if (Input.GetKeyDown(EnterKey))
                 {
                     SubmitCurrentInput();
                 }
 
-                if (Input.GetKeyDown($"{BackspaceKey}") == true && !string.IsNullOrEmpty(ConsoleInput))
+                if (Input.GetKeyDown(BackspaceKey) && !string.IsNullOrEmpty(ConsoleInput))
                 {
                     ConsoleInput = ConsoleInput == invalidCommandText ? "" : ConsoleInput.Substring(0, ConsoleInput.Length - 1);
                 }
@@ -181,7 +181,7 @@ namespace BrireLor
                             KillActor(target);
                             break;
                         case "resurrect":
-                            RessurrectActor(target);
+                            ResurrectActor(target);
                             break;
                         case "spawn":
                             SpawnActor(target, spawnCount);
@@ -217,16 +217,16 @@ namespace BrireLor
             consoleLines = newLines;
         }
 
-        void KillActor(string instaceID)
+        void KillActor(string instanceID)
         {
-            ActorStatistics actorStats = InstanceManager.GetInstanceByID(instaceID).GetComponent<ActorStatistics>();
+            ActorStatistics actorStats = InstanceManager.GetInstanceByID(instanceID).GetComponent<ActorStatistics>();
             actorStats.Alive = false;
             actorStats.Health = 0;
         }
 
-        void RessurrectActor(string instaceID)
+        void ResurrectActor(string instanceID)
         {
-            ActorStatistics actorStats = InstanceManager.GetInstanceByID(instaceID).GetComponent<ActorStatistics>();
+            ActorStatistics actorStats = InstanceManager.GetInstanceByID(instanceID).GetComponent<ActorStatistics>();
             actorStats.Alive = true;
             actorStats.Health = 1;
         }
@@ -235,9 +235,9 @@ namespace BrireLor
         /// Each pass loads one new actor from the target's ActorLoader, so a count of 0 or less
         /// spawns nothing.
         /// </summary>
-        void SpawnActor(string instaceID, int? instanceCount = 1)
+        void SpawnActor(string instanceID, int? instanceCount = 1)
         {
-            ActorStatistics spawnStats = InstanceManager.GetInstanceByID(instaceID).GetComponent<ActorStatistics>();
+            ActorStatistics spawnStats = InstanceManager.GetInstanceByID(instanceID).GetComponent<ActorStatistics>();
 
             for (int i = 0; i < instanceCount; i++)
             {
@@ -245,15 +245,15 @@ namespace BrireLor
             }
         }
 
-        void RespawnActor(string instaceID)
+        void RespawnActor(string instanceID)
         {
-            ActorStatistics spawnStats = InstanceManager.GetInstanceByID(instaceID).GetComponent<ActorStatistics>();
+            ActorStatistics spawnStats = InstanceManager.GetInstanceByID(instanceID).GetComponent<ActorStatistics>();
             spawnStats.ActorLoader.LoadActor(true);
         }
 
-        void DespawnActor(string instaceID)
+        void DespawnActor(string instanceID)
         {
-            GameObject spawnClone = InstanceManager.GetInstanceByID(instaceID).GetComponent<ActorStatistics>().gameObject;
+            GameObject spawnClone = InstanceManager.GetInstanceByID(instanceID).GetComponent<ActorStatistics>().gameObject;
             Destroy(spawnClone);
         }
 
@@ -261,7 +261,7 @@ namespace BrireLor
         /// Control moves by switching the child named "PlayerAgent" off on the current player and
         /// on for the target, which becomes the current player.
         /// </summary>
-        void SetActorToPlayer(string instaceID)
+        void SetActorToPlayer(string instanceID)
         {
             foreach (Transform child in InstanceManager.GetInstanceByID(InstanceManager.CurrentPlayerInstanceID).transform)
             {
@@ -271,19 +271,19 @@ namespace BrireLor
                 }
             }
 
-            foreach (Transform child in InstanceManager.GetInstanceByID(instaceID).transform)
+            foreach (Transform child in InstanceManager.GetInstanceByID(instanceID).transform)
             {
                 if (child.gameObject.name == "PlayerAgent")
                 {
                     child.gameObject.active = true;
                 }
             }
-            InstanceManager.CurrentPlayerInstanceID = instaceID;
+            InstanceManager.CurrentPlayerInstanceID = instanceID;
         }
 
-        void ToggleActorGodMode(string instaceID)
+        void ToggleActorGodMode(string instanceID)
         {
-            ActorStatistics actorStats = InstanceManager.GetInstanceByID(instaceID).GetComponent<ActorStatistics>();
+            ActorStatistics actorStats = InstanceManager.GetInstanceByID(instanceID).GetComponent<ActorStatistics>();
             actorStats.Invincible = !actorStats.Invincible;
         }
     }

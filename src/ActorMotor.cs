@@ -67,9 +67,8 @@ namespace BrireLor
                 }
                 if (Sprinting)
                 {
-                    // Sprint overrides the magnitude each frame with 1.5, matching
-                    // SprintMagnitude.
-                    Animator.SetFloat(AnimationMagnitudeField, 1.5f);
+                    // Sprint overrides the magnitude each frame with SprintMagnitude.
+                    Animator.SetFloat(AnimationMagnitudeField, SprintMagnitude);
                     // This frame's stamina recovery is spent as well as the sprint cost, so
                     // sprinting drains net SprintCost and recovery is cancelled. The sprint ends
                     // once the stamina left can't pay that step, as ExpendStamina would refuse it.
@@ -96,8 +95,8 @@ namespace BrireLor
                 PhysicsManager.PhysicsEnabled = false;
                 // YOffset carries this frame's lift so the physics manager can account for the
                 // translation below.
-                PhysicsManager.YOffset = (Vector3.up * 1 * BaseSpeed * Time.deltaTime * RampMagnitude).y;
-                transform.Translate(Vector3.up * 1 * BaseSpeed * Time.deltaTime * RampMagnitude);
+                PhysicsManager.YOffset = (Vector3.up * BaseSpeed * Time.deltaTime * RampMagnitude).y;
+                transform.Translate(Vector3.up * BaseSpeed * Time.deltaTime * RampMagnitude);
             }
         }
 

@@ -374,7 +374,7 @@ public class Grapple : MonoBehaviour
 
                         // This launch position and force are overwritten at once by the move to
                         // the hit point.
-                        attachment.transform.position = Player.transform.position + (Quaternion.AngleAxis(forceDirection.x, Vector3.right) * (transform.forward * 1));
+                        attachment.transform.position = Player.transform.position + (Quaternion.AngleAxis(forceDirection.x, Vector3.right) * transform.forward);
                         attachment.GetComponent<Rigidbody>().AddForce(forceDirection * PushForce);
 
                         attachment.transform.position = hit.point;

@@ -170,7 +170,7 @@ namespace BrireLor
             float intendedRotation = amount * CameraSpeedX * Time.deltaTime;
 
             cameraX += intendedRotation;
-            ActiveCamera.transform.RotateAround(CameraTarget.position, Vector3.up, amount * CameraSpeedX * Time.deltaTime);
+            ActiveCamera.transform.RotateAround(CameraTarget.position, Vector3.up, intendedRotation);
         }
 
         public void RotateVertical(float amount)
@@ -182,7 +182,7 @@ namespace BrireLor
             if (intendedRotation > 0 && !(cameraY + intendedRotation > (FirstPersonActive ? FirstPersonMaxY : CameraMaxY)) || intendedRotation < 0 && !(cameraY + intendedRotation < (FirstPersonActive ? FirstPersonMinY : CameraMinY)))
             {
                 cameraY += intendedRotation;
-                ActiveCamera.transform.RotateAround(CameraTarget.position, ActiveCamera.transform.TransformDirection(-Vector3.right), amount * CameraSpeedY * Time.deltaTime);
+                ActiveCamera.transform.RotateAround(CameraTarget.position, ActiveCamera.transform.TransformDirection(-Vector3.right), intendedRotation);
             }
         }
 

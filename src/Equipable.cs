@@ -69,16 +69,16 @@ namespace BrireLor
             {
                 OnDisable.Invoke();
                 // A stance of -1 is what a disabled item reports.
-                EquipmentManager.UpdateStance(BrireLor.EquipableArea.Right, -1);
+                EquipmentManager.UpdateStance(EquipableArea.Right, -1);
             }
             else
             {
                 OnEnable.Invoke();
-                EquipmentManager.UpdateStance(BrireLor.EquipableArea.Right, StanceID);
+                EquipmentManager.UpdateStance(EquipableArea.Right, StanceID);
             }
 
             //Reset to take effect.
-            EquipmentManager.ResetTechnique(BrireLor.EquipableArea.Right);
+            EquipmentManager.ResetTechnique(EquipableArea.Right);
         }
     }
 }

@@ -87,44 +87,44 @@ namespace BrireLor
 
             switch (uiGroup)
             {
-                case (HUDGroup.StatBarArea):
+                case HUDGroup.StatBarArea:
                     StatBarUIGroup.alpha = 1;
                     StatBarUIGroupTimerActive = true;
                     StatBarUIGroupDisplayTime = displayTime;
                     StatBarUIGroupTimer = 0;
                     break;
-                case (HUDGroup.EquipmentArea):
+                case HUDGroup.EquipmentArea:
                     EquipmentAreaUIGroup.alpha = 1;
                     EquipmentAreaUIGroupTimerActive = true;
                     EquipmentAreaUIGroupDisplayTime = displayTime;
                     EquipmentAreaUIGroupTimer = 0;
                     break;
 
-                case (HUDGroup.SelectorArea):
+                case HUDGroup.SelectorArea:
                     SelectorAreaUIGroup.alpha = 1;
                     SelectorAreaUIGroupTimerActive = true;
                     SelectorAreaUIGroupDisplayTime = displayTime;
                     SelectorAreaUIGroupTimer = 0;
                     break;
-                case (HUDGroup.NotificationArea):
+                case HUDGroup.NotificationArea:
                     NotificationAreaUIGroup.alpha = 1;
                     NotificationAreaUIGroupTimerActive = true;
                     NotificationAreaUIGroupDisplayTime = displayTime;
                     NotificationAreaUIGroupTimer = 0;
                     break;
-                case (HUDGroup.LeftDirectionalArea):
+                case HUDGroup.LeftDirectionalArea:
                     LeftDirectionalUIGroup.alpha = 1;
                     LeftDirectionalUIGroupTimerActive = true;
                     LeftDirectionalUIGroupDisplayTime = displayTime;
                     LeftDirectionalUIGroupTimer = 0;
                     break;
-                case (HUDGroup.RightDirectionalArea):
+                case HUDGroup.RightDirectionalArea:
                     RightDirectionalUIGroup.alpha = 1;
                     RightDirectionalUIGroupTimerActive = true;
                     RightDirectionalUIGroupDisplayTime = displayTime;
                     RightDirectionalUIGroupTimer = 0;
                     break;
-                case (HUDGroup.BigNotificationArea):
+                case HUDGroup.BigNotificationArea:
                     BigNotificationUIGroup.alpha = 1;
                     BigNotificationUIGroupTimerActive = true;
                     BigNotificationUIGroupDisplayTime = displayTime;

@@ -70,7 +70,7 @@ public class MainMenu : MonoBehaviour
     {
         // The slow motion belongs to the intro.
         Time.timeScale = 1;
-        UnityEngine.SceneManagement.SceneManager.LoadScene("New Game Demo Scene");
+        SceneManager.LoadScene("New Game Demo Scene");
     }
 
     public void LoadGame()

@@ -86,45 +86,45 @@ namespace BrireLor
             // underscore. For example, actor 5 with respect -20 gives "ra5_-20/".
             foreach (int actorKey in Instance.GetComponentInChildren<ActorStatistics>().RespectForActor.Keys)
             {
-                newInput += string.Format("ra{0}_{1}/", actorKey, (int)Instance.GetComponentInChildren<ActorStatistics>().RespectForActor[actorKey]);
-                intToString = ((int)Instance.GetComponentInChildren<ActorStatistics>().RespectForActor[actorKey]).ToString();
+                newInput += string.Format("ra{0}_{1}/", actorKey, Instance.GetComponentInChildren<ActorStatistics>().RespectForActor[actorKey]);
+                intToString = Instance.GetComponentInChildren<ActorStatistics>().RespectForActor[actorKey].ToString();
                 newInput += string.Format("ra{0}_{1}/", actorKey, intToString);
             }
             foreach (int actorKey in Instance.GetComponentInChildren<ActorStatistics>().AdmirationForActor.Keys)
             {
-                intToString = ((int)Instance.GetComponentInChildren<ActorStatistics>().AdmirationForActor[actorKey]).ToString();
+                intToString = Instance.GetComponentInChildren<ActorStatistics>().AdmirationForActor[actorKey].ToString();
                 newInput += string.Format("aa{0}_{1}/", actorKey, intToString);
             }
             foreach (int actorKey in Instance.GetComponentInChildren<ActorStatistics>().SuspicionOfActor.Keys)
             {
-                newInput += string.Format("sa{0}_{1}/", actorKey, (int)Instance.GetComponentInChildren<ActorStatistics>().SuspicionOfActor[actorKey]);
-                intToString = ((int)Instance.GetComponentInChildren<ActorStatistics>().SuspicionOfActor[actorKey]).ToString();
+                newInput += string.Format("sa{0}_{1}/", actorKey, Instance.GetComponentInChildren<ActorStatistics>().SuspicionOfActor[actorKey]);
+                intToString = Instance.GetComponentInChildren<ActorStatistics>().SuspicionOfActor[actorKey].ToString();
                 newInput += string.Format("sa{0}_{1}/", actorKey, intToString);
             }
             foreach (int factionKey in Instance.GetComponentInChildren<ActorStatistics>().FactionRank.Keys)
             {
-                newInput += string.Format("fr{0}_{1}/", factionKey, (int)Instance.GetComponentInChildren<ActorStatistics>().FactionRank[factionKey]);
-                intToString = ((int)Instance.GetComponentInChildren<ActorStatistics>().FactionRank[factionKey]).ToString();
+                newInput += string.Format("fr{0}_{1}/", factionKey, Instance.GetComponentInChildren<ActorStatistics>().FactionRank[factionKey]);
+                intToString = Instance.GetComponentInChildren<ActorStatistics>().FactionRank[factionKey].ToString();
                 newInput += string.Format("fr{0}_{1}/", factionKey, intToString);
             }
             foreach (int regionKey in Instance.GetComponentInChildren<ActorStatistics>().RegionalBounty.Keys)
             {
-                newInput += string.Format("rb{0}_{1}/", regionKey, (int)Instance.GetComponentInChildren<ActorStatistics>().RegionalBounty[regionKey]);
-                intToString = ((int)Instance.GetComponentInChildren<ActorStatistics>().RegionalBounty[regionKey]).ToString();
+                newInput += string.Format("rb{0}_{1}/", regionKey, Instance.GetComponentInChildren<ActorStatistics>().RegionalBounty[regionKey]);
+                intToString = Instance.GetComponentInChildren<ActorStatistics>().RegionalBounty[regionKey].ToString();
                 newInput += string.Format("rb{0}_{1}/", regionKey, intToString);
             }
             foreach (int regionKey in Instance.GetComponentInChildren<ActorStatistics>().RegionalFame.Keys)
             {
-                newInput += string.Format("rf{0}_{1}/", regionKey, (int)Instance.GetComponentInChildren<ActorStatistics>().RegionalFame[regionKey]);
-                intToString = ((int)Instance.GetComponentInChildren<ActorStatistics>().RegionalFame[regionKey]).ToString();
+                newInput += string.Format("rf{0}_{1}/", regionKey, Instance.GetComponentInChildren<ActorStatistics>().RegionalFame[regionKey]);
+                intToString = Instance.GetComponentInChildren<ActorStatistics>().RegionalFame[regionKey].ToString();
                 newInput += string.Format("rf{0}_{1}/", regionKey, intToString);
             }
             // On load, the blendshape name ends at the first underscore, so names must not contain
             // one. The float is written and parsed with the current culture's number format.
             foreach (string blendshapeKey in Instance.GetComponentInChildren<BlendshapeLoader>().Blendshapes.Keys)
             {
-                newInput += string.Format("bs{0}_{1}/", blendshapeKey, (float)Instance.GetComponentInChildren<BlendshapeLoader>().Blendshapes[blendshapeKey]);
-                intToString = ((float)Instance.GetComponentInChildren<BlendshapeLoader>().Blendshapes[blendshapeKey]).ToString();
+                newInput += string.Format("bs{0}_{1}/", blendshapeKey, Instance.GetComponentInChildren<BlendshapeLoader>().Blendshapes[blendshapeKey]);
+                intToString = Instance.GetComponentInChildren<BlendshapeLoader>().Blendshapes[blendshapeKey].ToString();
                 newInput += "bs" + blendshapeKey + "_" + intToString + "/";
             }
             // The bool is written as "True" or "False". The loader compares the four characters
@@ -162,15 +162,15 @@ namespace BrireLor
             // and "-icn" with the condition. Each entry ends in "-/". For example:
             // "iid04-iusTrue-icn80-/iid04-/". The trailing dash lets the loader's inner split see
             // the last field before the slash ends the entry.
-            foreach (int s in Instance.GetComponentInChildren<ActorStatistics>().Inventory.Inventory.Contents.Keys)
+            foreach (int itemID in Instance.GetComponentInChildren<ActorStatistics>().Inventory.Inventory.Contents.Keys)
             {
-                for (int unit = 0; s != 0 && unit < Instance.GetComponentInChildren<ActorStatistics>().Inventory.Inventory.Contents[s]; unit++)
+                for (int unit = 0; itemID != 0 && unit < Instance.GetComponentInChildren<ActorStatistics>().Inventory.Inventory.Contents[itemID]; unit++)
                 {
-                    newInput += "iid" + s.ToString("00");
+                    newInput += "iid" + itemID.ToString("00");
                     if (unit == 0)
                     {
-                        newInput += string.Format("-ius{0}", Instance.GetComponentInChildren<ActorStatistics>().Inventory.GetItemByID(s).GetComponent<InventoryItem>().Using);
-                        newInput += "-icn" + Instance.GetComponentInChildren<ActorStatistics>().Inventory.GetItemByID(s).GetComponent<InventoryItem>().PhysicalCondition.ToString("00");
+                        newInput += string.Format("-ius{0}", Instance.GetComponentInChildren<ActorStatistics>().Inventory.GetItemByID(itemID).GetComponent<InventoryItem>().Using);
+                        newInput += "-icn" + Instance.GetComponentInChildren<ActorStatistics>().Inventory.GetItemByID(itemID).GetComponent<InventoryItem>().PhysicalCondition.ToString("00");
                     }
                     newInput += "-/";
                 }

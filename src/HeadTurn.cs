@@ -35,7 +35,7 @@ namespace BrireLor
         {
             if (Motor.Moving == false)
             {
-                Vector3 newRotation = new Vector3(1, -1, 1);
+                Vector3 newRotation;
 
                 // The camera's Euler angles get an offset and scale per axis, and Z is mirrored.
                 if (LookTarget == null)//it not looking at a thing, look to where the camera is looking
@@ -66,7 +66,6 @@ namespace BrireLor
                 if (restrictedRotation)
                 {
                     newRotation.y = previousY;
-                    restrictedRotation = false;
                     return;
                 }
 
